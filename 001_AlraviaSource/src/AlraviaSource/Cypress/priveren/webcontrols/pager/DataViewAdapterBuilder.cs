@@ -1,0 +1,30 @@
+using System.Data;
+
+namespace Priveren.Web.Controls
+{
+	/// <summary>
+	/// Simple builder used to map a DataView into the appropriate DataViewAdapter
+	/// </summary>
+	public class DataViewAdapterBuilder : AdapterBuilder
+	{
+		private DataViewAdapter _adapter;
+		/// <summary>
+		/// Creates a new instance of a DataViewAdapter out of the underlying DataView, exposed through 
+		/// Source
+		/// </summary>
+		private DataViewAdapter ViewAdapter
+		{
+			get
+			{
+				if(_adapter == null)
+					_adapter = new DataViewAdapter((DataView)Source);
+				return _adapter;
+			}
+		}
+		/// <summary>
+		/// If you need an easy route to get to the normalized version of data, you can use the Adapter property.
+		/// </summary>
+		public override IDataSourceAdapter Adapter
+		{ get { return ViewAdapter; } }
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Priveren.Web.Client
+{
+	// ====================================================================================
+	/// <summary>
+	/// Paged event handler delegate.
+	/// </summary>
+	// ====================================================================================
+	public delegate void PageDelegate( Object sender, PageChangedEventArgs e );
+}

@@ -1,0 +1,7 @@
+using System.Collections;
+using System.Web;
+
+internal class SharedTable
+{
+    internal static Hashtable Items = null;
+}

@@ -1,0 +1,43 @@
+namespace CustomStyleBar
+{
+	using System;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+	using Infragistics.WebUI.UltraWebNavigator;
+	using Infragistics.WebUI.UltraWebListbar;
+	using System.Security.Permissions;
+	using System.Security.Principal;
+
+	public class CustomStyleBar : System.Web.UI.Page
+	{
+		protected Infragistics.WebUI.UltraWebListbar.UltraWebListbar UltraWebListbar1;
+		protected System.Web.UI.WebControls.Label Label1;
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{	
+
+		}
+
+		#region Web Form Designer generated code
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: This call is required by the ASP.NET Web Form Designer.
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		///		Required method for Designer support - do not modify
+		///		the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,10 @@
+namespace Priveren.Web.Common
+{
+	/// <summary>
+	/// Summary description for IUserValidater.
+	/// </summary>
+	public interface IUserValidater
+	{
+		bool ValidateUser(IUser user);
+	}
+}
