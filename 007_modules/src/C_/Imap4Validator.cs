@@ -24,7 +24,7 @@ namespace Priveren.Web.Mail
 
 			imapClient.Connect(user.Server,user.Port);
 			imapClient.Login(QuoteImapString(user.Username),QuoteImapString(user.Password));
-			if ( imapClient.CommandStatus==Imap4StatusCode.Imap4Ok)
+			if ( imapClient.CommandStatus==Imap4StatusCode.Ok)
 				{
 				IMailServer server=new IMailServerClass();
 				IMailSession session=null;

@@ -227,7 +227,7 @@ namespace Priveren.Web.Mail
 		///<summary>
 		///Gets a string containing message flags to display in a list
 		///</summary>
-		private string GetFlags(FetchResponse oResponse)
+		internal string GetFlags(FetchResponse oResponse)
 		{
 			string szFlags = "";
 			if(oResponse.Flags!=null)
@@ -249,7 +249,7 @@ namespace Priveren.Web.Mail
 		///<summary>
 		///GetAttachments(): Check if the message has attachments
 		///</summary>
-		private bool GetAttachments(FetchResponse oResponse)
+		internal bool GetAttachments(FetchResponse oResponse)
 		{
 			bool hasAttach = false;
 			BodyStructureData bodyStruct = oResponse.BodyStructure;

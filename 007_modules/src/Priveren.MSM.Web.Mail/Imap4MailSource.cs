@@ -146,7 +146,7 @@ namespace Priveren.Web.Mail
 			client.Examine(folderName);
 			try
 			{
-				if(client.CommandStatus == Imap4StatusCode.OK)
+				if(client.CommandStatus == Imap4StatusCode.Ok)
 					ret = true;
 			}
 			finally

@@ -1113,7 +1113,7 @@ namespace Priveren.Web.Mail
 			int[]	uidNumbers   = new int[0];
 
 			// search the server for the message id number
-			_client.UidSearch("US-ASCII", "0:*");
+			_client.UidSearch("US-ASCII", "1:*");
 
 			if ( Imap4StatusCode.Ok == _client.CommandStatus )
 			{

@@ -13,7 +13,14 @@ namespace Priveren.Web.Resources
         public enum LocalizeMode
         {
             Fields,
-            Action
+            Action,
+            Explicit,
+            SingleTag,
+            Control,
+            ReplaceStrings,
+            Custom_Resources,
+            Passthrough,
+            None
         }
 
         private string				_action;

@@ -76,7 +76,13 @@ namespace Priveren.Web.Resources
 
         protected void LocalizeObject(FieldInfo fieldInfo, object target, LocalizeAttribute attr)
         {
-            if (attr.Mode == LocalizeAttribute.LocalizeMode.Fields)
+            if (attr.Mode == LocalizeAttribute.LocalizeMode.None)
+            {
+                // the page fetches its strings itself
+                return;
+            }
+            // every mode but Action walks the [Localize] fields of the page or control
+            if (attr.Mode != LocalizeAttribute.LocalizeMode.Action)
             {
                 FieldInfo[] fields = null;
                 Type type = null;
@@ -119,6 +125,16 @@ namespace Priveren.Web.Resources
                 if (attr.ResourceName == null)
                 {
                     attr.ResourceName = fieldInfo.Name;
+                }
+
+                // ReplaceStrings: the page sets some of its strings itself; fill only the ones it left empty
+                if (this._rootAttribute.Mode == LocalizeAttribute.LocalizeMode.ReplaceStrings)
+                {
+                    string current = (string) target.GetType().InvokeMember(attr.Action, BindingFlags.GetProperty, null, target, null);
+                    if (current != null && current.Length > 0)
+                    {
+                        return;
+                    }
                 }
 
                 attr.LocalizeObject(target, this._targetPage);

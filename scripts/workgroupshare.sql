@@ -1,0 +1,38 @@
+-- WorkgroupShare: the contacts database of 007 (WgsContactSource) and 009 (wgscvt).
+-- Booleans are SMALLINT holding -1/0 as the code writes them; run under sql_mode='MSSQL'.
+CREATE DATABASE IF NOT EXISTS WorkgroupShare;
+USE WorkgroupShare;
+CREATE TABLE IF NOT EXISTS Users (
+	ID INT AUTO_INCREMENT PRIMARY KEY,
+	Name VARCHAR(255), LoginName VARCHAR(255), WorkgroupShareUser SMALLINT NOT NULL DEFAULT 0,
+	KEY (LoginName));
+CREATE TABLE IF NOT EXISTS Folders (
+	ID INT AUTO_INCREMENT PRIMARY KEY,
+	Name VARCHAR(255), Owner INT NOT NULL, Parent INT NOT NULL DEFAULT 0,
+	ItemTable VARCHAR(64), SystemFolder SMALLINT NOT NULL DEFAULT 0,
+	KEY (Owner));
+CREATE TABLE IF NOT EXISTS Contacts (
+	ID INT AUTO_INCREMENT PRIMARY KEY,
+	Name VARCHAR(255), Owner INT NOT NULL, Folder INT NOT NULL,
+	Created DATETIME, Modified DATETIME, FileAs VARCHAR(255), DistList SMALLINT NOT NULL DEFAULT 0,
+	FirstName VARCHAR(255), LastName VARCHAR(255), JobTitle VARCHAR(255), Company VARCHAR(255),
+	Department VARCHAR(255), MessageClass VARCHAR(64),
+	KEY (Owner, Folder));
+CREATE TABLE IF NOT EXISTS Addresses (
+	ID INT AUTO_INCREMENT PRIMARY KEY,
+	Name VARCHAR(255), OwnerTable VARCHAR(255), OwnerID INT NOT NULL,
+	Address1 TEXT, Town VARCHAR(255), County VARCHAR(255), Country VARCHAR(255), Postcode VARCHAR(64),
+	KEY (OwnerTable, OwnerID));
+CREATE TABLE IF NOT EXISTS PhoneNumbers (
+	ID INT AUTO_INCREMENT PRIMARY KEY,
+	Name VARCHAR(255), OwnerTable VARCHAR(255), OwnerID INT NOT NULL, Number VARCHAR(255),
+	KEY (OwnerTable, OwnerID));
+CREATE TABLE IF NOT EXISTS EmailAddresses (
+	ID INT AUTO_INCREMENT PRIMARY KEY,
+	Name VARCHAR(255), OwnerTable VARCHAR(255), OwnerID INT NOT NULL, Address VARCHAR(255),
+	KEY (OwnerTable, OwnerID));
+CREATE TABLE IF NOT EXISTS Recipients (
+	ID INT AUTO_INCREMENT PRIMARY KEY,
+	Name VARCHAR(255), Created DATETIME, Modified DATETIME, Address VARCHAR(255),
+	OwnerTable VARCHAR(255), OwnerID INT NOT NULL,
+	KEY (OwnerTable, OwnerID));
