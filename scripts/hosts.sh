@@ -143,7 +143,7 @@ mariadb_start() {
 	chown mysql:mysql "$M"
 	alive "$M/mariadb.pid" || {
 		mariadbd --no-defaults --user=mysql --datadir="$M/db" --socket="$M/mariadb.sock" --pid-file="$M/mariadb.pid" \
-			--bind-address=127.0.0.1 --port=$DB_PORT --skip-name-resolve --log-error="$M/error.log" >/dev/null 2>&1 &
+			--bind-address=127.0.0.1 --port=$DB_PORT --skip-name-resolve --log-error="$M/error.log" </dev/null >/dev/null 2>&1 &
 	}
 	wait_port $DB_PORT MariaDB "$M/error.log"
 	for _ in $(seq 1 60); do [ -S "$M/mariadb.sock" ] && break; sleep 0.5; done
@@ -215,22 +215,22 @@ http {
 EOF
 	alive "$D/fastcgi.pid" || {
 		nohup fastcgi-mono-server4 /applications=/:"$ROOT/web/" /socket=tcp:127.0.0.1:$FCGI_PORT \
-			>"$D/fastcgi.log" 2>&1 &
+			</dev/null >"$D/fastcgi.log" 2>&1 &
 		echo $! > "$D/fastcgi.pid"
 	}
 	wait_port $FCGI_PORT fastcgi-mono-server4 "$D/fastcgi.log"
-	alive "$W/nginx.pid" || nginx -c "$W/nginx.conf" -e "$W/logs/error.log"
+	alive "$W/nginx.pid" || nginx -c "$W/nginx.conf" -e "$W/logs/error.log" </dev/null >>"$W/logs/error.log" 2>&1
 	wait_port $WEB_PORT nginx "$W/logs/error.log"
 }
 
 start() {
 	mkdir -p "$D"
 	dovecot_conf
-	alive "$D/dovecot/run/master.pid" || dovecot -c "$D/dovecot/dovecot.conf"
+	alive "$D/dovecot/run/master.pid" || dovecot -c "$D/dovecot/dovecot.conf" </dev/null >>"$D/dovecot/dovecot.log" 2>&1
 	wait_port $IMAP_PORT Dovecot "$D/dovecot/dovecot.log"
 	for _ in $(seq 1 60); do [ -S "$D/dovecot/run/auth-postfix" ] && break; sleep 0.5; done
 	postfix_conf
-	postfix -c "$D/postfix/etc" status >/dev/null 2>&1 || postfix -c "$D/postfix/etc" start 2>/dev/null
+	postfix -c "$D/postfix/etc" status >/dev/null 2>&1 || postfix -c "$D/postfix/etc" start </dev/null >>"$D/postfix/maillog" 2>&1
 	wait_port $SMTP_PORT Postfix "$D/postfix/maillog"
 	mariadb_start
 	registry_write

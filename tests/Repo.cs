@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Priveren.Tests
 {
 	/// <summary>Paths of the checkout and a runner for its programs.</summary>

@@ -706,7 +706,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						if ( this.CurrentPageIndex != i )
 						{
 							builder.Append("<a href=\"");
-							if(lo.ReadOnly == ActivationType.Disabled)
+							if(lo.ReadOnly == ReadOnly.LevelZero)
 							{
 								builder.Append("javascript:igtbl_pageGrid('" + lo.Name + "'," + i.ToString() + ")");
 							}

@@ -44,7 +44,7 @@ namespace Priveren.Web.Client
 			// Put user code to initialize the page here
 			if(Session.Count == 0)
 			{
-				Server.Transfer("logout.aspx");		
+				Server.Transfer("Logout.aspx");		
 			}
 		}
 
@@ -85,12 +85,12 @@ namespace Priveren.Web.Client
 				contact.CompanyName = (string) Request.Form["txtCompName"];
 				contact.setAddress("Home-",(string) Request.Form["txtHomeStreet"],(string) Request.Form["txtHomeCity"],
 					(string) Request.Form["txtHomeState"],
-					(string) Request.Form["txtHomePostalCode"],
-					(string) Request.Form["txtHomeCountry"]);
+					(string) Request.Form["txtHomeCountry"],
+					(string) Request.Form["txtHomePostalCode"]);
 				contact.setAddress("Business-",(string) Request.Form["txtBusStreet"],(string) Request.Form["txtBusCity"],
 					(string) Request.Form["txtBusState"],
-					(string) Request.Form["txtBusPostalCode"],
-					(string) Request.Form["txtBusCountry"]);
+					(string) Request.Form["txtBusCountry"],
+					(string) Request.Form["txtBusPostalCode"]);
 				contact.setPhoneNumber("Home-Phone",(string) Request.Form["txtHomePhone"]);
 				contact.setPhoneNumber("Business-Phone",(string) Request.Form["txtBusPhone"]);
 				contact.setPhoneNumber("Business-Fax",(string) Request.Form["txtBusFax"]);

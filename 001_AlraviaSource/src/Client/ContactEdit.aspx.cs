@@ -47,7 +47,7 @@ namespace Priveren.Web.Client
 			// Put user code to initialize the page here
 			if(Session.Count == 0)
 			{
-				Server.Transfer("logout.aspx");		
+				Server.Transfer("Logout.aspx");		
 			}
 
 			IContactSource contacts = (IContactSource)Session["contactSource"];

@@ -29,7 +29,7 @@ namespace Priveren.Web.Client
 		{
 			if(Session.Count == 0)
 			{
-				Server.Transfer("logout.aspx");		
+				Server.Transfer("Logout.aspx");		
 			}
 			lnkNew.Text = ResourceText.GetString("lnkNew");
 			lnkNew.ToolTip = ResourceText.GetString("lnkNew");
@@ -45,7 +45,7 @@ namespace Priveren.Web.Client
 			
 			if(contacts == null)
 			{
-				Server.Transfer("logout.aspx");		
+				Server.Transfer("Logout.aspx");		
 			}
 
 			string folderId = Request["cf"];
@@ -53,7 +53,7 @@ namespace Priveren.Web.Client
 			
 			if(folderId ==null)
 			{
-				Server.Transfer("logout.aspx");		
+				Server.Transfer("Logout.aspx");		
 			}
 			
       ArrayList cont = contacts.getContacts(int.Parse(folderId));

@@ -30,7 +30,7 @@ namespace Priveren.Web.Client
 		protected System.Web.UI.WebControls.Label lblHeader;
 		protected System.Web.UI.WebControls.TextBox txtSearchKey;
         protected System.Web.UI.WebControls.Literal litRefresh;
-		protected Pager PagerGrid;
+		protected Controls.Pager PagerGrid;
 		protected System.Web.UI.WebControls.DropDownList drpMoveToFolder;
 		[Localize]
 		protected System.Web.UI.WebControls.Button btnMoveMsgMove,btnMoveMsgCopy, btnMoveMsgCancel;
@@ -55,7 +55,7 @@ namespace Priveren.Web.Client
 			// the page after logging out and closing their browser window. Send to Logout page.
 			if (Session.Count == 0)
 			{
-				Server.Transfer("logout.aspx");
+				Server.Transfer("Logout.aspx");
 			}
 
 			// Update the number of messages per page from the user preference
@@ -155,7 +155,7 @@ namespace Priveren.Web.Client
 
 
 			// Pager event handler
-			this.PagerGrid.PageChanged += new Priveren.Web.Client.PageDelegate(this.PagerGrid_PageChanged);
+			this.PagerGrid.PageChanged += new Priveren.Web.Controls.PageDelegate(this.PagerGrid_PageChanged);
 
 			// Grid event handlers
 
@@ -310,9 +310,9 @@ namespace Priveren.Web.Client
 
 			// If the user is returning from the preview message where a folder was deleted, show the item that was 
 			// orginally displayed in the preview pane.
-			if(Session["SeqNum"] != null)
+			if(Session["SequenceNumber"] != null)
 			{
-				selectedRowIndex = Session["SeqNum"].ToString();
+				selectedRowIndex = Session["SequenceNumber"].ToString();
 			}
 			else if (uwgMsgList.DisplayLayout.Rows.Count > 0)
 			{
@@ -2138,7 +2138,7 @@ namespace Priveren.Web.Client
 		}
 
 
-		private void PagerGrid_PageChanged(object sender, PageChangedEventArgs e)
+		private void PagerGrid_PageChanged(object sender, Controls.PageChangedEventArgs e)
 		{
 			// The DataSource for the DataGrid will always be the session var, just with a new
 			// page of records.

@@ -77,6 +77,7 @@ namespace Priveren.Web.Client
 		private void InitializeComponent()
 		{    
 			this.lnkSave.Click += new System.EventHandler(this.lnkSave_Click);
+			this.lnkCancel.Click += new System.EventHandler(this.lnkCancel_Click);
 
 		    this.Load += new System.EventHandler(this.Page_Load);
 		}

@@ -8,6 +8,7 @@ using System.Security.Permissions;
 
 using Infragistics.WebUI.Design;
 using Infragistics.WebUI.Shared.Util;
+using Style = Infragistics.WebUI.Shared.Style;
 
 namespace Infragistics.WebUI.UltraWebToolbar
 

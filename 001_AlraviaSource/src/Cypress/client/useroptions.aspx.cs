@@ -465,7 +465,7 @@ namespace Priveren.Web.Client
 			}
 			else
 			{
-				Server.Transfer("logout.aspx");
+				Server.Transfer("Logout.aspx");
 			}
 		}
 		

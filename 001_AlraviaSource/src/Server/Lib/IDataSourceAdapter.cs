@@ -2,7 +2,7 @@ using System.Web;
 using Infragistics.WebUI.UltraWebGrid;
 using Priveren.Web.Client;
 
-namespace Priveren.Web.Client
+namespace Priveren.Web.Controls
 {
 	// ====================================================================================
 	/// <summary>

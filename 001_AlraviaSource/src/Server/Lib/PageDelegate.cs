@@ -1,4 +1,5 @@
 using System;
+using Priveren.Web.Controls;
 
 namespace Priveren.Web.Client
 {

@@ -1,4 +1,4 @@
-namespace Priveren.Web.Client
+namespace Priveren.Web.Controls
 {
 	// ====================================================================================
 	/// <summary>

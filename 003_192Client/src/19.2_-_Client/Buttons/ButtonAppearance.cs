@@ -12,6 +12,8 @@ using System.Windows.Forms.Design;
 using Anthem = Infragistics.WebUI.Shared;
 using Infragistics.WebUI.Shared;
 using Infragistics.WebUI.Design;
+using Style = Infragistics.WebUI.Shared.Style;
+using Image = Infragistics.WebUI.Shared.Image;
 #endregion
 
 namespace Infragistics.WebUI.WebControls.Buttons

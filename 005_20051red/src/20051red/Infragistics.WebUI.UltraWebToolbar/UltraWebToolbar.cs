@@ -15,6 +15,7 @@ using Infragistics.WebUI.Shared.Util;
 using Infragistics.WebUI.Util;
 using Infragistics.WebUI.Util.Serialization;
 using Infragistics.WebUI.Design;
+using Style = Infragistics.WebUI.Shared.Style;
 using System.Web.UI.Design;
 using System.Runtime.CompilerServices;
 
@@ -29,7 +30,7 @@ namespace Infragistics.WebUI.UltraWebToolbar
 	[LicenseProvider(typeof(Infragistics.WebUI.Shared.UltraLicenseProvider))]
 	[DefaultProperty("Items"), DefaultEvent("ButtonClicked"),ToolboxData("<{0}:UltraWebToolbar runat='server'></{0}:UltraWebToolbar>"), Designer("Infragistics.WebUI.UltraWebToolbar.Design.UltraToolbarDesigner, Infragistics.WebUI.UltraWebToolbar.v5.2.Design, Version=5.2.20052.1028, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb")]
 	[IntellisenseTargetNamespace("http://schemas.infragistics.com/ASPNET/WebControls/UltraWebToolbar")]
-	public class UltraWebToolbar : WebControl, IPostBackEventHandler, IPostBackDataHandler, IUltraLicensedComponent,
+	public partial class UltraWebToolbar : WebControl, IPostBackEventHandler, IPostBackDataHandler, IUltraLicensedComponent,
 		IProvideDesignTimeHtml, ISupportPresetSerialization, IGetClientSideEvents, IButtonFactory
 	{
 		/// <summary>
@@ -984,8 +985,8 @@ namespace Infragistics.WebUI.UltraWebToolbar
 			string browserName = this.Page.Request.Browser.Browser;
 			string browserVer = this.Page.Request.Browser.Version;
 			string browserPlatform = this.Page.Request.Browser.Platform;
-			int browserVerMajor = Convert.ToInt32(browserVer.Substring(0, 1));
-			int browserVerMinor = Convert.ToInt32(browserVer.Substring(2, 1));
+			int browserVerMajor = this.Page.Request.Browser.MajorVersion;
+			int browserVerMinor = (int)(this.Page.Request.Browser.MinorVersion * 10);
 
 			rp.IsIE = (browserName.IndexOf("IE") >= 0);
 			if ("IE" == browserName)

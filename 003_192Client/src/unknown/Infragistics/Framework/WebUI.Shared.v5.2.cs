@@ -61,16 +61,16 @@ namespace Infragistics.WebUI.Shared
 		public string inchar	= "\t";
 		
 		public string newLine	= "\r\n";
-		protected virtual void iw(string t)
+		protected internal virtual void iw(string t)
 		{
 			wi();
 			o.Write(t);
 		}
-		protected virtual void w(string t)
+		protected internal virtual void w(string t)
 		{
 			o.Write(t);
 		}
-		protected virtual void wl(string t)
+		protected internal virtual void wl(string t)
 		{
 			o.Write(t);
 			o.Write(o.NewLine);
@@ -254,13 +254,13 @@ namespace Infragistics.WebUI.Shared
 			
 			return str.ToString();
 		}	
-		protected virtual string writeStyles(Style style, string newLine)
+		protected internal virtual string writeStyles(Style style, string newLine)
 		{
 			return writeStyles(style, newLine, null);
 		}
 
         #region WriteFont
-		protected virtual string WriteFont( FontInfo font, string newLine ) 
+		protected internal virtual string WriteFont( FontInfo font, string newLine ) 
 		{
             StringBuilder str = new StringBuilder();
 			WriteFont( str, font );
@@ -609,7 +609,7 @@ namespace Infragistics.WebUI.Shared
 		/// </summary>
 		/// <param name="color"></param>
 		/// <returns></returns>
-		string writeColor( Color color )
+		internal string writeColor( Color color )
 		{
 			return ColorTranslator.ToHtml( color );
 		}

@@ -84,7 +84,7 @@ namespace Priveren.Web.Client {
 			{
 				// set the default bottom values 
 				strBottomName = "previewpane";
-				strBottomPage = "previewmsg.aspx";
+				strBottomPage = "PreviewMsg.aspx";
 			}
 
 			// replace the layout tag with the actual values

@@ -1,5 +1,6 @@
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using Priveren.Web.Client;
 
 namespace Priveren.Web.Controls
 {

@@ -4,6 +4,7 @@ using System.Data;
 using System.Reflection;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using Priveren.Web.Client;
 
 namespace Priveren.Web.Controls
 {

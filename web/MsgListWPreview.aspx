@@ -1,0 +1,1 @@
+<%@ Page language="c#" Inherits="Priveren.Web.Client.MsgListWPreview" AutoEventWireup="false" %>
