@@ -12,6 +12,13 @@ D="$ROOT/data"
 IMAP_PORT=1143 SMTP_PORT=2525 DB_PORT=3306 WEB_PORT=8080 FCGI_PORT=9000
 DOMAIN="$(awk '!/^#/ && NF { split($1, a, "@"); print a[2]; exit }' "$ROOT/scripts/users.txt")"
 export ODBCINI="$D/odbc.ini" MONO_REGISTRY_PATH="$D/registry"
+if ! runuser -u mail -- test -x "$ROOT"; then
+	# The daemons' users can't reach the checkout (a clone under /root, say): keep the data where they can.
+	OUT="/var/tmp/priveren-$(echo "$ROOT" | md5sum | cut -c1-8)"
+	mkdir -p "$OUT"; chmod 755 "$OUT"
+	[ -L "$D" ] || { rm -rf "$D"; ln -s "$OUT" "$D"; }
+	D="$OUT"
+fi
 
 alive() { [ -f "$1" ] && kill -0 "$(cat "$1" 2>/dev/null)" 2>/dev/null; }
 answers() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; }
@@ -24,8 +31,8 @@ wait_port() {
 dovecot_conf() {
 	mkdir -p "$D/dovecot/run" "$D/dovecot/state" "$D/mail"
 	chown mail:mail "$D/mail"
-	: > "$D/dovecot/passwd"
-	awk '!/^#/ && NF { split($1, a, "@"); print a[1] ":{PLAIN}" $2 }' "$ROOT/scripts/users.txt" > "$D/dovecot/passwd"
+	# Made once: a password changed on the options page stays in force.
+	[ -s "$D/dovecot/passwd" ] || awk '!/^#/ && NF { split($1, a, "@"); print a[1] ":{PLAIN}" $2 }' "$ROOT/scripts/users.txt" > "$D/dovecot/passwd"
 	chmod 640 "$D/dovecot/passwd"; chown root:dovecot "$D/dovecot/passwd"
 	cat > "$D/dovecot/dovecot.conf" <<EOF
 protocols = imap lmtp
@@ -180,6 +187,8 @@ registry_write() {
 type="int">0</value>
 <value name="TopDir"
 type="string">$top</value>
+<value name="PasswdFile"
+type="string">$D/dovecot/passwd</value>
 </values>
 EOF
 }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Xunit;
 
@@ -7,6 +8,57 @@ namespace Priveren.Tests
 	public class WgscvtTests
 	{
 		private static readonly string Exe = Path.Combine(Repo.Root, "009_wgscvt", "bin", "Debug", "net48", "wgscvt.exe");
+
+		/// <summary>Writes an aliases.txt of two contacts and a list, unique to this run, in a test user's folder
+		/// (TopDir/users/wgstest, TopDir as the hosts' registry gives it); returns the folder and the suffix.</summary>
+		private static string WriteAliases(out string id)
+		{
+			id = DateTime.Now.Ticks.ToString();
+			string dir = Path.Combine(Repo.Root, "data", "imail", "users", "wgstest");
+			Directory.CreateDirectory(dir);
+			File.WriteAllText(Path.Combine(dir, "aliases.txt"), "\"Carol Smith\" carol" + id + "@example.org\n"
+				+ "\"Doe, John\" john" + id + "@example.org\n[List" + id + "] carol" + id + "@example.org,john" + id + "@example.org\n");
+			return dir;
+		}
+
+		[Fact]
+		public void ImportAddsContactsAndListOnceOnly()
+		{
+			string id, output;
+			string dir = WriteAliases(out id);
+			try
+			{
+				Assert.Equal(0, Repo.Run(Exe, "", out output));
+				Assert.Contains("Adding email address Doe, John - john" + id + "@example.org", output);
+				Assert.Equal(0, Repo.Run(Exe, "", out output));
+				Assert.Contains("Email address carol" + id + "@example.org already exists", output);
+				Assert.Contains("Email address john" + id + "@example.org already exists", output);
+				Assert.Contains("Distribution list List" + id + " already exists", output);
+			}
+			finally
+			{
+				Directory.Delete(dir, true);
+			}
+		}
+
+		[Fact]
+		public void TestOptionWritesNothing()
+		{
+			string id, output;
+			string dir = WriteAliases(out id);
+			try
+			{
+				Assert.Equal(0, Repo.Run(Exe, "/test", out output));
+				Assert.Contains("Distribution list List" + id + " - carol" + id, output);
+				Assert.Equal(0, Repo.Run(Exe, "", out output));
+				Assert.DoesNotContain("carol" + id + "@example.org already exists", output);
+				Assert.DoesNotContain("List" + id + " already exists", output);
+			}
+			finally
+			{
+				Directory.Delete(dir, true);
+			}
+		}
 
 		[Fact]
 		public void UnknownOptionExitsMinusOne()

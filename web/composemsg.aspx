@@ -1,4 +1,4 @@
-<%@ Page language="c#" Inherits="Priveren.Web.Client.ComposeMessage" AutoEventWireup="false" ValidateRequest="false" %>
+<%@ Page language="c#" Inherits="Priveren.Web.Client.ComposeMessage" AutoEventWireup="false" ValidateRequest="false" EnableEventValidation="false" %>
 <%@ Register TagPrefix="pw" Namespace="Priveren.Web.Client" Assembly="Priveren.Web.Client" %>
 <%@ Register TagPrefix="igmisc" Namespace="Infragistics.WebUI.Misc" Assembly="Infragistics.Stubs" %>
 <%@ Register TagPrefix="FTB" Namespace="FreeTextBoxControls" Assembly="FreeTextBox" %>

@@ -83,6 +83,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			UltraWebGrid grid = this.lo.Grid;
 			this.RenderBeforeTable();
+			if (!grid.Height.IsEmpty)
+				this.iwl("<div id=" + QUOTE + this.lo.Name + "_div" + QUOTE + " style=" + QUOTE + "overflow:auto;height:" + grid.Height.ToString(CultureInfo.InvariantCulture)
+					+ (grid.Width.IsEmpty ? "" : ";width:" + grid.Width.ToString(CultureInfo.InvariantCulture)) + QUOTE + ">");
 			this.iw("<table id=" + QUOTE + this.lo.Name + "_main" + QUOTE + " cellspacing=" + QUOTE + this.lo.CellSpacingDefault + QUOTE + " cellpadding=" + QUOTE + this.lo.CellPaddingDefault + QUOTE);
 			if (grid.CssClass.Length > 0 || this.lo.FrameStyle.CssClass.Length > 0)
 				this.w(" class=" + QUOTE + (grid.CssClass + " " + this.lo.FrameStyle.CssClass).Trim() + QUOTE);
@@ -108,6 +111,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 				this.RenderFooters(band);
 			this.outdent();
 			this.iwl("</table>");
+			if (!grid.Height.IsEmpty)
+				this.iwl("</div>");
 		}
 
 		/// <summary>Writes the header row of the band's visible columns.</summary>
@@ -195,7 +200,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					this.w(" title=" + QUOTE + HttpUtility.HtmlAttributeEncode(cell.Title) + QUOTE);
 				object value = cell.Value;
 				this.w(" iv=" + QUOTE + (value == null || value is DBNull ? string.Empty : HttpUtility.HtmlAttributeEncode(Convert.ToString(value, CultureInfo.InvariantCulture))) + QUOTE + ">");
-				string text = cell.Text;
+				string text = column.ConvertToBrowserFriendly(cell.Text);
 				this.w(text == null || text.Length == 0 ? "&nbsp;" : text);
 				this.w("</td>");
 			}

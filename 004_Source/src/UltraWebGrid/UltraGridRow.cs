@@ -553,6 +553,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 			return this.list.IndexOf(row);
 		}
 
+		/// <summary>Puts the collection's rows in the given order (a sort), keeping their state.</summary>
+		internal void Reorder(UltraGridRow[] rows)
+		{
+			this.list.Clear();
+			this.list.AddRange(rows);
+		}
+
 		internal void InternalInsert(int index, UltraGridRow row)
 		{
 			row.setParentCollection(this);

@@ -258,6 +258,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			this.lo.SelectedRows.Clear();
 			this.lo.SelectedCells.Clear();
 			this.lo.ActiveRow = null;
+			this.lo.ActiveCell = null;
 			if (view == null)
 				return;
 			if (band.Key == null || band.Key.Length == 0)
@@ -359,18 +360,19 @@ namespace Infragistics.WebUI.UltraWebGrid
 			return key;
 		}
 
-		/// <summary>Sorts the top-level rows by the first band's sorted columns.</summary>
+		/// <summary>
+		/// Sorts the top-level rows by the first band's sorted columns, unless the page handles
+		/// SortColumn (then it sorts its data itself).
+		/// </summary>
 		internal void PerformGroupRows()
 		{
 			this.needPerformGroupRows = false;
-			if (this.lo.Bands.Count == 0 || this.lo.Bands[0].SortedColumns.Count == 0 || this.lo.Rows.Count < 2)
+			if (this.Events[EventSortColumn] != null || this.lo.Bands.Count == 0 || this.lo.Bands[0].SortedColumns.Count == 0 || this.lo.Rows.Count < 2)
 				return;
 			UltraGridRow[] rows = new UltraGridRow[this.lo.Rows.Count];
 			this.lo.Rows.CopyTo(rows, 0);
 			Array.Sort(rows, new RowComparer(this.lo.Bands[0].SortedColumns));
-			this.lo.Rows.Clear();
-			foreach (UltraGridRow row in rows)
-				this.lo.Rows.Add(row);
+			this.lo.Rows.Reorder(rows);
 		}
 
 		/// <summary>The rows are not paged by the grid: nothing to reset.</summary>

@@ -92,7 +92,7 @@ namespace Priveren.Web.Utility
 
       private static string getAliasesPath(string directory, string user)
       {
-         return string.Format(@"{0}\{1}\{2}\{3}", directory, ConvertAliases.UsersFolder, user, ConvertAliases.AliasesFileName);
+         return Path.Combine(directory, ConvertAliases.UsersFolder, user, ConvertAliases.AliasesFileName);
       }
 
       private static void setUserInformation(string domain, string user)
@@ -126,9 +126,9 @@ namespace Priveren.Web.Utility
             ConvertAliases._sql(command.CommandText);
             command.Parameters.Clear();
             command.Parameters.Add("Owner", ConvertAliases.userId);
-            if ((int) command.ExecuteScalar() > 0)
+            if (Convert.ToInt32(command.ExecuteScalar()) > 0)
             {
-               command.CommandText = "select top 1 [ID] from Folders where Owner = ? and ItemTable = 'Contacts' and SystemFolder = -1 and Parent = 0 order by [Name]";
+               command.CommandText = "select [ID] from Folders where Owner = ? and ItemTable = 'Contacts' and SystemFolder = -1 and Parent = 0 order by [Name]";
                ConvertAliases._sql(command.CommandText);
                ConvertAliases.folderId = (int) command.ExecuteScalar();
             }
@@ -394,11 +394,11 @@ namespace Priveren.Web.Utility
                               {
                                  ConvertAliases.message("Processing domain {0}...", domain);
                                  ConvertAliases.message("Retrieving domain users...");
-                                 string[] userDirectories = Directory.GetDirectories(string.Format(@"{0}\users", directory));
+                                 string[] userDirectories = Directory.GetDirectories(Path.Combine(directory, ConvertAliases.UsersFolder));
                                  ConvertAliases.message("Verifying users...");
                                  foreach (string userDirectory in userDirectories)
                                  {
-                                    string user = userDirectory.Substring(userDirectory.LastIndexOf(@"\") + 1);
+                                    string user = Path.GetFileName(userDirectory);
                                     ConvertAliases.message("Processing user {0}...", user);
                                     ConvertAliases.userId = 0;
                                     ConvertAliases.processAliases(domain, directory, user);

@@ -524,7 +524,7 @@ namespace Priveren.Web.Client
 			{
 				XmlDocument myXmlSource = new XmlDocument();
 				myXmlSource.XmlResolver = null;
-				myXmlSource.Load(strFilePath);
+				myXmlSource.LoadXml(File.ReadAllText(strFilePath));
 
 				XmlNodeList  userOptionsNodeList = null;
 
@@ -554,7 +554,7 @@ namespace Priveren.Web.Client
 			{
 				XmlDocument myXmlSource = new XmlDocument();
 				myXmlSource.XmlResolver = null;
-				myXmlSource.Load(strFilePath);
+				myXmlSource.LoadXml(File.ReadAllText(strFilePath));
 
 				XmlNodeList  userOptionsNodeList = null;
 

@@ -122,9 +122,12 @@ namespace Infragistics.WebUI.WebControls.Buttons
 			Infragistics.WebUI.Shared.Style.UpdateDesigner(this, propertyName);
 		}
 
-		/// <summary>Draws the button down-level.</summary>
+		/// <summary>Draws the button down-level; a horizontal alignment other than the centre goes into its css.</summary>
 		protected override void Render(HtmlTextWriter output)
 		{
+			HorizontalAlign align = this.Alignments.HorizontalAll;
+			if (align != HorizontalAlign.Center && align != HorizontalAlign.NotSet)
+				this.Attributes.CssStyle["text-align"] = align.ToString().ToLower();
 			new ButtonRenderDown(this).Render(output);
 		}
 

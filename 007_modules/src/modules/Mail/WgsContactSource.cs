@@ -52,7 +52,7 @@ namespace Priveren.Web.Mail {
 				command.CommandText = "select count(*) from Folders where Owner = ? and ItemTable = 'Contacts'";
 				command.Parameters.Clear();
 				command.Parameters.Add("Owner", userId);
-				if ((int) command.ExecuteScalar() == 0) {
+				if (Convert.ToInt32(command.ExecuteScalar()) == 0) {
 					command.CommandText = "insert into Folders ([Name], Owner, ItemTable, SystemFolder) values ('Contacts', ?, 'Contacts', -1)";
 					command.ExecuteNonQuery();
 				}
@@ -78,7 +78,7 @@ namespace Priveren.Web.Mail {
 				command = new OdbcCommand("select count(*) from Folders where Owner = ? and ItemTable = 'Contacts'", connection);
 				command.Parameters.Add("Owner", userId);
 				
-				return (int) command.ExecuteScalar();
+				return Convert.ToInt32(command.ExecuteScalar());
 			} finally {
 				if (command != null)
 					command.Dispose();

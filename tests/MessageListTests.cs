@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Mail;
+using System.Reflection;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using Xunit;
+
+namespace Priveren.Tests
+{
+	/// <summary>Jobs 4 to 8: message list, search, delete/move/copy, read, download, over HTTP as a browser does.</summary>
+	public class MessageListTests
+	{
+		/// <summary>Mails from bob to alice through the SMTP server, one per subject; the last one with a file when given.</summary>
+		internal static void Mail(string to, string file, byte[] data, params string[] subjects)
+		{
+			SmtpClient smtp = new SmtpClient("127.0.0.1", 2525);
+			smtp.Credentials = new NetworkCredential("bob", "bob-pw");
+			for (int i = 0; i < subjects.Length; i++)
+			{
+				MailMessage m = new MailMessage("bob@example.test", to, subjects[i], "body of " + subjects[i]);
+				if (file != null && i == subjects.Length - 1)
+					m.Attachments.Add(new Attachment(new System.IO.MemoryStream(data), file));
+				smtp.Send(m);
+			}
+			System.Threading.Thread.Sleep(1500);
+		}
+
+		/// <summary>Logs in and opens the folder list and a message list, as the main window does.</summary>
+		internal static Browser Open(string user, string folder)
+		{
+			Browser b = new Browser();
+			b.Get("Login.aspx");
+			b.Post("Login.aspx", "txtUsername", user, "txtPassword", user + "-pw", "ddlLanguage", "en-US", "btnLogin", "Log In");
+			b.Get("FolderList.aspx");
+			b.Get("MsgList.aspx?folder=" + folder);
+			return b;
+		}
+
+		/// <summary>The grid's rows on the page: [row attributes, sequence number, subject].</summary>
+		internal static List<string[]> Rows(Browser b)
+		{
+			List<string[]> rows = new List<string[]>();
+			foreach (Match m in Regex.Matches(b.Html, "<tr id=\"uwgMsgListr_\\d+\"([^>]*)>.*?_0\"[^>]*>(\\d+)</td>.*?_4\"[^>]*>(.*?)</td>", RegexOptions.Singleline))
+				rows.Add(new string[] { m.Groups[1].Value, m.Groups[2].Value, HttpUtility.HtmlDecode(m.Groups[3].Value) });
+			return rows;
+		}
+
+		private static List<string> Subjects(Browser b)
+		{
+			return Rows(b).ConvertAll(r => r[2]);
+		}
+
+		/// <summary>The grid's posted state selecting the rows whose subjects are given.</summary>
+		private static string Select(Browser b, params string[] subjects)
+		{
+			StringBuilder s = new StringBuilder("<DisplayLayout><StateChanges>");
+			foreach (string subject in subjects)
+				s.Append("<StateChange Type=\"SelectedRows\" Level=\"" + Subjects(b).IndexOf(subject) + "\" Value=\"true\"></StateChange>");
+			return Uri.EscapeDataString(s.Append("</StateChanges></DisplayLayout>").ToString());
+		}
+
+		/// <summary>A request in b's session (its cookies); POSTs body when given.</summary>
+		internal static HttpWebResponse Request(Browser b, string path, string contentType, byte[] body)
+		{
+			HttpWebRequest request = WebRequest.CreateHttp(new Uri(b.Url, path));
+			request.CookieContainer = (CookieContainer)typeof(Browser).GetField("cookies", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(b);
+			if (body != null)
+			{
+				request.Method = "POST";
+				request.ContentType = contentType;
+				using (System.IO.Stream s = request.GetRequestStream())
+					s.Write(body, 0, body.Length);
+			}
+			return (HttpWebResponse)request.GetResponse();
+		}
+
+		internal static string Tag()
+		{
+			return Guid.NewGuid().ToString("N").Substring(0, 10);
+		}
+
+		[Fact]
+		public void ListShowsUnreadBoldPagesAndSorts()
+		{
+			string tag = Tag();
+			string[] subjects = new string[11];
+			for (int i = 0; i < subjects.Length; i++)
+				subjects[i] = tag + " " + (char)('a' + i);
+			Mail("alice@example.test", null, null, subjects);
+			Browser b = Open("alice", "INBOX");
+			string[] row = Rows(b).Find(r => r[2] == subjects[10]);
+			Assert.Contains("NewMessageRow", row[0]);
+			Assert.Contains("bob@example.test", b.Html);
+
+			List<string> page1 = Subjects(b);
+			b.Post("MsgList.aspx", "__EVENTTARGET", "PagerGrid$Page$Next");
+			Assert.NotEmpty(Subjects(b));
+			Assert.DoesNotContain(Subjects(b)[0], page1);
+
+			b.Post("MsgList.aspx", "__EVENTTARGET", "uwgMsgList", "__EVENTARGUMENT", "Sort:0_4");
+			List<string> sorted = Subjects(b);
+			int order = string.Compare(sorted[0], sorted[sorted.Count - 1], StringComparison.CurrentCultureIgnoreCase);
+			for (int i = 1; i < sorted.Count; i++)
+				Assert.True(string.Compare(sorted[i - 1], sorted[i], StringComparison.CurrentCultureIgnoreCase) * order >= 0, string.Join(" | ", sorted));
+		}
+
+		[Fact]
+		public void SearchesFindOnlyMatches()
+		{
+			string tag = Tag();
+			Mail("alice@example.test", null, null, tag + " one", tag + " two", "other " + Tag());
+			Browser b = Open("alice", "INBOX");
+			b.Post("MsgList.aspx", "__EVENTTARGET", "lnkGo", "txtSearchKey", tag);
+			Assert.Equal(new[] { tag + " one", tag + " two" }, Subjects(b).ToArray());
+
+			b.Post("MsgList.aspx", "ucSearch$btnSearch", "Search", "ucSearch$txtSubject", tag + " two");
+			Assert.Equal(new[] { tag + " two" }, Subjects(b).ToArray());
+			Assert.Equal("Total Results Found: 1", b.Text("ucSearch_lblResults"));
+
+			b.Post("MsgList.aspx", "ucSearch$btnSearch", "Search", "ucSearch$txtSubject", "none " + tag);
+			Assert.Empty(Subjects(b));
+			Assert.Contains("alert(\"No messages found.\")", b.Html);
+		}
+
+		[Fact]
+		public void DeleteMoveAndCopyPutTheRowsInTheirFolders()
+		{
+			string tag = Tag();
+			Mail("alice@example.test", null, null, "del " + tag, "mv " + tag, "cp " + tag);
+			Browser b = Open("alice", "INBOX");
+			b.Post("MsgList.aspx", "__EVENTTARGET", "lnkDelete", "hdnDelete", "yes", "uwgMsgList", Select(b, "del " + tag));
+			b.Get("MsgList.aspx");
+			b.Post("MsgList.aspx", "btnMoveMsgMove", "Move", "drpMoveToFolder", "Drafts", "uwgMsgList", Select(b, "mv " + tag));
+			b.Get("MsgList.aspx");
+			b.Post("MsgList.aspx", "btnMoveMsgCopy", "Copy", "drpMoveToFolder", "Sent", "uwgMsgList", Select(b, "cp " + tag));
+
+			foreach (string[] expect in new[] { new[] { "INBOX", "cp " }, new[] { "Deleted", "del " }, new[] { "Drafts", "mv " }, new[] { "Sent", "cp " } })
+			{
+				b.Get("MsgList.aspx?folder=" + expect[0]);
+				b.Post("MsgList.aspx", "__EVENTTARGET", "lnkGo", "txtSearchKey", tag);
+				Assert.Equal(new[] { expect[1] + tag }, Subjects(b).ToArray());
+			}
+		}
+
+		[Fact]
+		public void PreviewShowsTheMessageMarksItReadAndItsFileDownloads()
+		{
+			string tag = Tag();
+			byte[] data = new byte[] { 0, 1, 2, 200, 255, 10, 13 };
+			Mail("alice@example.test", "data.bin", data, "read " + tag);
+			Browser b = Open("alice", "INBOX");
+			string seq = Rows(b).Find(r => r[2] == "read " + tag)[1];
+
+			b.Get("PreviewMsg.aspx?Folder=INBOX&SeqNum=" + seq);
+			Assert.Equal("bob@example.test", b.Text("ucPreviewMsg_lblFrom"));
+			Assert.Equal("read " + tag, b.Text("ucPreviewMsg_lblSubject"));
+			Assert.StartsWith("body of read " + tag, b.Text("ucPreviewMsg_lblMessage"));
+			string link = HttpUtility.HtmlDecode(Regex.Match(b.Html, "href='(DownLoad.aspx[^']*)'").Groups[1].Value);
+
+			b.Get("MsgList.aspx");
+			Assert.DoesNotContain("NewMessageRow", Rows(b).Find(r => r[2] == "read " + tag)[0]);
+
+			using (HttpWebResponse response = Request(b, link, null, null))
+			using (System.IO.MemoryStream body = new System.IO.MemoryStream())
+			{
+				response.GetResponseStream().CopyTo(body);
+				Assert.Equal("attachment; filename=data.bin", response.Headers["Content-disposition"]);
+				Assert.Equal(data, body.ToArray());
+			}
+		}
+	}
+}
