@@ -1,3 +1,5 @@
+using System.IO;
+using System.Xml;
 using Xunit;
 
 namespace Priveren.Tests
@@ -23,6 +25,19 @@ namespace Priveren.Tests
 			Browser b = Forms.LogIn("alice", "wrong");
 			Assert.EndsWith("/Login.aspx", b.Url.AbsolutePath);
 			Assert.Equal("Invalid Username/Password.", b.Text("lblStatus"));
+		}
+
+		[Fact]
+		public void LabelsAndLanguagesComeFromTheResource()
+		{
+			XmlDocument strings = new XmlDocument();
+			strings.Load(Path.Combine(Repo.Root, "008_ImailWebResources/src/Priveren/Imail.Web.Resources/Strings.resx"));
+			Browser b = new Browser();
+			b.Get("Login.aspx");
+			foreach (string key in new string[] { "lblUsername", "lblPassword", "lblLanguage" })
+				Assert.Equal(strings.SelectSingleNode("/root/data[@name='" + key + "']/value").InnerText, b.Text(key));
+			Assert.Contains("value=\"" + strings.SelectSingleNode("/root/data[@name='btnLogin']/value").InnerText + "\"", b.Html);
+			Assert.Contains(">" + strings.SelectSingleNode("/root/data[@name='en-US']/value").InnerText + "</option>", b.Html);
 		}
 
 		[Fact]
