@@ -59,6 +59,12 @@ namespace Priveren.Tests
 			return b.Post(url, fields.ToArray());
 		}
 
+		/// <summary>A grid's posted state selecting its row n (as the grid's client script posts it).</summary>
+		public static string SelectRow(int n)
+		{
+			return System.Uri.EscapeDataString("<DisplayLayout><StateChanges><StateChange Type=\"SelectedRows\" Level=\"" + n + "\" Value=\"true\"></StateChange></StateChanges></DisplayLayout>");
+		}
+
 		/// <summary>The value of the input field called name in the last page.</summary>
 		public static string Value(Browser b, string name)
 		{

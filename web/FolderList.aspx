@@ -48,7 +48,7 @@
 	</div>
 	<hr>
 	<div><asp:HyperLink id="lnkCompose" runat="server" Target="rightframe">Compose</asp:HyperLink></div>
-	<div><asp:HyperLink id="lnkContacts" runat="server" Target="rightframe">Contacts</asp:HyperLink>
+	<div><asp:Label id="lblContacts" runat="server" />
 		<uc:ContactTree id="ucContactTree" runat="server" /></div>
 	<div><asp:HyperLink id="lnkRules" runat="server" Target="rightframe">Rules</asp:HyperLink></div>
 	<div><asp:HyperLink id="lnkOptions" runat="server" Target="rightframe">Options</asp:HyperLink></div>

@@ -33,20 +33,20 @@
 		<asp:TextBox id="txtEmailAddr" runat="server" Columns="40" />
 		<asp:RegularExpressionValidator id="revEmailAddress" runat="server" ControlToValidate="txtEmailAddr" Display="Dynamic" ForeColor="Red"
 			ValidationExpression="\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*" ErrorMessage="Invalid e-mail address." /><br>
-		<asp:CheckBox id="ckShowMessagePreview" runat="server" Text="Show the preview pane" /><br>
+		<asp:CheckBox id="ckShowMessagePreview" runat="server" Checked="True" Text="Show the preview pane" /><br>
 		<asp:Label id="lblMessagesPerPage" runat="server">Messages per page:</asp:Label>
 		<asp:DropDownList id="drpMessagesPerPage" runat="server">
 			<asp:ListItem Value="10">10</asp:ListItem>
 			<asp:ListItem Value="15">15</asp:ListItem>
-			<asp:ListItem Value="20" Selected="True">20</asp:ListItem>
+			<asp:ListItem Value="20">20</asp:ListItem>
 			<asp:ListItem Value="25">25</asp:ListItem>
 			<asp:ListItem Value="50">50</asp:ListItem>
 			<asp:ListItem Value="100">100</asp:ListItem>
 		</asp:DropDownList><br>
 		<asp:Label id="lblUserOptsOpenComposeIn" runat="server">Open compose in:</asp:Label>
 		<asp:DropDownList id="drpComposeIn" runat="server">
+			<asp:ListItem Value="1">The main window</asp:ListItem>
 			<asp:ListItem Value="0">A new window</asp:ListItem>
-			<asp:ListItem Value="1" Selected="True">The main window</asp:ListItem>
 		</asp:DropDownList>
 
 		<h4><asp:Label id="lblUserOptsForwardingText" runat="server">Forwarding</asp:Label></h4>

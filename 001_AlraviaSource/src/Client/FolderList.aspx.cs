@@ -20,8 +20,8 @@ namespace Priveren.Web.Client
 	{
 		[Localize]
 		protected System.Web.UI.WebControls.HyperLink lnkCompose;
-		[Localize(ResourceName="lblContacts")]
-		protected System.Web.UI.WebControls.HyperLink lnkContacts;
+		[Localize]
+		protected System.Web.UI.WebControls.Label lblContacts;
 		protected System.Web.UI.WebControls.HyperLink lnkRules;
 		[Localize(ResourceName="lblUserOptsHeader")]
 		protected System.Web.UI.WebControls.HyperLink lnkOptions;
@@ -78,7 +78,6 @@ namespace Priveren.Web.Client
 			this.litScript.Text = "<script language=\"javascript\">\r\n" + names.ToString() + "</script>\r\n";
 
 			this.lnkCompose.NavigateUrl = "composemsg.aspx";
-			this.lnkContacts.NavigateUrl = "Contacts.aspx";
 			this.lnkRules.NavigateUrl = "Rules.aspx";
 			this.lnkOptions.NavigateUrl = "useroptions.aspx";
 		}

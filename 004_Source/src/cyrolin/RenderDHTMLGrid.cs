@@ -82,8 +82,6 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// otherwise render everything below...
 			// also handles case where read only == none (regular main DHTML source file)
 
-			Infragistics.WebUI.Shared.Util.ClientScript.RegisterCommonScriptResource( page, lo.JavaScriptFileNameCommon );
-
 			// render complete list of include definitions here...
 			// Version-independent includes...
 			jsFileExtPos = lo.JavaScriptFileName.LastIndexOf(".");
@@ -94,12 +92,6 @@ namespace Infragistics.WebUI.UltraWebGrid
 				filenameext = lo.JavaScriptFileName.Substring(jsFileExtPos);
 				String filenamebaseCommon = "/ig_common/20052/scripts/ig_WebGrid.js".Substring(0, jsFileExtPosCommon);
 				String filenameextCommon = "/ig_common/20052/scripts/ig_WebGrid.js".Substring(jsFileExtPosCommon);
-
-				// DOM-dependent
-				filename_ro = JavaScriptSource.Clear().Append(filenamebase).Append("_dom").Append(filenameext).ToString();
-				filename_ro_full = JavaScriptSource.Clear().Append(filenamebaseCommon).Append("_dom").Append(filenameextCommon).ToString();
-				
-				Infragistics.WebUI.Shared.Util.ClientScript.ResolveAndRegisterClientScriptInclude( filename_ro_full, String.Empty, filename_ro, "ig_WebGrid_dom.js", lo.Grid, "IGUltraWebGridJS_dom" );
 
 				// Sort-dependent
 				for ( indx = 0; indx < lo.Bands.Count && !grid.enableClientSideSorting; indx++ )
@@ -115,12 +107,6 @@ namespace Infragistics.WebUI.UltraWebGrid
 					Infragistics.WebUI.Shared.Util.ClientScript.ResolveAndRegisterClientScriptInclude( filename_ro_full, String.Empty, filename_ro, "ig_WebGrid_srt.js", lo.Grid, "IGUltraWebGridJS_srt" );				
 				}
 
-				// Callback-dependent
-				filename_ro = JavaScriptSource.Clear().Append(filenamebase).Append("_cb").Append(filenameext).ToString();
-				filename_ro_full = JavaScriptSource.Clear().Append(filenamebaseCommon).Append("_cb").Append(filenameextCommon).ToString();
-				
-				Infragistics.WebUI.Shared.Util.ClientScript.ResolveAndRegisterClientScriptInclude( filename_ro_full, String.Empty, filename_ro, "ig_WebGrid_cb.js", lo.Grid, "IGUltraWebGridJS_cb" );
-
 				// Add-new-dependent
 				grid.addNewIncl = (lo.AllowAddNewDefault == AllowAddNew.Yes);
 				for ( indx = 0; indx < lo.Bands.Count && !grid.addNewIncl; indx++ )
@@ -133,15 +119,6 @@ namespace Infragistics.WebUI.UltraWebGrid
 					filename_ro_full = JavaScriptSource.Clear().Append(filenamebaseCommon).Append("_an").Append(filenameextCommon).ToString();
 					
 					Infragistics.WebUI.Shared.Util.ClientScript.ResolveAndRegisterClientScriptInclude( filename_ro_full, String.Empty, filename_ro, "ig_WebGrid_an.js", lo.Grid, "IGUltraWebGridJS_an" );
-				}
-
-				// Keyboard navigation-dependent
-				if ( lo.ActivationObject.AllowActivation )
-				{
-					filename_ro = JavaScriptSource.Clear().Append(filenamebase).Append("_kb").Append(filenameext).ToString();
-					filename_ro_full = JavaScriptSource.Clear().Append(filenamebaseCommon).Append("_kb").Append(filenameextCommon).ToString();
-					
-					Infragistics.WebUI.Shared.Util.ClientScript.ResolveAndRegisterClientScriptInclude( filename_ro_full, String.Empty, filename_ro, "ig_WebGrid_kb.js", lo.Grid, "IGUltraWebGridJS_kb" );
 				}
 
 				// Move-dependent

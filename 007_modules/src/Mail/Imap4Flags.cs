@@ -53,7 +53,7 @@ namespace Priveren.Web.Mail
 
         private string GetImagePath(string flag)
         {
-            string fileName = AppDomain.CurrentDomain.BaseDirectory.Replace("/", "\\") + "Imap4Flags.xml";
+            string fileName = AppDomain.CurrentDomain.BaseDirectory + "Imap4Flags.xml";
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
             doc.Load(fileName);

@@ -114,7 +114,7 @@ namespace Priveren.Web.Client
 				XmlDocument doc = new XmlDocument();
 				doc.XmlResolver = null;
 				// Load the User Option profile into the document
-				doc.Load(xmlFile);
+				doc.LoadXml(System.IO.File.ReadAllText(xmlFile));
 				// Retrieve all records from the file
 				XmlNodeList nodeList = null;
 				nodeList = doc.GetElementsByTagName("useroptions");
