@@ -16,7 +16,8 @@ namespace Priveren.Tests
 		/// <summary>The program's address (scripts/hosts.sh).</summary>
 		public const string BaseUrl = "http://127.0.0.1:8080/";
 
-		private readonly CookieContainer cookies = new CookieContainer();
+		/// <summary>The session's cookies.</summary>
+		internal readonly CookieContainer Cookies = new CookieContainer();
 
 		/// <summary>The last page's HTML.</summary>
 		public string Html = "";
@@ -30,14 +31,14 @@ namespace Priveren.Tests
 			return Send(WebRequest.CreateHttp(new Uri(new Uri(BaseUrl), path)));
 		}
 
-		/// <summary>POSTs the last page's hidden fields and the given name, value pairs to path.</summary>
+		/// <summary>POSTs the last page's hidden fields (but those given) and the given name, value pairs to path.</summary>
 		public string Post(string path, params string[] fields)
 		{
 			StringBuilder body = new StringBuilder();
 			foreach (Match input in Regex.Matches(Html, "<input[^>]*type=\"hidden\"[^>]*>", RegexOptions.IgnoreCase))
 			{
 				string name = Attribute(input.Value, "name");
-				if (name != null)
+				if (name != null && Array.IndexOf(fields, name) % 2 != 0)
 					body.Append(HttpUtility.UrlEncode(name)).Append('=').Append(HttpUtility.UrlEncode(Attribute(input.Value, "value") ?? "")).Append('&');
 			}
 			for (int i = 0; i + 1 < fields.Length; i += 2)
@@ -67,7 +68,7 @@ namespace Priveren.Tests
 
 		private string Send(HttpWebRequest request)
 		{
-			request.CookieContainer = cookies;
+			request.CookieContainer = Cookies;
 			request.AllowAutoRedirect = true;
 			request.Timeout = 60000;
 			HttpWebResponse response;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Mail;
-using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
@@ -14,13 +13,13 @@ namespace Priveren.Tests
 	public class MessageListTests
 	{
 		/// <summary>Mails from bob to alice through the SMTP server, one per subject; the last one with a file when given.</summary>
-		internal static void Mail(string to, string file, byte[] data, params string[] subjects)
+		internal static void Mail(string file, byte[] data, params string[] subjects)
 		{
 			SmtpClient smtp = new SmtpClient("127.0.0.1", 2525);
 			smtp.Credentials = new NetworkCredential("bob", "bob-pw");
 			for (int i = 0; i < subjects.Length; i++)
 			{
-				MailMessage m = new MailMessage("bob@example.test", to, subjects[i], "body of " + subjects[i]);
+				MailMessage m = new MailMessage("bob@example.test", "alice@example.test", subjects[i], "body of " + subjects[i]);
 				if (file != null && i == subjects.Length - 1)
 					m.Attachments.Add(new Attachment(new System.IO.MemoryStream(data), file));
 				smtp.Send(m);
@@ -31,9 +30,7 @@ namespace Priveren.Tests
 		/// <summary>Logs in and opens the folder list and a message list, as the main window does.</summary>
 		internal static Browser Open(string user, string folder)
 		{
-			Browser b = new Browser();
-			b.Get("Login.aspx");
-			b.Post("Login.aspx", "txtUsername", user, "txtPassword", user + "-pw", "ddlLanguage", "en-US", "btnLogin", "Log In");
+			Browser b = Forms.LogIn(user, user + "-pw");
 			b.Get("FolderList.aspx");
 			b.Get("MsgList.aspx?folder=" + folder);
 			return b;
@@ -53,20 +50,11 @@ namespace Priveren.Tests
 			return Rows(b).ConvertAll(r => r[2]);
 		}
 
-		/// <summary>The grid's posted state selecting the rows whose subjects are given.</summary>
-		private static string Select(Browser b, params string[] subjects)
-		{
-			StringBuilder s = new StringBuilder("<DisplayLayout><StateChanges>");
-			foreach (string subject in subjects)
-				s.Append("<StateChange Type=\"SelectedRows\" Level=\"" + Subjects(b).IndexOf(subject) + "\" Value=\"true\"></StateChange>");
-			return Uri.EscapeDataString(s.Append("</StateChanges></DisplayLayout>").ToString());
-		}
-
 		/// <summary>A request in b's session (its cookies); POSTs body when given.</summary>
 		internal static HttpWebResponse Request(Browser b, string path, string contentType, byte[] body)
 		{
 			HttpWebRequest request = WebRequest.CreateHttp(new Uri(b.Url, path));
-			request.CookieContainer = (CookieContainer)typeof(Browser).GetField("cookies", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(b);
+			request.CookieContainer = b.Cookies;
 			if (body != null)
 			{
 				request.Method = "POST";
@@ -89,18 +77,20 @@ namespace Priveren.Tests
 			string[] subjects = new string[11];
 			for (int i = 0; i < subjects.Length; i++)
 				subjects[i] = tag + " " + (char)('a' + i);
-			Mail("alice@example.test", null, null, subjects);
+			Mail(null, null, subjects);
 			Browser b = Open("alice", "INBOX");
-			string[] row = Rows(b).Find(r => r[2] == subjects[10]);
-			Assert.Contains("NewMessageRow", row[0]);
+			List<string[]> page1 = Rows(b).FindAll(r => r[2].StartsWith(tag));
+			Assert.All(page1, r => Assert.Contains("NewMessageRow", r[0]));
 			Assert.Contains("bob@example.test", b.Html);
 
-			List<string> page1 = Subjects(b);
-			b.Post("MsgList.aspx", "__EVENTTARGET", "PagerGrid$Page$Next");
-			Assert.NotEmpty(Subjects(b));
-			Assert.DoesNotContain(Subjects(b)[0], page1);
+			// the 11 newest are on the first two pages of 10, each once
+			Forms.Submit(b, "__EVENTTARGET", "PagerGrid$Page$Next");
+			List<string> both = page1.ConvertAll(r => r[2]);
+			both.AddRange(Subjects(b).FindAll(x => x.StartsWith(tag)));
+			both.Sort();
+			Assert.Equal(subjects, both.ToArray());
 
-			b.Post("MsgList.aspx", "__EVENTTARGET", "uwgMsgList", "__EVENTARGUMENT", "Sort:0_4");
+			Forms.Submit(b, "__EVENTTARGET", "uwgMsgList", "__EVENTARGUMENT", "Sort:0_4");
 			List<string> sorted = Subjects(b);
 			int order = string.Compare(sorted[0], sorted[sorted.Count - 1], StringComparison.CurrentCultureIgnoreCase);
 			for (int i = 1; i < sorted.Count; i++)
@@ -111,16 +101,16 @@ namespace Priveren.Tests
 		public void SearchesFindOnlyMatches()
 		{
 			string tag = Tag();
-			Mail("alice@example.test", null, null, tag + " one", tag + " two", "other " + Tag());
+			Mail(null, null, tag + " one", tag + " two", "other " + Tag());
 			Browser b = Open("alice", "INBOX");
-			b.Post("MsgList.aspx", "__EVENTTARGET", "lnkGo", "txtSearchKey", tag);
+			Forms.Submit(b, "__EVENTTARGET", "lnkGo", "txtSearchKey", tag);
 			Assert.Equal(new[] { tag + " one", tag + " two" }, Subjects(b).ToArray());
 
-			b.Post("MsgList.aspx", "ucSearch$btnSearch", "Search", "ucSearch$txtSubject", tag + " two");
+			Forms.Submit(b, "ucSearch$btnSearch", "Search", "ucSearch$txtSubject", tag + " two");
 			Assert.Equal(new[] { tag + " two" }, Subjects(b).ToArray());
 			Assert.Equal("Total Results Found: 1", b.Text("ucSearch_lblResults"));
 
-			b.Post("MsgList.aspx", "ucSearch$btnSearch", "Search", "ucSearch$txtSubject", "none " + tag);
+			Forms.Submit(b, "ucSearch$btnSearch", "Search", "ucSearch$txtSubject", "none " + tag);
 			Assert.Empty(Subjects(b));
 			Assert.Contains("alert(\"No messages found.\")", b.Html);
 		}
@@ -129,18 +119,18 @@ namespace Priveren.Tests
 		public void DeleteMoveAndCopyPutTheRowsInTheirFolders()
 		{
 			string tag = Tag();
-			Mail("alice@example.test", null, null, "del " + tag, "mv " + tag, "cp " + tag);
+			Mail(null, null, "del " + tag, "mv " + tag, "cp " + tag);
 			Browser b = Open("alice", "INBOX");
-			b.Post("MsgList.aspx", "__EVENTTARGET", "lnkDelete", "hdnDelete", "yes", "uwgMsgList", Select(b, "del " + tag));
+			Forms.Submit(b, "__EVENTTARGET", "lnkDelete", "hdnDelete", "yes", "uwgMsgList", Forms.SelectRow(Subjects(b).IndexOf("del " + tag)));
 			b.Get("MsgList.aspx");
-			b.Post("MsgList.aspx", "btnMoveMsgMove", "Move", "drpMoveToFolder", "Drafts", "uwgMsgList", Select(b, "mv " + tag));
+			Forms.Submit(b, "btnMoveMsgMove", "Move", "drpMoveToFolder", "Drafts", "uwgMsgList", Forms.SelectRow(Subjects(b).IndexOf("mv " + tag)));
 			b.Get("MsgList.aspx");
-			b.Post("MsgList.aspx", "btnMoveMsgCopy", "Copy", "drpMoveToFolder", "Sent", "uwgMsgList", Select(b, "cp " + tag));
+			Forms.Submit(b, "btnMoveMsgCopy", "Copy", "drpMoveToFolder", "Sent", "uwgMsgList", Forms.SelectRow(Subjects(b).IndexOf("cp " + tag)));
 
 			foreach (string[] expect in new[] { new[] { "INBOX", "cp " }, new[] { "Deleted", "del " }, new[] { "Drafts", "mv " }, new[] { "Sent", "cp " } })
 			{
 				b.Get("MsgList.aspx?folder=" + expect[0]);
-				b.Post("MsgList.aspx", "__EVENTTARGET", "lnkGo", "txtSearchKey", tag);
+				Forms.Submit(b, "__EVENTTARGET", "lnkGo", "txtSearchKey", tag);
 				Assert.Equal(new[] { expect[1] + tag }, Subjects(b).ToArray());
 			}
 		}
@@ -150,7 +140,7 @@ namespace Priveren.Tests
 		{
 			string tag = Tag();
 			byte[] data = new byte[] { 0, 1, 2, 200, 255, 10, 13 };
-			Mail("alice@example.test", "data.bin", data, "read " + tag);
+			Mail("data.bin", data, "read " + tag);
 			Browser b = Open("alice", "INBOX");
 			string seq = Rows(b).Find(r => r[2] == "read " + tag)[1];
 

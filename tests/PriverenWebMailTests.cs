@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
-using System.Configuration;
 using System.Data;
 using System.IO;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Web;
@@ -21,18 +19,6 @@ namespace Priveren.Tests
 	{
 		private const string Server = "127.0.0.1";
 		private const int Port = 1143;
-
-		static PriverenWebMailTests()
-		{
-			// the IMail stand-in finds the domain in the project's registry
-			if (Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH") == null)
-				Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Repo.Root, "data", "registry"));
-			// Mono's System.Web turns the configuration to a web site's at the first HttpRequest: keep the test's App.config
-			FieldInfo system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
-			object config = system.GetValue(null);
-			new HttpRequest("", "http://127.0.0.1/", "");
-			system.SetValue(null, config);
-		}
 
 		public PriverenWebMailTests()
 		{
