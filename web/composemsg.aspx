@@ -107,7 +107,7 @@
 		<asp:CheckBox id="chkSaveSent" runat="server" Text="Save a copy in Sent" />
 	</igmisc:WebPanel>
 	<table width="100%" cellspacing="0" cellpadding="2">
-		<tr><td width="60">To:</td><td><asp:TextBox id="txtTo" runat="server" Width="95%" /></td></tr>
+		<tr><td width="60"><a href="ContactsAddCompose.aspx" title="Select names from the contacts" onclick="window.open(this.href, 'contacts', 'width=620,height=520,resizable=yes'); return false;">To:</a></td><td><asp:TextBox id="txtTo" runat="server" Width="95%" /></td></tr>
 	</table>
 	<div id="divCc">
 		<table width="100%" cellspacing="0" cellpadding="2">
