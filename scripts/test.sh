@@ -3,7 +3,7 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 bash scripts/build.sh
-[ -f scripts/hosts.sh ] && bash scripts/hosts.sh start
+bash scripts/hosts.sh start
 set +e
 dotnet test tests/Tests.csproj -nologo --no-build -v quiet --logger "console;verbosity=normal" 2>&1 | tee data.test.log
 rc=${PIPESTATUS[0]}
