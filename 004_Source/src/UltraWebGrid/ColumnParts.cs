@@ -7,30 +7,30 @@ using Infragistics.WebUI.Shared;
 
 namespace Infragistics.WebUI.UltraWebGrid
 {
-	#region ColumnHeader
+	#region ColumnPart
 
 	/// <summary>
-	/// The header of a column: its caption, styles and what a click on it does.
+	/// What the header and the footer of a column share: the column, a caption and a style over
+	/// the band's style, kept in view state.
 	/// </summary>
-	public class ColumnHeader : IStateManager
+	public abstract class ColumnPart : KeyedObjectBase, IStateManager
 	{
-		private StateBag viewState = new StateBag();
+		internal StateBag viewState = new StateBag();
 		private UltraGridColumn column = null;
 		private GridItemStyle style = null;
 		private GridItemStyle styleMerged = null;
-		private GridItemStyle selectedStyle = null;
-		private GridItemStyle selectedStyleMerged = null;
-		private bool isTrackingViewState = false;
+		internal bool isTrackingViewState = false;
 
-		/// <summary>Creates a header.</summary>
-		public ColumnHeader()
-		{
-		}
-
-		/// <summary>The column of the header.</summary>
+		/// <summary>The column of the header or footer.</summary>
 		public UltraGridColumn Column
 		{
 			get { return this.column; }
+		}
+
+		/// <summary>The band of the column.</summary>
+		public UltraGridBand Band
+		{
+			get { return this.column == null ? null : this.column.Band; }
 		}
 
 		/// <summary>The caption shown.</summary>
@@ -40,63 +40,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 			set { this.viewState["Caption"] = value; }
 		}
 
-		/// <summary>What a click on the header does.</summary>
-		public HeaderClickAction ClickAction
+		/// <summary>The setting of the key, or the default when it is not set.</summary>
+		internal object Get(string key, object defaultValue)
 		{
-			get
-			{
-				object o = this.viewState["ClickAction"];
-				return o == null ? HeaderClickAction.NotSet : (HeaderClickAction)o;
-			}
-			set { this.viewState["ClickAction"] = value; }
+			object o = this.viewState[key];
+			return o == null ? defaultValue : o;
 		}
 
-		/// <summary>
-		/// What a click does: the header's action, else its band's, else the layout's; a header
-		/// whose band allows sorting sorts (one column) unless it sorts several.
-		/// </summary>
-		public HeaderClickAction ClickActionResolved
-		{
-			get
-			{
-				HeaderClickAction action = this.ClickAction;
-				UltraGridBand band = this.column == null ? null : this.column.Band;
-				if (band == null || band.Layout == null)
-					return action;
-				if (action == HeaderClickAction.NotSet || action == HeaderClickAction.Default)
-					action = band.HeaderClickAction;
-				if (action == HeaderClickAction.NotSet || action == HeaderClickAction.Default)
-					action = band.Layout.HeaderClickActionDefault;
-				AllowSorting sorting = band.AllowSortingResolved;
-				if ((sorting == AllowSorting.Yes || sorting == AllowSorting.OnClient) && action != HeaderClickAction.SortMulti)
-					return HeaderClickAction.SortSingle;
-				return action;
-			}
-		}
-
-		/// <summary>Whether the header stays put when the grid scrolls sideways.</summary>
-		public bool Fixed
-		{
-			get
-			{
-				object o = this.viewState["Fixed"];
-				return o != null && (bool)o;
-			}
-			set { this.viewState["Fixed"] = value; }
-		}
-
-		/// <summary>Whether the header shows a button to fix it.</summary>
-		public FixedHeaderIndicator FixedHeaderIndicator
-		{
-			get
-			{
-				object o = this.viewState["FixedHeaderIndicator"];
-				return o == null ? FixedHeaderIndicator.NotSet : (FixedHeaderIndicator)o;
-			}
-			set { this.viewState["FixedHeaderIndicator"] = value; }
-		}
-
-		/// <summary>The header's own style.</summary>
+		/// <summary>The own style.</summary>
 		public GridItemStyle Style
 		{
 			get
@@ -108,66 +59,37 @@ namespace Infragistics.WebUI.UltraWebGrid
 			set { this.style = value; }
 		}
 
-		/// <summary>Whether the header has a style of its own.</summary>
+		/// <summary>Whether there is a style of its own.</summary>
 		public bool HasStyle
 		{
 			get { return this.style != null; }
 		}
 
-		/// <summary>The header's style over its band's header style.</summary>
+		/// <summary>The own style over the band's style of the kind.</summary>
 		public GridItemStyle StyleMerged
 		{
 			get
 			{
 				if (this.styleMerged == null)
-				{
-					this.styleMerged = new GridItemStyle();
-					if (this.style != null)
-						this.styleMerged.CopyFrom(this.style);
-					UltraGridBand band = this.column == null ? null : this.column.Band;
-					if (band != null && band.Layout != null)
-						this.styleMerged.MergeWith(band.HeaderStyleMerged);
-				}
+					this.styleMerged = this.MergeOverBand(this.style, false);
 				return this.styleMerged;
 			}
 			set { this.styleMerged = value; }
 		}
 
-		/// <summary>The style of the header when its column is selected.</summary>
-		public GridItemStyle SelectedStyle
-		{
-			get
-			{
-				if (this.selectedStyle == null)
-					this.selectedStyle = new GridItemStyle(this.isTrackingViewState);
-				return this.selectedStyle;
-			}
-			set { this.selectedStyle = value; }
-		}
+		/// <summary>The band's style of the kind (selected or not).</summary>
+		internal abstract GridItemStyle BandStyle(UltraGridBand band, bool selected);
 
-		/// <summary>Whether the header has a selected style of its own.</summary>
-		public bool HasSelectedStyle
+		/// <summary>A new style: the own style (if any) over the band's style of the kind.</summary>
+		internal GridItemStyle MergeOverBand(GridItemStyle own, bool selected)
 		{
-			get { return this.selectedStyle != null; }
-		}
-
-		/// <summary>The selected style over its band's selected header style.</summary>
-		public GridItemStyle SelectedStyleMerged
-		{
-			get
-			{
-				if (this.selectedStyleMerged == null)
-				{
-					this.selectedStyleMerged = new GridItemStyle();
-					if (this.selectedStyle != null)
-						this.selectedStyleMerged.CopyFrom(this.selectedStyle);
-					UltraGridBand band = this.column == null ? null : this.column.Band;
-					if (band != null && band.Layout != null)
-						this.selectedStyleMerged.MergeWith(band.SelectedHeaderStyleMerged);
-				}
-				return this.selectedStyleMerged;
-			}
-			set { this.selectedStyleMerged = value; }
+			GridItemStyle merged = new GridItemStyle();
+			if (own != null)
+				merged.CopyFrom(own);
+			UltraGridBand band = this.Band;
+			if (band != null && band.Layout != null)
+				merged.MergeWith(this.BandStyle(band, selected));
+			return merged;
 		}
 
 		internal void SetColumn(UltraGridColumn column)
@@ -176,26 +98,19 @@ namespace Infragistics.WebUI.UltraWebGrid
 		}
 
 		/// <summary>Drops every setting.</summary>
-		public void Reset()
+		public virtual void Reset()
 		{
 			this.viewState.Clear();
 			this.style = null;
-			this.selectedStyle = null;
 			this.styleMerged = null;
-			this.selectedStyleMerged = null;
 		}
 
-		/// <summary>Copies the settings of the header.</summary>
-		public void CopyFrom(ColumnHeader source)
+		/// <summary>Copies the caption and the style of the other part.</summary>
+		internal void CopyPart(ColumnPart source)
 		{
 			this.Caption = source.Caption;
-			this.ClickAction = source.ClickAction;
-			this.Fixed = source.Fixed;
-			this.FixedHeaderIndicator = source.FixedHeaderIndicator;
 			if (source.HasStyle)
 				this.Style.CopyFrom(source.Style);
-			if (source.HasSelectedStyle)
-				this.SelectedStyle.CopyFrom(source.SelectedStyle);
 		}
 
 		internal void SetDirty()
@@ -240,6 +155,122 @@ namespace Infragistics.WebUI.UltraWebGrid
 		#endregion IStateManager Members
 	}
 
+	#endregion ColumnPart
+
+	#region ColumnHeader
+
+	/// <summary>
+	/// The header of a column: its caption, styles and what a click on it does.
+	/// </summary>
+	public class ColumnHeader : ColumnPart
+	{
+		private GridItemStyle selectedStyle = null;
+		private GridItemStyle selectedStyleMerged = null;
+
+		/// <summary>Creates a header.</summary>
+		public ColumnHeader()
+		{
+		}
+
+		/// <summary>What a click on the header does.</summary>
+		public HeaderClickAction ClickAction
+		{
+			get { return (HeaderClickAction)this.Get("ClickAction", HeaderClickAction.NotSet); }
+			set { this.viewState["ClickAction"] = value; }
+		}
+
+		/// <summary>
+		/// What a click does: the header's action, else its band's, else the layout's; a header
+		/// whose band allows sorting sorts (one column) unless it sorts several.
+		/// </summary>
+		public HeaderClickAction ClickActionResolved
+		{
+			get
+			{
+				HeaderClickAction action = this.ClickAction;
+				UltraGridBand band = this.Band;
+				if (band == null || band.Layout == null)
+					return action;
+				if (action == HeaderClickAction.NotSet || action == HeaderClickAction.Default)
+					action = band.HeaderClickAction;
+				if (action == HeaderClickAction.NotSet || action == HeaderClickAction.Default)
+					action = band.Layout.HeaderClickActionDefault;
+				AllowSorting sorting = band.AllowSortingResolved;
+				if ((sorting == AllowSorting.Yes || sorting == AllowSorting.OnClient) && action != HeaderClickAction.SortMulti)
+					return HeaderClickAction.SortSingle;
+				return action;
+			}
+		}
+
+		/// <summary>Whether the header stays put when the grid scrolls sideways.</summary>
+		public bool Fixed
+		{
+			get { return (bool)this.Get("Fixed", false); }
+			set { this.viewState["Fixed"] = value; }
+		}
+
+		/// <summary>Whether the header shows a button to fix it.</summary>
+		public FixedHeaderIndicator FixedHeaderIndicator
+		{
+			get { return (FixedHeaderIndicator)this.Get("FixedHeaderIndicator", FixedHeaderIndicator.NotSet); }
+			set { this.viewState["FixedHeaderIndicator"] = value; }
+		}
+
+		/// <summary>The style of the header when its column is selected.</summary>
+		public GridItemStyle SelectedStyle
+		{
+			get
+			{
+				if (this.selectedStyle == null)
+					this.selectedStyle = new GridItemStyle(this.isTrackingViewState);
+				return this.selectedStyle;
+			}
+			set { this.selectedStyle = value; }
+		}
+
+		/// <summary>Whether the header has a selected style of its own.</summary>
+		public bool HasSelectedStyle
+		{
+			get { return this.selectedStyle != null; }
+		}
+
+		/// <summary>The selected style over its band's selected header style.</summary>
+		public GridItemStyle SelectedStyleMerged
+		{
+			get
+			{
+				if (this.selectedStyleMerged == null)
+					this.selectedStyleMerged = this.MergeOverBand(this.selectedStyle, true);
+				return this.selectedStyleMerged;
+			}
+			set { this.selectedStyleMerged = value; }
+		}
+
+		internal override GridItemStyle BandStyle(UltraGridBand band, bool selected)
+		{
+			return selected ? band.SelectedHeaderStyleMerged : band.HeaderStyleMerged;
+		}
+
+		/// <summary>Drops every setting.</summary>
+		public override void Reset()
+		{
+			base.Reset();
+			this.selectedStyle = null;
+			this.selectedStyleMerged = null;
+		}
+
+		/// <summary>Copies the settings of the header.</summary>
+		public void CopyFrom(ColumnHeader source)
+		{
+			this.CopyPart(source);
+			this.ClickAction = source.ClickAction;
+			this.Fixed = source.Fixed;
+			this.FixedHeaderIndicator = source.FixedHeaderIndicator;
+			if (source.HasSelectedStyle)
+				this.SelectedStyle.CopyFrom(source.SelectedStyle);
+		}
+	}
+
 	#endregion ColumnHeader
 
 	#region ColumnFooter
@@ -247,13 +278,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 	/// <summary>
 	/// The footer of a column: its caption, summary and styles.
 	/// </summary>
-	public class ColumnFooter : KeyedObjectBase, IStateManager
+	public class ColumnFooter : ColumnPart
 	{
-		private StateBag viewState = new StateBag();
-		private UltraGridColumn column = null;
-		private GridItemStyle style = null;
-		private GridItemStyle styleMerged = null;
-		private bool isTrackingViewState = false;
 		private UltraCalc.FormulaHolder formulaHolder = null;
 		private UltraCalc.FooterReference calcReference = null;
 
@@ -262,71 +288,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 		}
 
-		/// <summary>The column of the footer.</summary>
-		public UltraGridColumn Column
-		{
-			get { return this.column; }
-		}
-
-		/// <summary>The band of the footer's column.</summary>
-		public UltraGridBand Band
-		{
-			get { return this.column == null ? null : this.column.Band; }
-		}
-
-		/// <summary>The caption shown.</summary>
-		public string Caption
-		{
-			get { return (string)this.viewState["Caption"]; }
-			set { this.viewState["Caption"] = value; }
-		}
-
 		/// <summary>The summary the footer shows.</summary>
 		public SummaryInfo Total
 		{
-			get
-			{
-				object o = this.viewState["Total"];
-				return o == null ? SummaryInfo.Text : (SummaryInfo)o;
-			}
+			get { return (SummaryInfo)this.Get("Total", SummaryInfo.Text); }
 			set { this.viewState["Total"] = value; }
-		}
-
-		/// <summary>The footer's own style.</summary>
-		public GridItemStyle Style
-		{
-			get
-			{
-				if (this.style == null)
-					this.style = new GridItemStyle(this.isTrackingViewState);
-				return this.style;
-			}
-			set { this.style = value; }
-		}
-
-		/// <summary>Whether the footer has a style of its own.</summary>
-		public bool HasStyle
-		{
-			get { return this.style != null; }
-		}
-
-		/// <summary>The footer's style over its band's footer style.</summary>
-		public GridItemStyle StyleMerged
-		{
-			get
-			{
-				if (this.styleMerged == null)
-				{
-					this.styleMerged = new GridItemStyle();
-					if (this.style != null)
-						this.styleMerged.CopyFrom(this.style);
-					UltraGridBand band = this.Band;
-					if (band != null && band.Layout != null)
-						this.styleMerged.MergeWith(band.FooterStyleMerged);
-				}
-				return this.styleMerged;
-			}
-			set { this.styleMerged = value; }
 		}
 
 		internal UltraCalc.FormulaHolder FormulaHolder
@@ -363,66 +329,17 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 		}
 
-		internal void SetColumn(UltraGridColumn column)
+		internal override GridItemStyle BandStyle(UltraGridBand band, bool selected)
 		{
-			this.column = column;
-		}
-
-		/// <summary>Drops every setting.</summary>
-		public void Reset()
-		{
-			this.viewState.Clear();
-			this.style = null;
-			this.styleMerged = null;
+			return band.FooterStyleMerged;
 		}
 
 		/// <summary>Copies the settings of the footer.</summary>
 		public void CopyFrom(ColumnFooter source)
 		{
-			this.Caption = source.Caption;
+			this.CopyPart(source);
 			this.Total = source.Total;
-			if (source.HasStyle)
-				this.Style.CopyFrom(source.Style);
 		}
-
-		internal void SetDirty()
-		{
-			this.viewState.SetDirty(true);
-		}
-
-		#region IStateManager Members
-
-		bool IStateManager.IsTrackingViewState
-		{
-			get { return this.isTrackingViewState; }
-		}
-
-		void IStateManager.TrackViewState()
-		{
-			this.isTrackingViewState = true;
-			((IStateManager)this.viewState).TrackViewState();
-		}
-
-		void IStateManager.LoadViewState(object savedState)
-		{
-			object[] state = savedState as object[];
-			if (state == null)
-				return;
-			((IStateManager)this.viewState).LoadViewState(state[0]);
-			if (state[1] != null)
-				((IStateManager)this.Style).LoadViewState(state[1]);
-		}
-
-		object IStateManager.SaveViewState()
-		{
-			object bag = ((IStateManager)this.viewState).SaveViewState();
-			object styleState = this.style == null ? null : ((IStateManager)this.style).SaveViewState();
-			if (bag == null && styleState == null)
-				return null;
-			return new object[] { bag, styleState };
-		}
-
-		#endregion IStateManager Members
 	}
 
 	#endregion ColumnFooter
@@ -793,56 +710,20 @@ namespace Infragistics.WebUI.UltraWebGrid
 	#region ExpandEffects
 
 	/// <summary>
-	/// How child rows appear when a row is expanded (an effect of the client).
+	/// How child rows appear when a row is expanded (an effect of the client). No effect is
+	/// drawn, so there is no setting to keep.
 	/// </summary>
 	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public class ExpandEffects : ISupportRollback
 	{
-		private int duration = 0;
-		private int opacity = 100;
-		private string shadowColor = null;
-		private object backup = null;
-
-		/// <summary>Creates the default effects (none).</summary>
-		public ExpandEffects()
-		{
-		}
-
-		/// <summary>How long the effect lasts, in milliseconds.</summary>
-		public int Duration
-		{
-			get { return this.duration; }
-			set { this.duration = value; }
-		}
-
-		/// <summary>The opacity of the rows shown.</summary>
-		public int Opacity
-		{
-			get { return this.opacity; }
-			set { this.opacity = value; }
-		}
-
-		/// <summary>The color of the shadow.</summary>
-		public string ShadowColor
-		{
-			get { return this.shadowColor; }
-			set { this.shadowColor = value; }
-		}
-
 		/// <summary>Goes back to the defaults.</summary>
 		public void Reset()
 		{
-			this.duration = 0;
-			this.opacity = 100;
-			this.shadowColor = null;
 		}
 
 		/// <summary>Copies the settings.</summary>
 		public void CopyFrom(ExpandEffects source)
 		{
-			this.duration = source.duration;
-			this.opacity = source.opacity;
-			this.shadowColor = source.shadowColor;
 		}
 
 		#region ISupportRollback Members
@@ -850,29 +731,22 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <summary>Whether a backup is kept.</summary>
 		public bool HasChanges
 		{
-			get { return this.backup != null; }
+			get { return false; }
 		}
 
 		/// <summary>Keeps a copy of the settings.</summary>
 		public void CreateBackup()
 		{
-			ExpandEffects copy = new ExpandEffects();
-			copy.CopyFrom(this);
-			this.backup = copy;
 		}
 
 		/// <summary>Drops the backup.</summary>
 		public void Commit()
 		{
-			this.backup = null;
 		}
 
 		/// <summary>Puts back the backup.</summary>
 		public void Rollback()
 		{
-			if (this.backup != null)
-				this.CopyFrom((ExpandEffects)this.backup);
-			this.backup = null;
 		}
 
 		#endregion ISupportRollback Members

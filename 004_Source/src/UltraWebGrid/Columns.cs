@@ -11,11 +11,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 	/// <summary>
 	/// The columns of a band, looked up by index or key.
 	/// </summary>
-	public class ColumnsCollection : KeyedObjectCollectionBase, IStateManager
+	public class ColumnsCollection : KeyedItemsCollection
 	{
 		private UltraGridBand band = null;
 		internal ArrayList changes = new ArrayList();
-		private bool isTrackingViewState = false;
 		private bool isInitialized = false;
 
 		/// <summary>Creates an empty collection.</summary>
@@ -134,45 +133,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 			return this.IndexOf(column);
 		}
 
-		#region IStateManager Members
-
-		bool IStateManager.IsTrackingViewState
-		{
-			get { return this.isTrackingViewState; }
-		}
-
-		void IStateManager.TrackViewState()
-		{
-			this.isTrackingViewState = true;
-			foreach (UltraGridColumn column in this.List)
-				((IStateManager)column).TrackViewState();
-		}
-
 		// Columns made by DataBind are made again from the saved states.
-		void IStateManager.LoadViewState(object savedState)
+		internal override void AddNew(bool track)
 		{
-			object[] state = savedState as object[];
-			if (state == null)
-				return;
-			for (int i = 0; i < state.Length; i++)
-			{
-				if (i >= this.Count)
-					this.Add(new UltraGridColumn(this.isTrackingViewState));
-				((IStateManager)this[i]).LoadViewState(state[i]);
-			}
+			this.Add(new UltraGridColumn(track));
 		}
-
-		object IStateManager.SaveViewState()
-		{
-			if (this.Count == 0)
-				return null;
-			object[] state = new object[this.Count];
-			for (int i = 0; i < this.Count; i++)
-				state[i] = ((IStateManager)this[i]).SaveViewState();
-			return state;
-		}
-
-		#endregion IStateManager Members
 	}
 
 	#endregion ColumnsCollection
@@ -182,10 +147,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 	/// <summary>
 	/// The bands of the grid: band 0 holds the top-level rows, each next band the child rows.
 	/// </summary>
-	public class BandsCollection : KeyedObjectCollectionBase, IStateManager
+	public class BandsCollection : KeyedItemsCollection
 	{
 		internal UltraGridLayout lo = null;
-		private bool isTrackingViewState = false;
 
 		/// <summary>Creates an empty collection.</summary>
 		public BandsCollection()
@@ -222,45 +186,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 			this.InternalClear();
 		}
 
-		#region IStateManager Members
-
-		bool IStateManager.IsTrackingViewState
-		{
-			get { return this.isTrackingViewState; }
-		}
-
-		void IStateManager.TrackViewState()
-		{
-			this.isTrackingViewState = true;
-			foreach (UltraGridBand band in this.List)
-				((IStateManager)band).TrackViewState();
-		}
-
 		// The bands are made again (with their columns) from the saved states.
-		void IStateManager.LoadViewState(object savedState)
+		internal override void AddNew(bool track)
 		{
-			object[] state = savedState as object[];
-			if (state == null)
-				return;
-			for (int i = 0; i < state.Length; i++)
-			{
-				if (i >= this.Count)
-					this.Add(new UltraGridBand(this.isTrackingViewState));
-				((IStateManager)this[i]).LoadViewState(state[i]);
-			}
+			this.Add(new UltraGridBand(track));
 		}
-
-		object IStateManager.SaveViewState()
-		{
-			if (this.Count == 0)
-				return null;
-			object[] state = new object[this.Count];
-			for (int i = 0; i < this.Count; i++)
-				state[i] = ((IStateManager)this[i]).SaveViewState();
-			return state;
-		}
-
-		#endregion IStateManager Members
 	}
 
 	#endregion BandsCollection
@@ -270,11 +200,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 	/// <summary>
 	/// Base of the collections of selected rows, cells and columns of a layout.
 	/// </summary>
-	public abstract class SelectedItemsCollection : IStateManager, ICollection
+	public abstract class SelectedItemsCollection : ListCollectionBase
 	{
-		private ArrayList list = new ArrayList();
 		internal UltraGridLayout lo = null;
-		private bool isTrackingViewState = false;
 
 		/// <summary>Creates an empty collection.</summary>
 		protected SelectedItemsCollection()
@@ -287,39 +215,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 			this.lo = layout;
 		}
 
-		/// <summary>The items.</summary>
-		protected ArrayList List
-		{
-			get { return this.list; }
-		}
-
-		/// <summary>The number of items.</summary>
-		public int Count
-		{
-			get { return this.list.Count; }
-		}
-
-		/// <summary>Whether the item is selected.</summary>
-		public bool Contains(object item)
-		{
-			return this.list.Contains(item);
-		}
-
-		/// <summary>The position of the item, or -1.</summary>
-		public int IndexOf(object item)
-		{
-			return this.list.IndexOf(item);
-		}
-
 		internal int index(object item)
 		{
 			return this.list.IndexOf(item);
-		}
-
-		/// <summary>Adds the item.</summary>
-		protected int InternalAdd(object item)
-		{
-			return this.list.Add(item);
 		}
 
 		/// <summary>Removes the item.</summary>
@@ -334,46 +232,20 @@ namespace Infragistics.WebUI.UltraWebGrid
 			this.list.Clear();
 		}
 
-		/// <summary>Returns an enumerator of the items.</summary>
-		public IEnumerator GetEnumerator()
+		/// <summary>Adds the item unless it is selected already; its index.</summary>
+		protected int AddOnce(object item)
 		{
-			return this.list.GetEnumerator();
+			int index = this.IndexOf(item);
+			return index >= 0 ? index : this.list.Add(item);
 		}
 
-		/// <summary>Copies the items into the array.</summary>
-		public void CopyTo(Array array, int index)
+		/// <summary>Adds the item (once) when it is selected, else removes it.</summary>
+		internal void SetSelected(object item, bool selected)
 		{
-			this.list.CopyTo(array, index);
-		}
-
-		bool ICollection.IsSynchronized
-		{
-			get { return false; }
-		}
-
-		object ICollection.SyncRoot
-		{
-			get { return this; }
-		}
-
-		bool IStateManager.IsTrackingViewState
-		{
-			get { return this.isTrackingViewState; }
-		}
-
-		void IStateManager.TrackViewState()
-		{
-			this.isTrackingViewState = true;
-		}
-
-		// The selection is posted back by the client at each submit: it is not kept in view state.
-		void IStateManager.LoadViewState(object savedState)
-		{
-		}
-
-		object IStateManager.SaveViewState()
-		{
-			return null;
+			if (selected)
+				this.AddOnce(item);
+			else
+				this.InternalRemove(item);
 		}
 	}
 
@@ -399,8 +271,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <summary>Adds the row (once).</summary>
 		public int Add(UltraGridRow row)
 		{
-			int index = this.IndexOf(row);
-			return index >= 0 ? index : this.InternalAdd(row);
+			return this.AddOnce(row);
 		}
 
 		/// <summary>Removes the row from the selection.</summary>
@@ -432,8 +303,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <summary>Adds the cell (once).</summary>
 		public int Add(UltraGridCell cell)
 		{
-			int index = this.IndexOf(cell);
-			return index >= 0 ? index : this.InternalAdd(cell);
+			return this.AddOnce(cell);
 		}
 
 		/// <summary>Removes the cell from the selection.</summary>
@@ -465,8 +335,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <summary>Adds the column (once).</summary>
 		public int Add(UltraGridColumn column)
 		{
-			int index = this.IndexOf(column);
-			return index >= 0 ? index : this.InternalAdd(column);
+			return this.AddOnce(column);
 		}
 
 		/// <summary>Removes the column from the selection.</summary>

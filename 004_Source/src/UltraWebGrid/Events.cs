@@ -8,7 +8,6 @@ namespace Infragistics.WebUI.UltraWebGrid
 	public class RowEventArgs : EventArgs
 	{
 		private UltraGridRow row;
-		private bool cancel = false;
 
 		/// <summary>Creates the arguments of the row.</summary>
 		public RowEventArgs(UltraGridRow row)
@@ -21,54 +20,23 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			get { return this.row; }
 		}
-
-		/// <summary>Set to cancel the action.</summary>
-		public bool Cancel
-		{
-			get { return this.cancel; }
-			set { this.cancel = value; }
-		}
 	}
 
-	/// <summary>Arguments of the SortColumn event: the band and column clicked.</summary>
+	/// <summary>Arguments of the SortColumn event: the column clicked.</summary>
 	public class SortColumnEventArgs : EventArgs
 	{
-		private int bandNo;
 		private int columnNo;
-		private bool shiftKey;
-		private bool cancel = false;
 
-		/// <summary>Creates the arguments of the band and column.</summary>
-		public SortColumnEventArgs(int bandNo, int columnNo, bool shiftKey)
+		/// <summary>Creates the arguments of the column.</summary>
+		public SortColumnEventArgs(int columnNo)
 		{
-			this.bandNo = bandNo;
 			this.columnNo = columnNo;
-			this.shiftKey = shiftKey;
-		}
-
-		/// <summary>The index of the band.</summary>
-		public int BandNo
-		{
-			get { return this.bandNo; }
 		}
 
 		/// <summary>The index of the column clicked.</summary>
 		public int ColumnNo
 		{
 			get { return this.columnNo; }
-		}
-
-		/// <summary>Whether the sort adds to the sorted columns (shift held).</summary>
-		public bool ShiftKey
-		{
-			get { return this.shiftKey; }
-		}
-
-		/// <summary>Set to cancel the sort.</summary>
-		public bool Cancel
-		{
-			get { return this.cancel; }
-			set { this.cancel = value; }
 		}
 	}
 

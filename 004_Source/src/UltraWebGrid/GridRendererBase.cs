@@ -132,7 +132,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				if (column.Hidden)
 					css += "display:none;";
 				this.w(" style=" + QUOTE + css + QUOTE + ">");
-				string caption = HttpUtility.HtmlEncode(column.HeaderText == null || column.HeaderText.Length == 0 ? column.Key : column.HeaderText);
+				string caption = column.HeaderText == null || column.HeaderText.Length == 0 ? column.Key : column.HeaderText;
 				HeaderClickAction action = column.Header.ClickActionResolved;
 				if (action == HeaderClickAction.SortSingle || action == HeaderClickAction.SortMulti)
 				{

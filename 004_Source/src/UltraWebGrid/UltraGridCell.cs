@@ -138,15 +138,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 				this.selected = value;
 				UltraGridRow row = this.Row;
 				UltraGridLayout layout = row == null ? null : row.Layout;
-				if (layout == null)
-					return;
-				if (value)
-				{
-					if (!layout.SelectedCells.Contains(this))
-						layout.SelectedCells.Add(this);
-				}
-				else
-					layout.SelectedCells.Remove(this);
+				if (layout != null)
+					layout.SelectedCells.SetSelected(this, value);
 			}
 		}
 
@@ -218,12 +211,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 	/// <summary>
 	/// The cells of a row, one per column of the band.
 	/// </summary>
-	public class CellsCollection : IStateManager, ICollection
+	public class CellsCollection : ListCollectionBase
 	{
 		private UltraGridRow row;
-		private ArrayList list = new ArrayList();
 		internal ArrayList changes = new ArrayList();
-		private bool isTrackingViewState = false;
 
 		/// <summary>Creates the cells of the row.</summary>
 		public CellsCollection(UltraGridRow row)
@@ -248,12 +239,6 @@ namespace Infragistics.WebUI.UltraWebGrid
 					this.Add();
 				return (UltraGridCell)this.list[index];
 			}
-		}
-
-		/// <summary>The number of cells.</summary>
-		public int Count
-		{
-			get { return this.list.Count; }
 		}
 
 		/// <summary>Adds an empty cell.</summary>
@@ -284,12 +269,6 @@ namespace Infragistics.WebUI.UltraWebGrid
 			this.list.RemoveAt(index);
 		}
 
-		/// <summary>Returns the index of the cell, or -1.</summary>
-		public int IndexOf(UltraGridCell cell)
-		{
-			return this.list.IndexOf(cell);
-		}
-
 		/// <summary>The cell of the column with the key, or null.</summary>
 		public UltraGridCell FromKey(string key)
 		{
@@ -299,55 +278,6 @@ namespace Infragistics.WebUI.UltraWebGrid
 			UltraGridColumn column = band.Columns.FromKey(key);
 			return column == null ? null : this[column.Index];
 		}
-
-		#region ICollection Members
-
-		/// <summary>Returns an enumerator of the cells.</summary>
-		public IEnumerator GetEnumerator()
-		{
-			return this.list.GetEnumerator();
-		}
-
-		/// <summary>Copies the cells into the array.</summary>
-		public void CopyTo(Array array, int index)
-		{
-			this.list.CopyTo(array, index);
-		}
-
-		bool ICollection.IsSynchronized
-		{
-			get { return false; }
-		}
-
-		object ICollection.SyncRoot
-		{
-			get { return this; }
-		}
-
-		#endregion ICollection Members
-
-		#region IStateManager Members
-
-		bool IStateManager.IsTrackingViewState
-		{
-			get { return this.isTrackingViewState; }
-		}
-
-		void IStateManager.TrackViewState()
-		{
-			this.isTrackingViewState = true;
-		}
-
-		void IStateManager.LoadViewState(object savedState)
-		{
-		}
-
-		object IStateManager.SaveViewState()
-		{
-			return null;
-		}
-
-		#endregion IStateManager Members
 	}
 
 	#endregion CellsCollection

@@ -156,15 +156,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 					return;
 				this.selected = value;
 				UltraGridLayout layout = this.Layout;
-				if (layout == null)
-					return;
-				if (value)
-				{
-					if (!layout.SelectedRows.Contains(this))
-						layout.SelectedRows.Add(this);
-				}
-				else
-					layout.SelectedRows.Remove(this);
+				if (layout != null)
+					layout.SelectedRows.SetSelected(this, value);
 			}
 		}
 
@@ -401,14 +394,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 	/// <summary>
 	/// The rows of a band: the grid's top-level rows or the child rows of a row.
 	/// </summary>
-	public class RowsCollection : IStateManager, ICollection
+	public class RowsCollection : ListCollectionBase
 	{
-		private ArrayList list = new ArrayList();
 		private ArrayList changes = new ArrayList();
 		private UltraGridBand band = null;
 		private object owner = null;
 		private UltraGridLayout layout = null;
-		private bool isTrackingViewState = false;
 		private long currentRowNumber = 0;
 		private UltraCalc.RowsCollectionReference calcReference = null;
 
@@ -432,12 +423,6 @@ namespace Infragistics.WebUI.UltraWebGrid
 					return null;
 				return (UltraGridRow)this.list[index];
 			}
-		}
-
-		/// <summary>The number of rows.</summary>
-		public int Count
-		{
-			get { return this.list.Count; }
 		}
 
 		/// <summary>The band of the rows.</summary>
@@ -547,12 +532,6 @@ namespace Infragistics.WebUI.UltraWebGrid
 			this.list.Clear();
 		}
 
-		/// <summary>Returns the index of the row, or -1.</summary>
-		public int IndexOf(UltraGridRow row)
-		{
-			return this.list.IndexOf(row);
-		}
-
 		/// <summary>Puts the collection's rows in the given order (a sort), keeping their state.</summary>
 		internal void Reorder(UltraGridRow[] rows)
 		{
@@ -577,46 +556,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 			this.changes.Add(change);
 		}
 
-		#region ICollection Members
-
-		/// <summary>Returns an enumerator of the rows.</summary>
-		public IEnumerator GetEnumerator()
-		{
-			return this.list.GetEnumerator();
-		}
-
-		/// <summary>Copies the rows into the array.</summary>
-		public void CopyTo(Array array, int index)
-		{
-			this.list.CopyTo(array, index);
-		}
-
-		bool ICollection.IsSynchronized
-		{
-			get { return false; }
-		}
-
-		object ICollection.SyncRoot
-		{
-			get { return this; }
-		}
-
-		#endregion ICollection Members
-
-		#region IStateManager Members
-
-		bool IStateManager.IsTrackingViewState
-		{
-			get { return this.isTrackingViewState; }
-		}
-
-		void IStateManager.TrackViewState()
-		{
-			this.isTrackingViewState = true;
-		}
+		#region View state
 
 		// Each row is kept as { cell values, texts set, titles, data key, row state bag, row style, child rows }.
-		void IStateManager.LoadViewState(object savedState)
+		internal override void LoadViewState(object savedState)
 		{
 			object[] state = savedState as object[];
 			if (state == null)
@@ -646,7 +589,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			}
 		}
 
-		object IStateManager.SaveViewState()
+		internal override object SaveViewState()
 		{
 			if (this.list.Count == 0)
 				return null;
@@ -672,7 +615,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			return state;
 		}
 
-		#endregion IStateManager Members
+		#endregion View state
 	}
 
 	#endregion RowsCollection

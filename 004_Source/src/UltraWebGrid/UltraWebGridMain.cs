@@ -183,15 +183,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 				handler(this, new RowEventArgs(row));
 		}
 
-		/// <summary>Raises SortColumn; true when a handler cancelled it.</summary>
+		/// <summary>Raises SortColumn; false: a sort is never cancelled.</summary>
 		internal bool OnSortColumn(int bandNo, int columnNo, bool shiftKey)
 		{
 			SortColumnEventHandler handler = (SortColumnEventHandler)this.Events[EventSortColumn];
-			if (handler == null)
-				return false;
-			SortColumnEventArgs e = new SortColumnEventArgs(bandNo, columnNo, shiftKey);
-			handler(this, e);
-			return e.Cancel;
+			if (handler != null)
+				handler(this, new SortColumnEventArgs(columnNo));
+			return false;
 		}
 
 		// The grid raises no other server events: each of these reports "not cancelled".

@@ -29,8 +29,11 @@ namespace Infragistics.WebUI.UltraWebToolbar
 			this.rp = rp;
 		}
 
-		/// <summary>The script the toolbar registers on the page.</summary>
-		internal abstract string RenderSpecificJavaScript();
+		/// <summary>The script the toolbar registers on the page: none, the cells carry their own.</summary>
+		internal string RenderSpecificJavaScript()
+		{
+			return string.Empty;
+		}
 
 		/// <summary>Writes the look of a button cell: class, style and hover attributes.</summary>
 		internal abstract void WriteLook(StringBuilder s, TBarButton button, bool selected, string imageDirectory);
@@ -177,11 +180,6 @@ namespace Infragistics.WebUI.UltraWebToolbar
 		{
 		}
 
-		internal override string RenderSpecificJavaScript()
-		{
-			return string.Empty;
-		}
-
 		internal override void WriteHead(StringBuilder s, string dir)
 		{
 			UltraWebToolbar tb = this.rp.toolbar;
@@ -239,11 +237,6 @@ namespace Infragistics.WebUI.UltraWebToolbar
 	{
 		internal RenderDownLevelToolbar(RenderProps rp) : base(rp)
 		{
-		}
-
-		internal override string RenderSpecificJavaScript()
-		{
-			return string.Empty;
 		}
 
 		internal override bool UseAnchors

@@ -12,18 +12,9 @@ namespace Infragistics.WebUI.Design
 	[AttributeUsage(AttributeTargets.Property)]
 	public sealed class ClientSideEventArgumentsAttribute : Attribute
 	{
-		private string arguments;
-
 		/// <summary>Names the arguments.</summary>
 		public ClientSideEventArgumentsAttribute(string arguments)
 		{
-			this.arguments = arguments;
-		}
-
-		/// <summary>The arguments, separated by commas.</summary>
-		public string Arguments
-		{
-			get { return this.arguments; }
 		}
 	}
 
@@ -31,26 +22,15 @@ namespace Infragistics.WebUI.Design
 	[AttributeUsage(AttributeTargets.Property)]
 	public sealed class SwitchToDesignViewAttribute : Attribute
 	{
-		private bool switchView;
-
 		/// <summary>Sets whether the designer switches.</summary>
 		public SwitchToDesignViewAttribute(bool switchView)
 		{
-			this.switchView = switchView;
-		}
-
-		/// <summary>True when the designer switches.</summary>
-		public bool SwitchView
-		{
-			get { return this.switchView; }
 		}
 	}
 
 	/// <summary>The kinds of file the designer's file path editor offers.</summary>
 	public enum FileTypes
 	{
-		/// <summary>All files.</summary>
-		All,
 		/// <summary>Image files.</summary>
 		Image
 	}
@@ -59,18 +39,9 @@ namespace Infragistics.WebUI.Design
 	[AttributeUsage(AttributeTargets.Property)]
 	public sealed class FileEditorTypeAttribute : Attribute
 	{
-		private FileTypes fileType;
-
 		/// <summary>Sets the kind of file.</summary>
 		public FileEditorTypeAttribute(FileTypes fileType)
 		{
-			this.fileType = fileType;
-		}
-
-		/// <summary>The kind of file.</summary>
-		public FileTypes FileType
-		{
-			get { return this.fileType; }
 		}
 	}
 
@@ -78,18 +49,9 @@ namespace Infragistics.WebUI.Design
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class IntellisenseTargetNamespaceAttribute : Attribute
 	{
-		private string targetNamespace;
-
 		/// <summary>Sets the namespace.</summary>
 		public IntellisenseTargetNamespaceAttribute(string targetNamespace)
 		{
-			this.targetNamespace = targetNamespace;
-		}
-
-		/// <summary>The namespace.</summary>
-		public string TargetNamespace
-		{
-			get { return this.targetNamespace; }
 		}
 	}
 

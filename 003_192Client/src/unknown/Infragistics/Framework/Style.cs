@@ -39,76 +39,50 @@ namespace Infragistics.WebUI.Shared
 	#region Rectangle, Margin, Padding
 
 	/// <summary>
-	/// Four sides of a box (top, right, bottom, left), each an optional Unit.
+	/// Settings kept in a state bag under a key prefix: a bag of their own, or their owner's.
 	/// </summary>
-	[TypeConverter(typeof(ExpandableObjectConverter))]
-	public class Rectangle : IStateManager
+	public abstract class PrefixedStateBase : IStateManager
 	{
-		private static readonly string[] keys = new string[] { "T", "R", "B", "L" };
+		private string[] keys;
 		private StateBag viewState;
 		private string prefix;
 		private bool isTracking = false;
 
-		/// <summary>A rectangle keeping its sides in a bag of its own.</summary>
-		public Rectangle() : this(new StateBag(), string.Empty)
+		internal PrefixedStateBase(string[] keys, StateBag viewState, string prefix)
 		{
-		}
-
-		/// <summary>A rectangle keeping its sides in the owner's bag, under the key prefix.</summary>
-		internal Rectangle(StateBag viewState, string prefix)
-		{
+			this.keys = keys;
 			this.viewState = viewState;
 			this.prefix = prefix;
 		}
 
-		private Unit Get(string key)
+		internal object Get(string key) { return this.viewState[this.prefix + key]; }
+		internal void Set(string key, object value) { this.viewState[this.prefix + key] = value; }
+		internal Unit GetUnit(string key) { object o = this.Get(key); return o == null ? Unit.Empty : (Unit)o; }
+
+		/// <summary>True when no setting is made.</summary>
+		internal bool HasNoSetting()
 		{
-			object o = this.viewState[this.prefix + key];
-			return o == null ? Unit.Empty : (Unit)o;
+			foreach (string key in this.keys)
+				if (this.Get(key) != null)
+					return false;
+			return true;
 		}
 
-		/// <summary>Top side.</summary>
-		[NotifyParentProperty(true)]
-		public Unit Top { get { return this.Get("T"); } set { this.viewState[this.prefix + "T"] = value; } }
-		/// <summary>Right side.</summary>
-		[NotifyParentProperty(true)]
-		public Unit Right { get { return this.Get("R"); } set { this.viewState[this.prefix + "R"] = value; } }
-		/// <summary>Bottom side.</summary>
-		[NotifyParentProperty(true)]
-		public Unit Bottom { get { return this.Get("B"); } set { this.viewState[this.prefix + "B"] = value; } }
-		/// <summary>Left side.</summary>
-		[NotifyParentProperty(true)]
-		public Unit Left { get { return this.Get("L"); } set { this.viewState[this.prefix + "L"] = value; } }
-
-		/// <summary>True when no side is set.</summary>
-		public bool IsEmpty()
-		{
-			return this.Top.IsEmpty && this.Right.IsEmpty && this.Bottom.IsEmpty && this.Left.IsEmpty;
-		}
-
-		/// <summary>Clears every side.</summary>
+		/// <summary>Clears every setting.</summary>
 		public void Reset()
 		{
-			foreach (string key in keys)
+			foreach (string key in this.keys)
 				this.viewState.Remove(this.prefix + key);
 		}
 
-		/// <summary>Copies the sides set in the other rectangle.</summary>
-		public void CopyFrom(Rectangle r)
+		/// <summary>Takes the settings made in the other (all, or only those not made here).</summary>
+		internal void MergeWith(PrefixedStateBase other, bool overwrite)
 		{
-			this.MergeWith(r, true);
-		}
-
-		internal void MergeWith(Rectangle r, bool overwrite)
-		{
-			if (r == null || r == this)
+			if (other == null || other == this)
 				return;
-			foreach (string key in keys)
-			{
-				object o = r.viewState[r.prefix + key];
-				if (o != null && (overwrite || this.viewState[this.prefix + key] == null))
-					this.viewState[this.prefix + key] = o;
-			}
+			foreach (string key in this.keys)
+				if (other.Get(key) != null && (overwrite || this.Get(key) == null))
+					this.Set(key, other.Get(key));
 		}
 
 		/// <summary>An empty string, so the property grid shows no text.</summary>
@@ -123,6 +97,48 @@ namespace Infragistics.WebUI.Shared
 		object IStateManager.SaveViewState() { return ((IStateManager)this.viewState).SaveViewState(); }
 		void IStateManager.TrackViewState() { this.isTracking = true; ((IStateManager)this.viewState).TrackViewState(); }
 		#endregion IStateManager
+	}
+
+	/// <summary>
+	/// Four sides of a box (top, right, bottom, left), each an optional Unit.
+	/// </summary>
+	[TypeConverter(typeof(ExpandableObjectConverter))]
+	public class Rectangle : PrefixedStateBase
+	{
+		/// <summary>A rectangle keeping its sides in a bag of its own.</summary>
+		public Rectangle() : this(new StateBag(), string.Empty)
+		{
+		}
+
+		/// <summary>A rectangle keeping its sides in the owner's bag, under the key prefix.</summary>
+		internal Rectangle(StateBag viewState, string prefix) : base(new string[] { "T", "R", "B", "L" }, viewState, prefix)
+		{
+		}
+
+		/// <summary>Top side.</summary>
+		[NotifyParentProperty(true)]
+		public Unit Top { get { return this.GetUnit("T"); } set { this.Set("T", value); } }
+		/// <summary>Right side.</summary>
+		[NotifyParentProperty(true)]
+		public Unit Right { get { return this.GetUnit("R"); } set { this.Set("R", value); } }
+		/// <summary>Bottom side.</summary>
+		[NotifyParentProperty(true)]
+		public Unit Bottom { get { return this.GetUnit("B"); } set { this.Set("B", value); } }
+		/// <summary>Left side.</summary>
+		[NotifyParentProperty(true)]
+		public Unit Left { get { return this.GetUnit("L"); } set { this.Set("L", value); } }
+
+		/// <summary>True when no side is set.</summary>
+		public bool IsEmpty()
+		{
+			return this.Top.IsEmpty && this.Right.IsEmpty && this.Bottom.IsEmpty && this.Left.IsEmpty;
+		}
+
+		/// <summary>Copies the sides set in the other rectangle.</summary>
+		public void CopyFrom(Rectangle r)
+		{
+			this.MergeWith(r, true);
+		}
 	}
 
 	/// <summary>The margin around an element.</summary>
@@ -159,13 +175,8 @@ namespace Infragistics.WebUI.Shared
 	/// Color, width and style of each side of a border, over the style's whole-border settings.
 	/// </summary>
 	[TypeConverter(typeof(ExpandableObjectConverter))]
-	public class BorderDetails : IStateManager
+	public class BorderDetails : PrefixedStateBase
 	{
-		private static readonly string[] keys = new string[] { "CL", "CT", "CR", "CB", "WL", "WT", "WR", "WB", "SL", "ST", "SR", "SB" };
-		private StateBag viewState;
-		private string prefix;
-		private bool isTracking = false;
-
 		/// <summary>Border details keeping their settings in a bag of their own.</summary>
 		public BorderDetails() : this(new StateBag(), string.Empty)
 		{
@@ -173,15 +184,11 @@ namespace Infragistics.WebUI.Shared
 
 		/// <summary>Border details keeping their settings in the owner's bag, under the key prefix.</summary>
 		internal BorderDetails(StateBag viewState, string prefix)
+			: base(new string[] { "CL", "CT", "CR", "CB", "WL", "WT", "WR", "WB", "SL", "ST", "SR", "SB" }, viewState, prefix)
 		{
-			this.viewState = viewState;
-			this.prefix = prefix;
 		}
 
-		private object Get(string key) { return this.viewState[this.prefix + key]; }
-		private void Set(string key, object value) { this.viewState[this.prefix + key] = value; }
 		private Color GetColor(string key) { object o = this.Get(key); return o == null ? Color.Empty : (Color)o; }
-		private Unit GetWidth(string key) { object o = this.Get(key); return o == null ? Unit.Empty : (Unit)o; }
 		private BorderStyle GetStyle(string key) { object o = this.Get(key); return o == null ? BorderStyle.NotSet : (BorderStyle)o; }
 
 		/// <summary>Left border color.</summary>
@@ -198,16 +205,16 @@ namespace Infragistics.WebUI.Shared
 		public Color ColorBottom { get { return this.GetColor("CB"); } set { this.Set("CB", value); } }
 		/// <summary>Left border width.</summary>
 		[NotifyParentProperty(true)]
-		public Unit WidthLeft { get { return this.GetWidth("WL"); } set { this.Set("WL", value); } }
+		public Unit WidthLeft { get { return this.GetUnit("WL"); } set { this.Set("WL", value); } }
 		/// <summary>Top border width.</summary>
 		[NotifyParentProperty(true)]
-		public Unit WidthTop { get { return this.GetWidth("WT"); } set { this.Set("WT", value); } }
+		public Unit WidthTop { get { return this.GetUnit("WT"); } set { this.Set("WT", value); } }
 		/// <summary>Right border width.</summary>
 		[NotifyParentProperty(true)]
-		public Unit WidthRight { get { return this.GetWidth("WR"); } set { this.Set("WR", value); } }
+		public Unit WidthRight { get { return this.GetUnit("WR"); } set { this.Set("WR", value); } }
 		/// <summary>Bottom border width.</summary>
 		[NotifyParentProperty(true)]
-		public Unit WidthBottom { get { return this.GetWidth("WB"); } set { this.Set("WB", value); } }
+		public Unit WidthBottom { get { return this.GetUnit("WB"); } set { this.Set("WB", value); } }
 		/// <summary>Left border style.</summary>
 		[NotifyParentProperty(true), DefaultValue(BorderStyle.NotSet)]
 		public BorderStyle StyleLeft { get { return this.GetStyle("SL"); } set { this.Set("SL", value); } }
@@ -224,17 +231,7 @@ namespace Infragistics.WebUI.Shared
 		/// <summary>True when no side setting is made.</summary>
 		public bool IsEmpty()
 		{
-			foreach (string key in keys)
-				if (this.Get(key) != null)
-					return false;
-			return true;
-		}
-
-		/// <summary>Clears every side setting.</summary>
-		public void Reset()
-		{
-			foreach (string key in keys)
-				this.viewState.Remove(this.prefix + key);
+			return this.HasNoSetting();
 		}
 
 		/// <summary>Copies the settings made in the other border details.</summary>
@@ -243,33 +240,11 @@ namespace Infragistics.WebUI.Shared
 			this.MergeWith(bd, true);
 		}
 
-		internal void MergeWith(BorderDetails bd, bool overwrite)
-		{
-			if (bd == null || bd == this)
-				return;
-			foreach (string key in keys)
-				if (bd.Get(key) != null && (overwrite || this.Get(key) == null))
-					this.Set(key, bd.Get(key));
-		}
-
 		/// <summary>True when the border details exist and may hold settings.</summary>
 		public static bool IsDataPossible(BorderDetails bd)
 		{
 			return bd != null && !bd.IsEmpty();
 		}
-
-		/// <summary>An empty string, so the property grid shows no text.</summary>
-		public override string ToString()
-		{
-			return string.Empty;
-		}
-
-		#region IStateManager
-		bool IStateManager.IsTrackingViewState { get { return this.isTracking; } }
-		void IStateManager.LoadViewState(object state) { if (state != null) ((IStateManager)this.viewState).LoadViewState(state); }
-		object IStateManager.SaveViewState() { return ((IStateManager)this.viewState).SaveViewState(); }
-		void IStateManager.TrackViewState() { this.isTracking = true; ((IStateManager)this.viewState).TrackViewState(); }
-		#endregion IStateManager
 	}
 
 	#endregion BorderDetails
@@ -626,13 +601,10 @@ namespace Infragistics.WebUI.Shared
 
 	/// <summary>An image: its url, size and alternate text, kept in view state.</summary>
 	[TypeConverter(typeof(ExpandableObjectConverter))]
-	public class Image : IStateManager
+	public class Image : PrefixedStateBase
 	{
-		private StateBag viewState = new StateBag();
-		private bool isTracking = false;
-
 		/// <summary>An image with the url, tracking view state if asked.</summary>
-		public Image(string url, bool trackViewState)
+		public Image(string url, bool trackViewState) : base(new string[] { "Url", "Width", "Height", "Alt" }, new StateBag(), string.Empty)
 		{
 			if (trackViewState)
 				((IStateManager)this).TrackViewState();
@@ -644,52 +616,33 @@ namespace Infragistics.WebUI.Shared
 		[NotifyParentProperty(true), DefaultValue("")]
 		public string Url
 		{
-			get { object o = this.viewState["Url"]; return o == null ? string.Empty : (string)o; }
-			set { this.viewState["Url"] = value; }
+			get { object o = this.Get("Url"); return o == null ? string.Empty : (string)o; }
+			set { this.Set("Url", value); }
 		}
 
 		/// <summary>The width of the image.</summary>
 		[NotifyParentProperty(true)]
 		public Unit Width
 		{
-			get { object o = this.viewState["Width"]; return o == null ? Unit.Empty : (Unit)o; }
-			set { this.viewState["Width"] = value; }
+			get { return this.GetUnit("Width"); }
+			set { this.Set("Width", value); }
 		}
 
 		/// <summary>The height of the image.</summary>
 		[NotifyParentProperty(true)]
 		public Unit Height
 		{
-			get { object o = this.viewState["Height"]; return o == null ? Unit.Empty : (Unit)o; }
-			set { this.viewState["Height"] = value; }
+			get { return this.GetUnit("Height"); }
+			set { this.Set("Height", value); }
 		}
 
 		/// <summary>The alternate text of the image.</summary>
 		[NotifyParentProperty(true), DefaultValue("")]
 		public string AlternateText
 		{
-			get { object o = this.viewState["Alt"]; return o == null ? string.Empty : (string)o; }
-			set { this.viewState["Alt"] = value; }
+			get { object o = this.Get("Alt"); return o == null ? string.Empty : (string)o; }
+			set { this.Set("Alt", value); }
 		}
-
-		/// <summary>Clears every setting.</summary>
-		public void Reset()
-		{
-			this.viewState.Clear();
-		}
-
-		/// <summary>An empty string, so the property grid shows no text.</summary>
-		public override string ToString()
-		{
-			return string.Empty;
-		}
-
-		#region IStateManager
-		bool IStateManager.IsTrackingViewState { get { return this.isTracking; } }
-		void IStateManager.LoadViewState(object state) { if (state != null) ((IStateManager)this.viewState).LoadViewState(state); }
-		object IStateManager.SaveViewState() { return ((IStateManager)this.viewState).SaveViewState(); }
-		void IStateManager.TrackViewState() { this.isTracking = true; ((IStateManager)this.viewState).TrackViewState(); }
-		#endregion IStateManager
 	}
 
 	#endregion Image

@@ -300,20 +300,9 @@ namespace Infragistics.WebUI.UltraWebGrid.UltraCalc
 	/// </summary>
 	internal class ReferenceNode
 	{
-		private Nav.IUltraCalcReference reference;
-		private ReferenceNode[] children;
-		private bool isDataReference;
-
 		internal ReferenceNode(Nav.IUltraCalcReference reference, ReferenceNode[] children, bool isDataReference)
 		{
-			this.reference = reference;
-			this.children = children;
-			this.isDataReference = isDataReference;
 		}
-
-		internal Nav.IUltraCalcReference Reference { get { return this.reference; } }
-		internal ReferenceNode[] Children { get { return this.children; } }
-		internal bool IsDataReference { get { return this.isDataReference; } }
 	}
 
 	#endregion ReferenceNode
