@@ -120,6 +120,13 @@ namespace Priveren.Tests
 		{
 			string tag = Tag();
 			Mail(null, null, "del " + tag, "mv " + tag, "cp " + tag);
+			// the folders moved and copied to, as compose makes them on first use (NO where they stand)
+			Elnovik.Mail.Imap4Client imap = new Elnovik.Mail.Imap4Client();
+			imap.Connect("127.0.0.1", 1143);
+			imap.Login("alice", "\"alice-pw\"");
+			imap.Create("Drafts");
+			imap.Create("Sent");
+			imap.Logout();
 			Browser b = Open("alice", "INBOX");
 			Forms.Submit(b, "__EVENTTARGET", "lnkDelete", "hdnDelete", "yes", "uwgMsgList", Forms.SelectRow(Subjects(b).IndexOf("del " + tag)));
 			b.Get("MsgList.aspx");
