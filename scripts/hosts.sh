@@ -70,6 +70,13 @@ service auth {
     group = postfix
   }
 }
+# Dovecot listens on 127.0.0.1 only: every login comes from the web client on this machine, so
+# another user's failed logins put no penalty on the next (a closed socket turns the penalty off)
+service anvil {
+  unix_listener anvil-auth-penalty {
+    mode = 0
+  }
+}
 service lmtp {
   unix_listener lmtp-postfix {
     mode = 0660
@@ -171,6 +178,7 @@ Database    = WorkgroupShare
 User        = wgs
 Password    = wgs
 InitStmt    = SET sql_mode='MSSQL'
+CHARSET     = utf8mb4
 EOF
 }
 

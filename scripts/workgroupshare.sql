@@ -1,6 +1,6 @@
 -- WorkgroupShare: the contacts database of 007 (WgsContactSource) and 009 (wgscvt).
 -- Booleans are SMALLINT holding -1/0 as the code writes them; run under sql_mode='MSSQL'.
-CREATE DATABASE IF NOT EXISTS WorkgroupShare;
+CREATE DATABASE IF NOT EXISTS WorkgroupShare CHARACTER SET utf8mb4;
 USE WorkgroupShare;
 CREATE TABLE IF NOT EXISTS Users (
 	ID INT AUTO_INCREMENT PRIMARY KEY,

@@ -42,6 +42,18 @@ namespace Priveren.Tests
 		}
 
 		[Fact]
+		public void TextInAnyLanguageIsKept()
+		{
+			Browser b = OpenContacts();
+			string last = "Müller" + DateTime.Now.Ticks;
+			string id = Add(b, last);
+			b.Get("ContactEdit.aspx?id=" + id);
+			Assert.Equal(last, Forms.Value(b, "txtLastName"));
+			using (System.Net.HttpWebResponse response = MessageListTests.Request(b, "Contacts.aspx", null, null))
+				Assert.Equal("text/html; charset=utf-8", response.ContentType);
+		}
+
+		[Fact]
 		public void EditedContactKeepsTheChanges()
 		{
 			Browser b = OpenContacts();
@@ -86,7 +98,7 @@ namespace Priveren.Tests
 		/// <summary>The grid row of the contact last on the pick page.</summary>
 		private static int Row(Browser b, string last)
 		{
-			return int.Parse(Regex.Match(b.Html, "uwgContactsListrc_(\\d+)_1\" iv=\"" + last + "@").Groups[1].Value);
+			return int.Parse(Regex.Match(b.Html, "uwgContactsListrc_(\\d+)_1\"[^>]* iv=\"" + last + "@").Groups[1].Value);
 		}
 	}
 }

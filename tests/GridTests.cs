@@ -41,5 +41,19 @@ namespace Priveren.Tests
 			Assert.Equal("11", grid.DisplayLayout.SelectedRows[0].Cells[0].Text);
 			Assert.Equal("13", grid.DisplayLayout.SelectedRows[1].Cells[0].Text);
 		}
+
+		[Fact]
+		public void CaptionsStayAndCellsClipAfterPostBacks()
+		{
+			MessageListTests.Mail(null, null, "grid " + MessageListTests.Tag());
+			Browser b = MessageListTests.Open("alice", "INBOX");
+			for (int i = 0; i < 2; i++)
+			{
+				Forms.Submit(b, "__EVENTTARGET", "uwgMsgList", "__EVENTARGUMENT", "Sort:0_4");
+				Assert.Contains("Received", b.Text("uwgMsgListc_0_5"));
+				Assert.DoesNotContain("Flags", b.Text("uwgMsgListc_0_1"));
+				Assert.Matches("<td id=\"uwgMsgListrc_0_3\" style=\"[^\"]*overflow:hidden;", b.Html);
+			}
+		}
 	}
 }

@@ -1,5 +1,10 @@
+using System;
 using System.IO;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Web.UI;
 using System.Xml;
+using Priveren.Web.Resources;
 using Xunit;
 
 namespace Priveren.Tests
@@ -38,6 +43,41 @@ namespace Priveren.Tests
 				Assert.Equal(strings.SelectSingleNode("/root/data[@name='" + key + "']/value").InnerText, b.Text(key));
 			Assert.Contains("value=\"" + strings.SelectSingleNode("/root/data[@name='btnLogin']/value").InnerText + "\"", b.Html);
 			Assert.Contains(">" + strings.SelectSingleNode("/root/data[@name='en-US']/value").InnerText + "</option>", b.Html);
+		}
+
+		/// <summary>
+		/// Nothing is localised while the language is the DefaultLanguage (en-US, a server under
+		/// LANG=en_US.UTF-8), so each [Localize] control of a page or user control that localises
+		/// carries its resource's English text in its markup (Login's labels and button among them).
+		/// </summary>
+		[Fact]
+		public void LocalizedControlsCarryTheirTextInTheMarkup()
+		{
+			XmlDocument strings = new XmlDocument();
+			strings.Load(Path.Combine(Repo.Root, "008_ImailWebResources/src/Priveren/Imail.Web.Resources/Strings.resx"));
+			Assembly client = Assembly.LoadFrom(Path.Combine(Repo.Root, "web/bin/Priveren.Web.Client.dll"));
+			string wrong = "";
+			foreach (string file in Directory.GetFiles(Path.Combine(Repo.Root, "web"), "*.as?x"))
+			{
+				string markup = File.ReadAllText(file);
+				Match inherits = Regex.Match(markup, "Inherits=\"([^\"]+)\"");
+				Type type = inherits.Success ? client.GetType(inherits.Groups[1].Value) : null;
+				LocalizeAttribute root = type == null ? null : (LocalizeAttribute)Attribute.GetCustomAttribute(type, typeof(LocalizeAttribute));
+				if (type == null || (root != null && root.Mode == LocalizeAttribute.LocalizeMode.None))
+					continue;
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+				{
+					if (!field.IsDefined(typeof(LocalizeAttribute), false) || typeof(UserControl).IsAssignableFrom(field.FieldType))
+						continue;
+					Match m = Regex.Match(markup, "(<[\\w:]+\\s[^>]*\\bid=\"" + field.Name + "\"[^>]*>)([^<]*)");
+					string text = Regex.Match(m.Groups[1].Value, "\\bText=\"([^\"]*)\"").Groups[1].Value + (m.Groups[1].Value.EndsWith("/>") ? "" : m.Groups[2].Value);
+					string key = ((LocalizeAttribute)Attribute.GetCustomAttribute(field, typeof(LocalizeAttribute))).ResourceName ?? field.Name;
+					XmlNode value = strings.SelectSingleNode("/root/data[@name='" + key + "']/value");
+					if (value == null ? text.Trim().Length == 0 : value.InnerText != System.Web.HttpUtility.HtmlDecode(text.Trim()))
+						wrong += Path.GetFileName(file) + ": " + field.Name + " '" + text.Trim() + "' " + (value == null ? "" : value.InnerText) + "\n";
+				}
+			}
+			Assert.True(wrong.Length == 0, wrong);
 		}
 
 		[Fact]

@@ -98,6 +98,36 @@ namespace Priveren.Tests
 		}
 
 		[Fact]
+		public void FormKeepsTheNameItsScriptsUse()
+		{
+			Browser b = Open("alice", "INBOX");
+			Assert.Contains("<form name=\"Form1\"", b.Html);
+		}
+
+		[Fact]
+		public void PageLinksSelectorAndNothingToPage()
+		{
+			string tag = Tag();
+			string[] subjects = new string[11];
+			for (int i = 0; i < subjects.Length; i++)
+				subjects[i] = tag + " " + i;
+			Mail(null, null, subjects);
+			Browser b = Open("alice", "INBOX");
+			string first = Subjects(b)[0];
+			Forms.Submit(b, "__EVENTTARGET", "PagerGrid$Page$2");
+			Assert.DoesNotContain(first, Subjects(b));
+			Assert.Contains("<option selected=\"selected\" value=\"2\">", b.Html);
+			Assert.Matches("<select name=\"PagerGrid\\$Page\\$PageSelector\" onchange=\"[^\"]*__doPostBack", b.Html);
+
+			// a search that finds nothing shows no pager, and the next one lists its matches
+			Forms.Submit(b, "__EVENTTARGET", "lnkGo", "txtSearchKey", "none " + tag);
+			Assert.DoesNotContain("PagerGrid_Page_1", b.Html);
+			Assert.DoesNotContain("PagerGrid_Page_PageCount", b.Html);
+			Forms.Submit(b, "__EVENTTARGET", "lnkGo", "txtSearchKey", tag + " 1");
+			Assert.Equal(new[] { tag + " 1", tag + " 10" }, Subjects(b).ToArray());
+		}
+
+		[Fact]
 		public void SearchesFindOnlyMatches()
 		{
 			string tag = Tag();
@@ -156,6 +186,8 @@ namespace Priveren.Tests
 			Assert.Equal("read " + tag, b.Text("ucPreviewMsg_lblSubject"));
 			Assert.StartsWith("body of read " + tag, b.Text("ucPreviewMsg_lblMessage"));
 			string link = HttpUtility.HtmlDecode(Regex.Match(b.Html, "href='(DownLoad.aspx[^']*)'").Groups[1].Value);
+
+			Assert.Contains("<br>Subject: read " + tag + "<br>", b.Html);
 
 			b.Get("MsgList.aspx");
 			Assert.DoesNotContain("NewMessageRow", Rows(b).Find(r => r[2] == "read " + tag)[0]);

@@ -22,7 +22,7 @@ namespace Priveren.Tests
 		/// <summary>The grid row of the rule called name on Rules.aspx, -1 if none.</summary>
 		private static int Row(Browser b, string name)
 		{
-			Match m = Regex.Match(b.Html, "uwgRulesrc_(\\d+)_1\" iv=\"  " + name + "\"");
+			Match m = Regex.Match(b.Html, "uwgRulesrc_(\\d+)_1\"[^>]* iv=\"  " + name + "\"");
 			return m.Success ? int.Parse(m.Groups[1].Value) : -1;
 		}
 
@@ -43,6 +43,18 @@ namespace Priveren.Tests
 			Assert.Equal("Move To Mailbox", b.Text("uwgRulesrc_" + row + "_2").Trim());
 			Assert.Equal("Subject contains \"X\"", Conditions(b, row));
 			Assert.Equal("Junk", b.Text("uwgRulesrc_" + row + "_4").Trim());
+		}
+
+		[Fact]
+		public void CancelledNewRuleLeavesEditToTheChosenRule()
+		{
+			string name = "Cancel" + DateTime.Now.Ticks;
+			Browser b = AddRule(Forms.LogIn("alice", "alice-pw"), name, "Y");
+			Forms.Submit(b, "__EVENTTARGET", "lnkNew");
+			Forms.Submit(b, "__EVENTTARGET", "lnkCancel");
+			Forms.Submit(b, "__EVENTTARGET", "lnkEdit", "uwgRules", Forms.SelectRow(Row(b, name)));
+			Assert.Equal(name, Forms.Value(b, "txtRuleName"));
+			Assert.Equal("  Y", b.Text("uwgRulesEditrc_0_3"));
 		}
 
 		[Fact]

@@ -40,9 +40,9 @@
 		<br>
 		<asp:Label id="lblMessageRecipients" runat="server" />
 		<table cellpadding="2" cellspacing="0">
-			<tr><td><asp:Button id="btnTo" runat="server" Text="To" Width="60px" /></td><td><asp:TextBox id="txtTo" runat="server" Columns="60" /></td></tr>
-			<tr><td><asp:Button id="btnCc" runat="server" Text="Cc" Width="60px" /></td><td><asp:TextBox id="txtCc" runat="server" Columns="60" /></td></tr>
-			<tr><td><asp:Button id="btnBcc" runat="server" Text="Bcc" Width="60px" /></td><td><asp:TextBox id="txtBcc" runat="server" Columns="60" /></td></tr>
+			<tr><td><asp:Button id="btnTo" runat="server" Text="To -&gt;" Width="60px" /></td><td><asp:TextBox id="txtTo" runat="server" Columns="60" /></td></tr>
+			<tr><td><asp:Button id="btnCc" runat="server" Text="Cc -&gt;" Width="60px" /></td><td><asp:TextBox id="txtCc" runat="server" Columns="60" /></td></tr>
+			<tr><td><asp:Button id="btnBcc" runat="server" Text="Bcc -&gt;" Width="60px" /></td><td><asp:TextBox id="txtBcc" runat="server" Columns="60" /></td></tr>
 		</table>
 		<pwc:ImageLinkButton id="lnkOK" runat="server" ImageLinkButtonMode="Text" Text="OK" />
 		| <pwc:ImageLinkButton id="lnkClose" runat="server" ImageLinkButtonMode="Text" Text="Close" />

@@ -14,9 +14,11 @@
 			if (folderNames[i].toLowerCase() == String(name).toLowerCase()) return i;
 		return 0;
 	}
+	var selectedFolder = 1;
 	// marks folder n (1 = INBOX) as the selected one
 	function SelectMailFolder(n)
 	{
+		selectedFolder = n;
 		for (var i = 1; i < folderNames.length; i++)
 		{
 			var d = document.getElementById('f' + i);
@@ -32,12 +34,16 @@
 		SelectMailFolder(n);
 		if (!noload) top.frames['rightframe'].location.href = listPage + '?folder=' + encodeURIComponent(folderNames[n]);
 	}
-	// shows the new unread and total counts of a folder, bold while it has unread messages
+	// adds the changes to the unread and total counts of a folder ('' the selected one), bold while it has unread messages
 	function updateFolderCount(folder, unread, total)
 	{
-		var n = findFolder(folder);
+		var n = (folder == '') ? selectedFolder : findFolder(folder);
 		if (n == 0) return;
-		document.getElementById('c' + n).innerHTML = '(' + unread + '/' + total + ')';
+		var c = document.getElementById('c' + n);
+		var counts = c.innerHTML.match(/-?\d+/g);
+		unread = Number(counts[0]) + Number(unread);
+		total = Number(counts[1]) + Number(total);
+		c.innerHTML = '(' + unread + '/' + total + ')';
 		document.getElementById('f' + n).style.fontWeight = (unread > 0) ? 'bold' : 'normal';
 	}
 	</script>
@@ -48,7 +54,7 @@
 	</div>
 	<hr>
 	<div><asp:HyperLink id="lnkCompose" runat="server" Target="rightframe">Compose</asp:HyperLink></div>
-	<div><asp:Label id="lblContacts" runat="server" />
+	<div><asp:Label id="lblContacts" runat="server">Contacts</asp:Label>
 		<uc:ContactTree id="ucContactTree" runat="server" /></div>
 	<div><asp:HyperLink id="lnkRules" runat="server" Target="rightframe">Rules</asp:HyperLink></div>
 	<div><asp:HyperLink id="lnkOptions" runat="server" Target="rightframe">Options</asp:HyperLink></div>

@@ -2,6 +2,15 @@
 <%@ Import Namespace="Priveren.Web.Common" %>
 <script runat="server">
 	/// <summary>
+	/// Names the response's charset (Web.config's responseEncoding), which Mono leaves out of the
+	/// Content-Type unless it is set, so that the browser reads and posts the pages as UTF-8.
+	/// </summary>
+	protected void Application_BeginRequest(object sender, EventArgs e)
+	{
+		Response.Charset = Response.ContentEncoding.WebName;
+	}
+
+	/// <summary>
 	/// Keeps the last unhandled exception in the session for Error.aspx, which shows its
 	/// DisplayMessage, and shows Error.aspx. A missing page is left to customErrors (FileNotFound.aspx).
 	/// </summary>

@@ -13,15 +13,15 @@
 		<table align="center" cellpadding="4" cellspacing="0">
 			<tr><th colspan="2">Priveren Web Client</th></tr>
 			<tr>
-				<td><asp:Label id="lblUsername" runat="server" AssociatedControlID="txtUsername" /></td>
+				<td><asp:Label id="lblUsername" runat="server" AssociatedControlID="txtUsername">Username:</asp:Label></td>
 				<td><asp:TextBox id="txtUsername" runat="server" Columns="30" /></td>
 			</tr>
 			<tr>
-				<td><asp:Label id="lblPassword" runat="server" AssociatedControlID="txtPassword" /></td>
+				<td><asp:Label id="lblPassword" runat="server" AssociatedControlID="txtPassword">Password:</asp:Label></td>
 				<td><asp:TextBox id="txtPassword" runat="server" TextMode="Password" Columns="30" /></td>
 			</tr>
 			<tr>
-				<td><asp:Label id="lblLanguage" runat="server" AssociatedControlID="ddlLanguage" /></td>
+				<td><asp:Label id="lblLanguage" runat="server" AssociatedControlID="ddlLanguage">Language:</asp:Label></td>
 				<td><asp:DropDownList id="ddlLanguage" runat="server" AutoPostBack="True" /></td>
 			</tr>
 			<tr>
@@ -38,7 +38,7 @@
 			</tr>
 			<tr>
 				<td></td>
-				<td><asp:Button id="btnLogin" runat="server" /></td>
+				<td><asp:Button id="btnLogin" runat="server" Text="Log In" /></td>
 			</tr>
 			<tr>
 				<td colspan="2"><asp:Label id="lblStatus" runat="server" ForeColor="Red" /></td>

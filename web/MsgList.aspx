@@ -44,7 +44,7 @@
 		<pw:ImageLinkButton id="lnkMoveMsg" runat="server">Move/Copy</pw:ImageLinkButton>
 	</div>
 	<div id="divMove" style="display:none">
-		<asp:Label id="lblMoveMsgText" runat="server">Move or copy the selected messages to</asp:Label>
+		<asp:Label id="lblMoveMsgText" runat="server">Move or copy the selected messages to:</asp:Label>
 		<asp:DropDownList id="drpMoveToFolder" runat="server" />
 		<asp:Button id="btnMoveMsgMove" runat="server" Text="Move" />
 		<asp:Button id="btnMoveMsgCopy" runat="server" Text="Copy" />
@@ -55,7 +55,7 @@
 			<td><b><asp:Label id="lblHeader" runat="server" /></b>&nbsp;<span id="divMessageCount"></span></td>
 			<td align="right">
 				<div id="divSearchHeader" style="display:inline">Search:&nbsp;</div>
-				<div id="divSimpleSearch1" style="display:inline"><asp:Label id="lblSearchForetext" runat="server">Look for</asp:Label></div>
+				<div id="divSimpleSearch1" style="display:inline"><asp:Label id="lblSearchForetext" runat="server">Search:</asp:Label></div>
 				<div id="divSimpleSearch2" style="display:inline"><asp:TextBox id="txtSearchKey" runat="server" Columns="20" /></div>
 				<div id="divSimpleSearch3" style="display:inline"><pw:ImageLinkButton id="lnkGo" runat="server">Go</pw:ImageLinkButton></div>
 				<asp:LinkButton id="lnkASearch" runat="server">Advanced</asp:LinkButton>

@@ -15,7 +15,7 @@ function toggleEnvelope()
 <asp:Panel id="pnlMessage" runat="server">
 	<div id="divOneLineHeader" style="display:none">
 		<asp:Label id="lblMainHeaderData" runat="server" />&nbsp;<asp:Label id="lblHeaderDateTime" runat="server" />
-		<a href="javascript:void(0)" onclick="return toggleEnvelope()"><asp:Label id="lblShowHideEnvText" runat="server">Show envelope</asp:Label></a>
+		<a href="javascript:void(0)" onclick="return toggleEnvelope()"><asp:Label id="lblShowHideEnvText" runat="server">Show/Hide</asp:Label></a>
 	</div>
 	<div id="divEnvelope">
 		<table cellspacing="0" cellpadding="2">
@@ -26,8 +26,8 @@ function toggleEnvelope()
 			<tr><td><asp:Label id="lblDateLabel" runat="server">Date:</asp:Label></td><td><asp:Label id="lblDate" runat="server" /></td></tr>
 			<tr><td></td><td><asp:Label id="lblAttachments" runat="server" /></td></tr>
 		</table>
-		<a id="hrefHeader" href="javascript:void(0)" onclick="showHideHeaderDiv(); return false;"><asp:Label id="lblShowHeader" runat="server">Show header</asp:Label></a>
-		<a href="javascript:void(0)" onclick="return toggleEnvelope()"><asp:Label id="lblHideEnvelope" runat="server">Hide envelope</asp:Label></a>
+		<a id="hrefHeader" href="javascript:void(0)" onclick="showHideHeaderDiv(); return false;"><asp:Label id="lblShowHeader" runat="server">Show Header</asp:Label></a>
+		<a href="javascript:void(0)" onclick="return toggleEnvelope()"><asp:Label id="lblHideEnvelope" runat="server">Hide</asp:Label></a>
 	</div>
 	<div id="divHeader" style="display:none"><asp:Label id="lblHeader" runat="server" /></div>
 	<hr>

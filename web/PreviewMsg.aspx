@@ -23,7 +23,7 @@
 		<b><asp:Label id="lblHeader" runat="server" /></b>
 	</div>
 	<div id="divMove" style="display:none">
-		<asp:Label id="lblMoveMsgText" runat="server">Move or copy this message to</asp:Label>
+		<asp:Label id="lblMoveMsgText" runat="server">Move or copy the selected messages to:</asp:Label>
 		<asp:DropDownList id="drpMoveToFolder" runat="server" />
 		<asp:Button id="btnMoveMsgMove" runat="server" Text="Move" />
 		<asp:Button id="btnMoveMsgCopy" runat="server" Text="Copy" />

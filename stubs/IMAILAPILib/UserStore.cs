@@ -144,7 +144,14 @@ namespace IMAILAPILib
 				{
 					throw new InvalidOperationException("The user " + user + " is not in " + file + ".");
 				}
+				// Dovecot re-reads the file at most once a second, when its mtime (in whole seconds) or size
+				// has changed: give it a later mtime than it had and let that second pass, so that the next
+				// login sees the new password.
+				long second = TimeSpan.TicksPerSecond;
+				long before = File.GetLastWriteTimeUtc(file).Ticks / second;
 				File.WriteAllLines(file, lines);
+				File.SetLastWriteTimeUtc(file, new DateTime(Math.Max(DateTime.UtcNow.Ticks / second, before + 1) * second, DateTimeKind.Utc));
+				System.Threading.Thread.Sleep(1050 - DateTime.UtcNow.Millisecond);
 			}
 		}
 	}

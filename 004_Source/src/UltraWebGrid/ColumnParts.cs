@@ -92,9 +92,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 			return merged;
 		}
 
+		/// <summary>Sets the column; the part tracks its view state (the caption) with its column's.</summary>
 		internal void SetColumn(UltraGridColumn column)
 		{
 			this.column = column;
+			if (((IStateManager)column).IsTrackingViewState)
+				((IStateManager)this).TrackViewState();
 		}
 
 		/// <summary>Drops every setting.</summary>

@@ -128,7 +128,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					this.w(" class=" + QUOTE + style.CssClass + QUOTE);
 				string css = this.writeStyles(style, "") + AlignStyle(style);
 				if (!column.Width.IsEmpty)
-					css += "width:" + column.Width.ToString(CultureInfo.InvariantCulture) + ";";
+					css += "width:" + column.Width.ToString(CultureInfo.InvariantCulture) + ";overflow:hidden;";
 				if (column.Hidden)
 					css += "display:none;";
 				this.w(" style=" + QUOTE + css + QUOTE + ">");
@@ -192,6 +192,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 				string cellCss = this.writeStyles(cellStyle, "") + AlignStyle(cellStyle);
 				if (!cellStyle.Wrap)
 					cellCss += "white-space:nowrap;";
+				if (!column.Width.IsEmpty)
+					cellCss += "overflow:hidden;";
 				if (column.Hidden)
 					cellCss += "display:none;";
 				if (cellCss.Length > 0)

@@ -120,7 +120,10 @@ namespace Priveren.Web.Mail
 		private void ReadMessage(MimeMessage message)
 		{
 			MemoryStream header = new MemoryStream();
-			message.Headers.WriteTo(header);
+			// CRLF line ends, as an IMAP server sends them (PreviewMsg breaks the header's lines at CRLF)
+			FormatOptions format = FormatOptions.Default.Clone();
+			format.NewLineFormat = NewLineFormat.Dos;
+			message.Headers.WriteTo(format, header);
 			this._header = Encoding.UTF8.GetString(header.ToArray());
 
 			foreach (MailboxAddress mailbox in message.From.Mailboxes)

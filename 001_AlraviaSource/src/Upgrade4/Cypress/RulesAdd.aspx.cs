@@ -131,6 +131,8 @@ namespace Priveren.Web.Client
 
 		private void lnkCancel_Click(object sender, System.EventArgs e)
 		{
+			Session.Remove("CurrentRule");
+			Session.Remove("RuleCollection");
 			Response.Redirect("Rules.aspx?id=" + Request.QueryString["id"]);
 		}
 

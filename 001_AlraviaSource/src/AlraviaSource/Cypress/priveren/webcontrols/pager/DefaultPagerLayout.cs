@@ -37,7 +37,7 @@ namespace Priveren.Web.Controls
 			Last.ID = "Last"; Last.Text="Last"; Last.ImageLinkButtonMode = ImageLinkButtonMode.Text;
 			Previous.ID = "Previous"; Previous.Text="Previous"; Previous.ImageLinkButtonMode = ImageLinkButtonMode.Text;
 			Pager.ID = "Pager"; PageCount.ID = "PageCount";
-			PageSelector.ID = "PageSelector";
+			PageSelector.ID = "PageSelector"; PageSelector.AutoPostBack = true;
 		}
 		/// <summary>
 		/// Implemented method of ITemplate to instantiate the actual layout.

@@ -173,6 +173,17 @@ namespace Priveren.Web.Controls
 
 			base.OnInit (e);
 		}
+		/// <summary>
+		/// On a postback the page links are made again from the view state (TotalResults, CurrentPage),
+		/// so that the one clicked is there to raise its Click.
+		/// </summary>
+		/// <param name="e"></param>
+		protected override void OnLoad(EventArgs e)
+		{
+			if (Page.IsPostBack && IsPagerVisible)
+				GeneratePagers();
+			base.OnLoad (e);
+		}
 
 		/// <summary>
 		/// Get or set the Layout of the current pager.  This is how it contains the layout that we
@@ -387,19 +398,19 @@ namespace Priveren.Web.Controls
 		/// the pager is data sensitive.
 		/// </summary>
 		private bool IsPageSelectorVisible
-		{ get { return (!IsDataSensitive) ? true : TotalPagesToShow != 1; } }
+		{ get { return (!IsDataSensitive) ? true : TotalPagesToShow > 1; } }
 		/// <summary>
 		/// Checks to see if the page count is visible.  This is highly dependent on whether or not the
 		/// pager is data sensitive.
 		/// </summary>
 		private bool IsPageCountVisible
-		{ get { return (!IsDataSensitive) ? true : TotalPagesToShow != 1; } }
+		{ get { return (!IsDataSensitive) ? true : TotalPagesToShow > 1; } }
 		/// <summary>
 		/// Checks to see if the pager is visible.  This is highly dependent on whether or not the pager
 		/// is data sensitive.
 		/// </summary>
 		private bool IsPagerVisible
-		{ get { return (!IsDataSensitive) ? true : TotalPagesToShow != 1; } }
+		{ get { return (!IsDataSensitive) ? true : TotalPagesToShow > 1; } }
 		/// <summary>
 		/// Checks to see if the previous button is visible.  This is highly dependent on whether or not
 		/// the pager is data sensitive.
@@ -463,8 +474,12 @@ namespace Priveren.Web.Controls
 					GeneratePageSelector();
 			}
 
+			if (PageCountHolder != null)
+				PageCountHolder.Visible = IsPageCountVisible;
 			if (IsPageCountVisible)
 				GeneratePageCount();
+			if (Holder != null)
+				Holder.Visible = IsPagerVisible;
 			if(IsPagerVisible)
 				GeneratePagers();
 		}
