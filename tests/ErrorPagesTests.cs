@@ -20,6 +20,8 @@ namespace Priveren.Tests
 			Browser b = Forms.LogIn("alice", "alice-pw");
 			b.Get("NoSuchPage.aspx");
 			Assert.EndsWith("/FileNotFound.aspx", b.Url.AbsolutePath);
+			b.Get("help/nosuch.htm");
+			Assert.Equal("/FileNotFound.aspx", b.Url.AbsolutePath);
 		}
 	}
 }

@@ -30,6 +30,12 @@ namespace Priveren.Tests
 			Browser b = Forms.LogIn("alice", "wrong");
 			Assert.EndsWith("/Login.aspx", b.Url.AbsolutePath);
 			Assert.Equal("Invalid Username/Password.", b.Text("lblStatus"));
+
+			// another user's failed login puts no wait on the next good one (all come from 127.0.0.1)
+			Forms.LogIn("bob", "wrong");
+			DateTime start = DateTime.Now;
+			Assert.EndsWith("/default.aspx", Forms.LogIn("alice", "alice-pw").Url.AbsolutePath);
+			Assert.True(DateTime.Now - start < TimeSpan.FromSeconds(2), "the good login waited " + (DateTime.Now - start));
 		}
 
 		[Fact]

@@ -44,18 +44,21 @@ namespace Priveren.Tests
 		[Fact]
 		public void ChangedPasswordLogsInAndTheOldOneNoLonger()
 		{
+			// of the old one's length, so the passwd-file keeps its size: the page's own new login must see it at once
 			Browser b = OpenOptions("bob-pw");
-			Forms.Submit(b, "__EVENTTARGET", "lnkSave", "txtNewPwd", "bob-new", "txtPwdRetype", "bob-new");
+			Forms.Submit(b, "__EVENTTARGET", "lnkSave", "txtNewPwd", "bob-px", "txtPwdRetype", "bob-px");
 			try
 			{
+				Assert.Contains("window.top.location='default.aspx'", b.Html);
 				Assert.EndsWith("/Login.aspx", Forms.LogIn("bob", "bob-pw").Url.AbsolutePath);
-				Assert.EndsWith("/default.aspx", Forms.LogIn("bob", "bob-new").Url.AbsolutePath);
+				Assert.EndsWith("/default.aspx", Forms.LogIn("bob", "bob-px").Url.AbsolutePath);
 			}
 			finally
 			{
-				b = OpenOptions("bob-new");
+				b = OpenOptions("bob-px");
 				Forms.Submit(b, "__EVENTTARGET", "lnkSave", "txtNewPwd", "bob-pw", "txtPwdRetype", "bob-pw");
 			}
+			Assert.Contains("window.top.location='default.aspx'", b.Html);
 		}
 
 		[Fact]

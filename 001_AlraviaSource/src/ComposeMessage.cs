@@ -591,6 +591,9 @@ namespace Priveren.Web.Client {
             Imap4Flags theFlags = Imap4Flags.Instance();
 
             DraftsFolder.AppendMessage("(" + theFlags.Seen + " " + theFlags.Draft + ")", null, bMessage);
+            if (folder.Value.ToString().ToLower() != "drafts") {
+              this.Response.Write(UpdateFolderCounts(false, sFolderName, "0", "1"));
+            }
 					}
 				}
 				//On save, clear all fields
@@ -846,6 +849,7 @@ namespace Priveren.Web.Client {
 						byte[] bMessage = _message.Content;
 						Imap4Flags flags = Imap4Flags.Instance();
 						SentFolder.AppendMessage("(" + flags.Seen + ")", null, bMessage);
+						this.Response.Write(UpdateFolderCounts(false, sFolderName, "0", "1"));
 					}
 				}
 

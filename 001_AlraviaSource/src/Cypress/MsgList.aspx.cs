@@ -1812,7 +1812,9 @@ namespace Priveren.Web.Client
 				Session["SequenceNumber"] = null;
 
 				LoadMessageList(sourceMailbox,0);
-				SortByColNo(SortColumn);
+				// the list keeps its order (SortByColNo would turn it, as a header click does)
+				PagerGrid.SortData(SortColumn,SortDirection);
+				this.PagerGrid.GoToPage(1);
 				Response.Write(UpdateFolderCounts(false,Session["Folder"].ToString(),"-" + count.ToString(),"-" + mailRowsCount.ToString()));
 				Response.Write(UpdateFolderCounts(false,destMailboxName,count.ToString(),"" + mailRowsCount.ToString()));
 			}
@@ -1858,7 +1860,9 @@ namespace Priveren.Web.Client
 				CopyItem(sourceMailbox, destMailboxName, sequenceNumbers);
 
 				LoadMessageList(sourceMailbox,0);
-				SortByColNo(SortColumn);
+				// the list keeps its order (SortByColNo would turn it, as a header click does)
+				PagerGrid.SortData(SortColumn,SortDirection);
+				this.PagerGrid.GoToPage(1);
 				Response.Write(UpdateFolderCounts(false,destMailboxName,count.ToString(),"" + mailRowsCount.ToString()));
 			}
 			else
