@@ -21,7 +21,7 @@ namespace Priveren.Web.Controls
 		/// Get the total number of records in the underlying DataView
 		/// </summary>
 		public int TotalCount
-		{ get { return (_view != null) ? _view.Table.Rows.Count : 0; } }
+		{ get { return (_view != null) ? _view.Count : 0; } }
 		/// <summary>
 		/// Sort the view by column and direction
 		/// </summary>
