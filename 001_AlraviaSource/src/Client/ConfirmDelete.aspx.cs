@@ -34,7 +34,7 @@ namespace Priveren.Web.Client
 				}
 			}
 
-			lblItems.Text = contacts.decodeQuotedPrintable(contact.DisplayName);
+			lblItems.Text = HttpUtility.HtmlEncode(contacts.decodeQuotedPrintable(contact.DisplayName));
 		}
 
 		#region Web Form Designer generated code
