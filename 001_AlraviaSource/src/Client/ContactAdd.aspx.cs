@@ -96,12 +96,12 @@ namespace Priveren.Web.Client
 				contact.setPhoneNumber("Business-Fax",(string) Request.Form["txtBusFax"]);
 				contact.setPhoneNumber("Mobile-Phone",(string)Request.Form["txtMobilePhone"]);
 				contacts.saveContact(contact, int.Parse((string)Session["folderId"]));
+				Response.Redirect("Contacts.aspx?cf=" + Session["folderId"], false);
 			}
-			catch(Exception ex)
+			catch(Exception)
 			{
-				Response.Write(ex);
+				Response.Write("The contact could not be saved.");
 			}
-			Response.Redirect("Contacts.aspx?cf=" + Session["folderId"]);
 		}
 
 		private void lnkCancel_Click(object sender, System.EventArgs e)
