@@ -93,40 +93,40 @@ namespace Priveren.Web.Client
 						if(contact.DistributionList)
 						{
 							html.Append("<td class=\"contactCell\" valign=\"top\" width=\"30%\">");
-							html.AppendFormat("<div id=\"contactGroupLinkCell\">" + contacts.decodeQuotedPrintable(contact.DisplayName) + " {0}","(group)");
+							html.AppendFormat("<div id=\"contactGroupLinkCell\">{1} {0}","(group)", HttpUtility.HtmlAttributeEncode(contacts.decodeQuotedPrintable(contact.DisplayName)));
 							html.Append("&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;<a runat=\"server\" href=\"ConfirmDelete.aspx?id="+ contact.Id +"\">" + 
-							"<img align=\"absmiddle\" alt=\"Delete "+ contacts.decodeQuotedPrintable(((IAddress)contact).DisplayName) + "\" runat=\"server\" border=\"0\" src=\"images/icn_delete_small.gif\"></a></div>");
+							"<img align=\"absmiddle\" alt=\"Delete "+ HttpUtility.HtmlAttributeEncode(contacts.decodeQuotedPrintable(((IAddress)contact).DisplayName)) + "\" runat=\"server\" border=\"0\" src=\"images/icn_delete_small.gif\"></a></div>");
 						}
 						else
 						{
 							html.Append("<td class=\"contactCell\" valign=\"top\" width=\"30%\">");
-							html.Append("<div id=\"contactNameLinkCell\"><a href=\"ContactEdit.aspx?id=" + contact.Id + "\">" + contacts.decodeQuotedPrintable(contact.LastName) + getComma(contact.LastName, contact.FirstName) + contacts.decodeQuotedPrintable(contact.FirstName) + "</a>");
+							html.Append("<div id=\"contactNameLinkCell\"><a href=\"ContactEdit.aspx?id=" + contact.Id + "\">" + HttpUtility.HtmlAttributeEncode(contacts.decodeQuotedPrintable(contact.LastName)) + getComma(contact.LastName, contact.FirstName) + HttpUtility.HtmlAttributeEncode(contacts.decodeQuotedPrintable(contact.FirstName)) + "</a>");
 							html.Append("&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;<a runat=\"server\" href=\"ConfirmDelete.aspx?id="+ contact.Id +"\">" + 
-								"<img align=\"absmiddle\" alt=\"Delete "+ contacts.decodeQuotedPrintable(((IAddress)contact).DisplayName) + "\" runat=\"server\" border=\"0\" src=\"images/icn_delete_small.gif\"></a></div>");
+								"<img align=\"absmiddle\" alt=\"Delete "+ HttpUtility.HtmlAttributeEncode(contacts.decodeQuotedPrintable(((IAddress)contact).DisplayName)) + "\" runat=\"server\" border=\"0\" src=\"images/icn_delete_small.gif\"></a></div>");
 						}
 						if(contact.CompanyName != "")
 						{
-							html.AppendFormat("<b>{0}</b> "+ contacts.decodeQuotedPrintable(contact.CompanyName) +"<br>","Company: ");
+							html.AppendFormat("<b>{0}</b> {1}<br>","Company: ", contacts.decodeQuotedPrintable(contact.CompanyName));
 						}
 						if((contact.EmailAddress != "") && (!contact.DistributionList))
 						{
-							html.AppendFormat("<b>{0}</b> "+ Priveren.Web.Common.Utility.RefineEmailAddress(contacts.decodeQuotedPrintable(contact.EmailAddress)) +"<br>","Email: ");
+							html.AppendFormat("<b>{0}</b> {1}<br>","Email: ", Priveren.Web.Common.Utility.RefineEmailAddress(contacts.decodeQuotedPrintable(contact.EmailAddress)));
 						}
 
 						IPhoneNumber homePhone = contact.getPhoneNumber("Home-Phone");
 						if((homePhone != null) && (homePhone.Number.Length > 0))
 						{
-							html.AppendFormat("<b>{0}</b> "+ contacts.decodeQuotedPrintable(contact.getPhoneNumber("Home-Phone").Number) +"<br>","Home Phone: ");
+							html.AppendFormat("<b>{0}</b> {1}<br>","Home Phone: ", contacts.decodeQuotedPrintable(contact.getPhoneNumber("Home-Phone").Number));
 						}
 						IPhoneNumber mobilePhone = contact.getPhoneNumber("Mobile-Phone");
 						if((mobilePhone != null) && (mobilePhone.Number.Length > 0))
 						{
-							html.AppendFormat("<b>{0}</b> "+ contacts.decodeQuotedPrintable(contact.getPhoneNumber("Mobile-Phone").Number) +"<br>","Mobile Phone: ");
+							html.AppendFormat("<b>{0}</b> {1}<br>","Mobile Phone: ", contacts.decodeQuotedPrintable(contact.getPhoneNumber("Mobile-Phone").Number));
 						}
 						IPhoneNumber businessPhone = contact.getPhoneNumber("Business-Phone");
 						if((businessPhone != null) && (businessPhone.Number.Length > 0))
 						{
-							html.AppendFormat("<b>{0}</b> "+ contacts.decodeQuotedPrintable(contact.getPhoneNumber("Business-Phone").Number) +"<br>","Business Phone: ");
+							html.AppendFormat("<b>{0}</b> {1}<br>","Business Phone: ", contacts.decodeQuotedPrintable(contact.getPhoneNumber("Business-Phone").Number));
 						}
 						html.Append("</td>");
   			}
