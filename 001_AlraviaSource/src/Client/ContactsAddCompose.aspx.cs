@@ -105,7 +105,7 @@ namespace Priveren.Web.Client
 
 		private void DropDownList1_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			string folderId = this.DropDownList1.SelectedItem.Value;
+			string folderId = this.DropDownList1.SelectedItem != null ? this.DropDownList1.SelectedItem.Value : null;
 			if (folderId != null)
 			{
 				// Create a new DataSet, first create DataSet object.
