@@ -512,11 +512,6 @@ namespace Priveren.Web.Client {
 
 				IUser user = (IUser)Session["User"];
 				IMailSource mailSource = (IMailSource)Session["mailSource"];
-
-				if (folder.Value.ToString().ToLower() == "drafts") {
-					IMailFolder theFolder = mailSource.GetFolder(folder.Value); 
-					theFolder.DeleteMessage(seqnum.Value);
-				}
 				
 				DateTime now = DateTime.Now;
 				TimeZone curTimeZone = TimeZone.CurrentTimeZone;
@@ -591,6 +586,10 @@ namespace Priveren.Web.Client {
             Imap4Flags theFlags = Imap4Flags.Instance();
 
             DraftsFolder.AppendMessage("(" + theFlags.Seen + " " + theFlags.Draft + ")", null, bMessage);
+            if (folder.Value.ToString().ToLower() == "drafts") {
+              IMailFolder theFolder = mailSource.GetFolder(folder.Value); 
+              theFolder.DeleteMessage(seqnum.Value);
+            }
             if (folder.Value.ToString().ToLower() != "drafts") {
               this.Response.Write(UpdateFolderCounts(false, sFolderName, "0", "1"));
             }
@@ -609,7 +608,7 @@ namespace Priveren.Web.Client {
             jsShowPane.Append("parent.frames['folderlist'].SelectMailFolderByName('INBOX');");
             jsShowPane.Append(Environment.NewLine);
 
-            jsShowPane.AppendFormat("location.replace('MsgList.aspx?Folder={0}');", folder.Value); 
+            jsShowPane.AppendFormat("location.replace('MsgList.aspx?Folder={0}');", HttpUtility.UrlEncode(folder.Value).Replace("'", "%27")); 
 
             jsShowPane.Append(Environment.NewLine);
             jsShowPane.Append("</script>");
@@ -621,7 +620,7 @@ namespace Priveren.Web.Client {
             } else {
               jsShowPane.Append("<script language=\"javascript\" type=\"text/javascript\">");
               jsShowPane.Append(Environment.NewLine);
-              jsShowPane.AppendFormat("location.replace('MsgListWPreview.aspx?Folder={0}');", folder.Value); 
+              jsShowPane.AppendFormat("location.replace('MsgListWPreview.aspx?Folder={0}');", HttpUtility.UrlEncode(folder.Value).Replace("'", "%27")); 
               jsShowPane.Append(Environment.NewLine);
 
               jsShowPane.Append("</script>");
@@ -730,12 +729,6 @@ namespace Priveren.Web.Client {
 
 				IUser user = (IUser)Session["User"];
 				IMailSource mailSource = (IMailSource)Session["mailSource"];
-
-				//Remove Draft message on sending
-				if (folder.Value.ToString().ToLower() == "drafts") {
-					IMailFolder theFolder = mailSource.GetFolder(folder.Value); 
-					theFolder.DeleteMessage(seqnum.Value);
-				}
 				
 				DateTime now = DateTime.Now;
 				TimeZone curTimeZone = TimeZone.CurrentTimeZone;
@@ -826,6 +819,12 @@ namespace Priveren.Web.Client {
 				}
 
 				_message.Send(user);
+
+				//Remove Draft message on sending
+				if (folder.Value.ToString().ToLower() == "drafts") {
+					IMailFolder theFolder = mailSource.GetFolder(folder.Value); 
+					theFolder.DeleteMessage(seqnum.Value);
+				}
      
 
 				// Save a copy of the message to the Sent folder
@@ -864,7 +863,7 @@ namespace Priveren.Web.Client {
 				}
 
 				ClearAllFields();
-        this.Response.Write("<script language=\"javascript\">location.replace('SuccessMsg.aspx?closewindow=" + hdnCloseWindow.Value + "');</script>");
+        this.Response.Write("<script language=\"javascript\">location.replace('SuccessMsg.aspx?closewindow=" + HttpUtility.UrlEncode(hdnCloseWindow.Value).Replace("'", "%27") + "');</script>");
 			} catch (Exception ex) {
 				StringBuilder sb = new StringBuilder();
 				sb.Append(ResourceText.GetString("emailSendError"));
@@ -948,7 +947,7 @@ namespace Priveren.Web.Client {
 
 			if (sMessageType != "draft") {
 				sBody.Append("<br><br>" + ResourceText.GetString("BodyHeaderOriginalMessage") + "<br>");
-				sBody.Append(ResourceText.GetString("BodyHeaderFrom") + " " + _message.From.ToString());
+				sBody.Append(ResourceText.GetString("BodyHeaderFrom") + " " + HttpUtility.HtmlEncode(_message.From.ToString()));
 				sBody.Append("<br>");
 				string sDate = _message.Date.ToString("G");
       
@@ -960,7 +959,7 @@ namespace Priveren.Web.Client {
 					sBody.Append(ResourceText.GetString("BodyHeaderCc") + " " + HttpUtility.HtmlEncode(_BuildRecipientString(_message.Cc)));
 					sBody.Append("<br>");
 				}
-				sBody.Append(ResourceText.GetString("BodyHeaderSubject") + " " + _message.Subject);
+				sBody.Append(ResourceText.GetString("BodyHeaderSubject") + " " + HttpUtility.HtmlEncode(_message.Subject));
 				sBody.Append("<br><br>");
 			}
 
