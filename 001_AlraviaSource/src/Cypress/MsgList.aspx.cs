@@ -384,7 +384,7 @@ namespace Priveren.Web.Client
 				builderString.Append("\r\n");
 				builderString.Append("}");
 				builderString.Append("\r\n");
-				builderString.AppendFormat("window.parent.frames[\"{0}\"].location.href='PreviewMsg.aspx?Folder={2}&SeqNum={1}';",TargetFrame,selectedRowIndex,JsEncode(Session["folder"].ToString()));
+				builderString.AppendFormat("window.parent.frames[\"{0}\"].location.href='PreviewMsg.aspx?Folder={2}&SeqNum={1}';",TargetFrame,selectedRowIndex,JsEncode(HttpUtility.UrlEncode(Session["folder"].ToString())));
 				builderString.Append("\r\n");
 				builderString.Append("</script>");
 			}
@@ -438,7 +438,7 @@ namespace Priveren.Web.Client
 			builderString.Append("\r\n");
 			if (Session["show_preview_message"]==null || Session["show_preview_message"].ToString().ToLower() != "false")
 			{
-				builderString.AppendFormat("window.parent.frames[\"{0}\"].location.href='PreviewMsg.aspx?Folder={2}&SeqNum={1}';",TargetFrame,"0",JsEncode(Session["folder"].ToString()));
+				builderString.AppendFormat("window.parent.frames[\"{0}\"].location.href='PreviewMsg.aspx?Folder={2}&SeqNum={1}';",TargetFrame,"0",JsEncode(HttpUtility.UrlEncode(Session["folder"].ToString())));
 			}
 			builderString.Append("\r\n");
 			builderString.Append("</script>");
@@ -521,7 +521,7 @@ namespace Priveren.Web.Client
 				builderString.Append("\r\n");
 				builderString.Append("// ----------------------------------------------");
 				builderString.Append("\r\n");
-				builderString.AppendFormat("window.parent.frames[\"{0}\"].location.href='PreviewMsg.aspx?Folder=' + folder + '&SeqNum=' + seqnum;",TargetFrame);
+				builderString.AppendFormat("window.parent.frames[\"{0}\"].location.href='PreviewMsg.aspx?Folder=' + encodeURIComponent(folder) + '&SeqNum=' + seqnum;",TargetFrame);
 				builderString.Append("\r\n");
 			}
 			
@@ -674,7 +674,7 @@ namespace Priveren.Web.Client
 				}
 				builderString.Append("var randomname='win' + Math.floor(Math.random()*10001);");
 				builderString.Append("\r\n");
-				builderString.Append("var w=window.open('PreviewMsg.aspx?Folder=' + folder + '&SeqNum=' + seqnum, randomname,'width=650,height=600,toolbar=no,location=no,directories=no,status=no,menubar=no,scrollbars=yes,copyhistory=yes,resizable=yes'); w.focus();");
+				builderString.Append("var w=window.open('PreviewMsg.aspx?Folder=' + encodeURIComponent(folder) + '&SeqNum=' + seqnum, randomname,'width=650,height=600,toolbar=no,location=no,directories=no,status=no,menubar=no,scrollbars=yes,copyhistory=yes,resizable=yes'); w.focus();");
 				builderString.Append("\r\n");
 				builderString.Append("return 0;");
 				builderString.Append("}");
