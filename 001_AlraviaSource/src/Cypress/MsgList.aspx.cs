@@ -2086,6 +2086,8 @@ namespace Priveren.Web.Client
 			colAttachments = dset.Tables["MsgList"].Columns["Attachments"].Ordinal;
 			flags = e.Row.Cells[colFlags].Text;
 			attachments = e.Row.Cells[colAttachments].Text;
+			int colSubject = dset.Tables["MsgList"].Columns["Subject"].Ordinal;
+			e.Row.Cells[colSubject].Text = HttpUtility.HtmlEncode(e.Row.Cells[colSubject].Text);
 				
 
 			if(flags.ToLower().IndexOf("unread")!=-1)

@@ -170,8 +170,8 @@ namespace Priveren.Web.Client
 					{
 						subject = subject.Substring(0, messagepoplength)+"...";
 					}
-					this.litTitle.Text = subject;
-					this.lblHeader.Text = subject;
+					this.litTitle.Text = HttpUtility.HtmlEncode(subject);
+					this.lblHeader.Text = HttpUtility.HtmlEncode(subject);
 
 					AssignButtonAttributes();
 					PopulateFolderDropdown(folder_name);
@@ -390,11 +390,11 @@ namespace Priveren.Web.Client
 
 			if (Session["show_preview_message"]!=null && Session["show_preview_message"].ToString().ToLower() == "false")
 			{
-				sbScript.Append("window.opener.top.frames['rightframe'].location.replace('MsgList.aspx?Folder=" + folder.Value + "');");
+				sbScript.Append("window.opener.top.frames['rightframe'].location.replace('MsgList.aspx?Folder=" + EncodeForScriptUrl(folder.Value) + "');");
 			}
 			else
 			{
-				sbScript.Append("window.opener.top.frames['rightframe'].location.replace('MsgListWPreview.aspx?Folder=" + folder.Value + "');");
+				sbScript.Append("window.opener.top.frames['rightframe'].location.replace('MsgListWPreview.aspx?Folder=" + EncodeForScriptUrl(folder.Value) + "');");
 			}
 
 			if (bolCloseWindow)
@@ -407,6 +407,16 @@ namespace Priveren.Web.Client
 			sbScript.Append("</script>");
 
 			this.litJScript.Text += sbScript.ToString();
+		}
+
+		/// <summary>
+		/// Encodes a value for use as a query string value inside a single-quoted script string
+		/// </summary>
+		/// <param name="value">The value to encode</param>
+		/// <returns>The encoded value</returns>
+		private static string EncodeForScriptUrl(string value)
+		{
+			return HttpUtility.UrlEncode(value).Replace("'", "%27");
 		}
 
 		/// <summary>
@@ -499,11 +509,11 @@ namespace Priveren.Web.Client
 				{
 					sbScript.Append("var randomname='win' + Math.floor(Math.random()*10001);");
 					sbScript.Append(System.Environment.NewLine);
-					sbScript.Append("var w=window.open('composemsg.aspx?action=reply&closewindow=true&folder=" + folder.Value + "&seqnum=" + seqnum.Value  + "', randomname, "  + "'width=650,height=600,toolbar=no,location=no,directories=no,status=no,menubar=no,scrollbars=yes,copyhistory=yes,resizable=yes'); w.focus();");
+					sbScript.Append("var w=window.open('composemsg.aspx?action=reply&closewindow=true&folder=" + EncodeForScriptUrl(folder.Value) + "&seqnum=" + EncodeForScriptUrl(seqnum.Value)  + "', randomname, "  + "'width=650,height=600,toolbar=no,location=no,directories=no,status=no,menubar=no,scrollbars=yes,copyhistory=yes,resizable=yes'); w.focus();");
 				}
 				else
 				{
-					sbScript.Append("location.href='composemsg.aspx?action=reply&closewindow=true&folder=" + folder.Value + "&seqnum=" + seqnum.Value  + "';");
+					sbScript.Append("location.href='composemsg.aspx?action=reply&closewindow=true&folder=" + EncodeForScriptUrl(folder.Value) + "&seqnum=" + EncodeForScriptUrl(seqnum.Value)  + "';");
 				}
 			}
 			else
@@ -535,11 +545,11 @@ namespace Priveren.Web.Client
 				{
 					sbScript.Append("var randomname='win' + Math.floor(Math.random()*10001);");
 					sbScript.Append(System.Environment.NewLine);
-					sbScript.Append("var w=window.open('composemsg.aspx?action=replyall&closewindow=true&folder=" + folder.Value + "&seqnum=" + seqnum.Value  + "', randomname, "  + "'width=650,height=600,toolbar=no,location=no,directories=no,status=no,menubar=no,scrollbars=yes,copyhistory=yes,resizable=yes'); w.focus();");
+					sbScript.Append("var w=window.open('composemsg.aspx?action=replyall&closewindow=true&folder=" + EncodeForScriptUrl(folder.Value) + "&seqnum=" + EncodeForScriptUrl(seqnum.Value)  + "', randomname, "  + "'width=650,height=600,toolbar=no,location=no,directories=no,status=no,menubar=no,scrollbars=yes,copyhistory=yes,resizable=yes'); w.focus();");
 				}
 				else
 				{
-					sbScript.Append("location.href='composemsg.aspx?action=replyall&closewindow=true&folder=" + folder.Value + "&seqnum=" + seqnum.Value  + "';");
+					sbScript.Append("location.href='composemsg.aspx?action=replyall&closewindow=true&folder=" + EncodeForScriptUrl(folder.Value) + "&seqnum=" + EncodeForScriptUrl(seqnum.Value)  + "';");
 				}
 
 			}
@@ -567,11 +577,11 @@ namespace Priveren.Web.Client
 				{
 					sbScript.Append("var randomname='win' + Math.floor(Math.random()*10001);");
 					sbScript.Append(System.Environment.NewLine);
-					sbScript.Append("var w=window.open('composemsg.aspx?action=forward&closewindow=true&folder=" + folder.Value + "&seqnum=" + seqnum.Value  + "', randomname, "  + "'width=650,height=600,toolbar=no,location=no,directories=no,status=no,menubar=no,scrollbars=yes,copyhistory=yes,resizable=yes'); w.focus();");
+					sbScript.Append("var w=window.open('composemsg.aspx?action=forward&closewindow=true&folder=" + EncodeForScriptUrl(folder.Value) + "&seqnum=" + EncodeForScriptUrl(seqnum.Value)  + "', randomname, "  + "'width=650,height=600,toolbar=no,location=no,directories=no,status=no,menubar=no,scrollbars=yes,copyhistory=yes,resizable=yes'); w.focus();");
 				}
 				else
 				{
-					sbScript.Append("location.href='composemsg.aspx?action=forward&closewindow=true&folder=" + folder.Value + "&seqnum=" + seqnum.Value  + "';");
+					sbScript.Append("location.href='composemsg.aspx?action=forward&closewindow=true&folder=" + EncodeForScriptUrl(folder.Value) + "&seqnum=" + EncodeForScriptUrl(seqnum.Value)  + "';");
 				}
 
 			}
