@@ -21,7 +21,6 @@ namespace Priveren.Web.Client
 	[LocalizeAttribute(ResourceBaseName="Priveren.Web.Resources.Strings", Mode=LocalizeAttribute.LocalizeMode.None)]
 	public class UserOptions : System.Web.UI.Page
 	{
-		protected static System.String autoRespondFolder = String.Empty;
 		private const string XMLFileName = @"\preferences.config";
 		[LocalizeAttribute]
 		protected System.Web.UI.WebControls.CheckBox ckConfirmBeforeDelete;
@@ -227,7 +226,7 @@ namespace Priveren.Web.Client
 							break;
 						}
 					}
-					autoRespondFolder = li2.Text;
+					ViewState["autoRespondFolder"] = li2.Text;
 
 					lblFullName.Text = ResourceText.GetString("lblFullName");
 					SetFormValues("full_name", imailUser.Fullname, user);
@@ -730,7 +729,7 @@ namespace Priveren.Web.Client
 				string itemName = item.Name;
 				if (itemName.ToUpper().Equals("MAIN"))
 					itemName = "INBOX";
-				if (autoRespondFolder.ToUpper().Equals(itemName.ToUpper()))
+				if (((string)ViewState["autoRespondFolder"] ?? String.Empty).ToUpper().Equals(itemName.ToUpper()))
 				{
 					// Autorespond to Selected Folder
 					item.Enable = ckAutoRespondEnable.Checked;
@@ -760,7 +759,7 @@ namespace Priveren.Web.Client
 					break;
 				}
 			}
-			autoRespondFolder = li.Text;
+			ViewState["autoRespondFolder"] = li.Text;
 		}
 	}
 }
