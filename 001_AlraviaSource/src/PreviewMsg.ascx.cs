@@ -156,7 +156,7 @@ namespace Priveren.Web.Client
 			}
 			else
 			{
-				this.litJScript.Text += this.SetTagDisplayStatus("divEnvelope", this.hdnEnvelopeStatus.Value);
+				this.litJScript.Text += this.SetTagDisplayStatus("divEnvelope", System.Web.HttpUtility.HtmlEncode(this.hdnEnvelopeStatus.Value));
 			}
 
 			switch(this.hdnEnvelopeStatus.Value) 
@@ -369,7 +369,7 @@ namespace Priveren.Web.Client
 			this.lblHeaderDateTime.Text			= sFormattedCCAddress;
 
 			// Display the message body
-			this.lblMessage.Text = message.Body;
+			this.lblMessage.Text = message.IsPlainText ? System.Web.HttpUtility.HtmlEncode(message.Body) : message.Body;
 
 			if (message.IsPlainText)
 			{
@@ -418,13 +418,13 @@ namespace Priveren.Web.Client
 				string sFileExtension = attachment.Name.Substring(attachment.Name.LastIndexOf(".") + 1);
 				string sImageUrl = fileIcon.GetFileIconImageUrl(sFileExtension);
 
-				return "<a href='DownLoad.aspx?MailboxName=" + this.m_sMailboxName 
+				return "<a href='DownLoad.aspx?MailboxName=" + System.Web.HttpUtility.UrlEncode(this.m_sMailboxName) 
 					+ "&SequenceNumber=" + this.m_nSequenceNumber 
-					+ "&FileName=" + attachment.Name 
+					+ "&FileName=" + System.Web.HttpUtility.UrlEncode(attachment.Name) 
 					+ "&PartReference=" + attachment.PartReference
 					+ "&Encoding=" + attachment.Encoding
 					+ "'><IMG SRC=" + sImageUrl + " BORDER=0 align=\"absmiddle\">" 
-					+ attachment.Name + "</a>";
+					+ System.Web.HttpUtility.HtmlEncode(attachment.Name) + "</a>";
 			}
 			else
 			{
