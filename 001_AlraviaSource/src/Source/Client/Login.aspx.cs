@@ -198,7 +198,7 @@ namespace Priveren.Web.Client
 
 		private void btnLogin_Click(object sender, System.EventArgs e)
 		{
-			string host = this.Request.ServerVariables["SERVER_NAME"];
+			string host = ConfigurationSettings.AppSettings["Imap4Server"];
 			int port = int.Parse(ConfigurationSettings.AppSettings["Imap4Port"]);
 			string username = txtUsername.Text.Trim();
 			string password = txtPassword.Text.Trim();
