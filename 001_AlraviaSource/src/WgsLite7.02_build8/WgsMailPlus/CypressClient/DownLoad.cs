@@ -28,7 +28,7 @@ namespace Priveren.Web.Client
 			if (sMailboxName != null && sSequenceNumber != null && sPartReference != null && sPartReference != null && sEncoding != null)
 			{
 				byte[] byteData = Imap4Helper.GetMessageBodyPart((IUser)Session["User"], sMailboxName, int.Parse(sSequenceNumber), sPartReference, sEncoding);
-				Response.AddHeader("Content-disposition", "attachment; filename=" + sFileName);
+				Response.AddHeader("Content-disposition", "attachment; filename=" + (sFileName == null ? "" : sFileName).Replace("\r", "").Replace("\n", "").Replace("\"", ""));
                 Response.ContentType = "application/octet-stream";
                 Response.OutputStream.Write(byteData, 0, byteData.Length);
 
