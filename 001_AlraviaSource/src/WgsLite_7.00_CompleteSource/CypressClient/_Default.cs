@@ -53,9 +53,9 @@ namespace Priveren.Web.Client
 			//replace the right frame name
 			sRightName = "rightframe";
 
-			if (Request.QueryString["rightpage"] != null)
+			if (Request.QueryString["rightpage"] != null && IsLocalPage(Request.QueryString["rightpage"]))
 			{
-				sRightPage = Request.QueryString["rightpage"];
+				sRightPage = HttpUtility.HtmlAttributeEncode(Request.QueryString["rightpage"]);
 			}
 			else
 			{
@@ -74,6 +74,17 @@ namespace Priveren.Web.Client
 			sHTML = sHTML.Replace("<right-frame-page>", sRightPage);
 
 			return sHTML;
+		}
+
+		private static bool IsLocalPage(string sPage)
+		{
+			string sPath = sPage.Replace("\t", "").Replace("\r", "").Replace("\n", "").Replace('\\', '/').Trim();
+			int nEnd = sPath.IndexOfAny(new char[] { '?', '#' });
+			if (nEnd >= 0)
+			{
+				sPath = sPath.Substring(0, nEnd);
+			}
+			return !sPath.Contains(":") && !sPath.StartsWith("//");
 		}
 		#region Web Form Designer generated code
 		override protected void OnInit(EventArgs e)
