@@ -183,8 +183,8 @@ namespace Priveren.Web.Client
 						DateTime sb = d.Add(new TimeSpan(-ssp,0,0,0));
 						DateTime sa = d.Add(new TimeSpan(ssp, 0,0,0));
 						
-						string monthBefore = DateTimeFormatInfo.CurrentInfo.GetMonthName(sb.Month).Substring(0,3).ToString();
-						string monthAfter = DateTimeFormatInfo.CurrentInfo.GetMonthName(sa.Month).Substring(0,3).ToString();
+						string monthBefore = DateTimeFormatInfo.InvariantInfo.GetMonthName(sb.Month).Substring(0,3).ToString();
+						string monthAfter = DateTimeFormatInfo.InvariantInfo.GetMonthName(sa.Month).Substring(0,3).ToString();
 						
 						criteria = criteria + " SINCE \"" + sb.Day + "-" + monthBefore + "-" + sb.Year + "\"";
 						criteria = criteria + " NOT SINCE \"" + sa.Day + "-" + monthAfter + "-" + sa.Year + "\"";
