@@ -322,7 +322,7 @@ namespace Elnovik.Mail
 			string line = "A" + (++this.mTagNumber).ToString("0000") + " " + command;
 			if (TraceOutput.Enabled)
 			{
-				Trace.WriteLine("C: " + (command.StartsWith("LOGIN ") ? line.Substring(0, line.LastIndexOf(' ')) + " ****" : line));
+				Trace.WriteLine("C: " + (command.StartsWith("LOGIN ") ? line.Substring(0, line.IndexOf(' ', line.Length - command.Length + 6)) + " ****" : line));
 				Trace.Flush();
 			}
 			try
