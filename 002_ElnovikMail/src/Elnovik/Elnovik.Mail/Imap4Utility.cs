@@ -21,6 +21,8 @@ namespace Elnovik.Mail
                 // Quote a string for IMAP4
                 internal static string QuoteIfNecessary(string str)
                 {
+                        if (str.IndexOfAny(new char[] { '\r', '\n' }) >= 0)
+                                throw new ArgumentException("Line break characters are not allowed in an IMAP4 string", "str");
                         string result = str;
 
                         if (str.IndexOfAny(MUSTQUOTE) >= 0 || str.Length == 0)
