@@ -306,6 +306,9 @@ namespace Infragistics.WebUI.WebControls.Buttons
 		{
 			Reset(true);
 
+			if (appearance.ContentShift != ButtonContentShiftType.NotSet)
+				this.ContentShift = appearance.ContentShift;
+
 			if (appearance.style != null)
 				this.Style.CopyFrom(appearance.style);
 
