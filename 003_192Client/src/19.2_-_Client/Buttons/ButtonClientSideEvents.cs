@@ -312,11 +312,13 @@ namespace Infragistics.WebUI.WebControls.Buttons
 			if (val != null)
 			{
 				val = val.Trim( );
-				int pos = val.Length - 1;
+				int pos = val.Length;
 				while (--pos > 0)
 				{
 					if (val[pos] == ',' || val[pos] == ' ')
 						val = val.Substring(0, pos);
+					else
+						break;
 				}
 			}
 			this.ViewState[id] = val;
