@@ -466,30 +466,30 @@ namespace Infragistics.WebUI.Shared
 			string list = ";" + attributes.ToLower() + ";";
 			if (list.IndexOf(";background;") >= 0)
 			{
-				if (this.BackColor.IsEmpty) this.BackColor = s.BackColor;
+				if (this.BackColor.IsEmpty && !s.BackColor.IsEmpty) this.BackColor = s.BackColor;
 				if (this.ViewState["BackgroundImage"] == null && s.ViewState["BackgroundImage"] != null) this.BackgroundImage = s.BackgroundImage;
 			}
 			if (list.IndexOf(";font;") >= 0 && this.IsFontEmpty()) this.Font.CopyFrom(s.Font);
-			if (list.IndexOf(";color;") >= 0 && this.ForeColor.IsEmpty) this.ForeColor = s.ForeColor;
-			if (list.IndexOf(";cursor;") >= 0 && this.Cursor == Cursors.NotSet) this.Cursor = s.Cursor;
-			if (list.IndexOf(";width;") >= 0 && this.Width.IsEmpty) this.Width = s.Width;
-			if (list.IndexOf(";height;") >= 0 && this.Height.IsEmpty) this.Height = s.Height;
+			if (list.IndexOf(";color;") >= 0 && this.ForeColor.IsEmpty && !s.ForeColor.IsEmpty) this.ForeColor = s.ForeColor;
+			if (list.IndexOf(";cursor;") >= 0 && this.Cursor == Cursors.NotSet && s.Cursor != Cursors.NotSet) this.Cursor = s.Cursor;
+			if (list.IndexOf(";width;") >= 0 && this.Width.IsEmpty && !s.Width.IsEmpty) this.Width = s.Width;
+			if (list.IndexOf(";height;") >= 0 && this.Height.IsEmpty && !s.Height.IsEmpty) this.Height = s.Height;
 			if (list.IndexOf(";padding;") >= 0) this.Padding.MergeWith(s.Padding, false);
 			if (list.IndexOf(";margin;") >= 0) this.Margin.MergeWith(s.Margin, false);
-			if (list.IndexOf(";border-color;") >= 0 && this.BorderColor.IsEmpty) this.BorderColor = s.BorderColor;
-			if (list.IndexOf(";border-style;") >= 0 && this.BorderStyle == BorderStyle.NotSet) this.BorderStyle = s.BorderStyle;
-			if (list.IndexOf(";border-width;") >= 0 && this.BorderWidth.IsEmpty) this.BorderWidth = s.BorderWidth;
+			if (list.IndexOf(";border-color;") >= 0 && this.BorderColor.IsEmpty && !s.BorderColor.IsEmpty) this.BorderColor = s.BorderColor;
+			if (list.IndexOf(";border-style;") >= 0 && this.BorderStyle == BorderStyle.NotSet && s.BorderStyle != BorderStyle.NotSet) this.BorderStyle = s.BorderStyle;
+			if (list.IndexOf(";border-width;") >= 0 && this.BorderWidth.IsEmpty && !s.BorderWidth.IsEmpty) this.BorderWidth = s.BorderWidth;
 			if (s.HasBorderDetails)
 			{
 				BorderDetails from = s.BorderDetails, to = this.BorderDetails;
-				if (list.IndexOf(";border-left-color;") >= 0 && to.ColorLeft.IsEmpty) to.ColorLeft = from.ColorLeft;
-				if (list.IndexOf(";border-top-color;") >= 0 && to.ColorTop.IsEmpty) to.ColorTop = from.ColorTop;
-				if (list.IndexOf(";border-right-color;") >= 0 && to.ColorRight.IsEmpty) to.ColorRight = from.ColorRight;
-				if (list.IndexOf(";border-bottom-color;") >= 0 && to.ColorBottom.IsEmpty) to.ColorBottom = from.ColorBottom;
-				if (list.IndexOf(";border-left-width;") >= 0 && to.WidthLeft.IsEmpty) to.WidthLeft = from.WidthLeft;
-				if (list.IndexOf(";border-top-width;") >= 0 && to.WidthTop.IsEmpty) to.WidthTop = from.WidthTop;
-				if (list.IndexOf(";border-right-width;") >= 0 && to.WidthRight.IsEmpty) to.WidthRight = from.WidthRight;
-				if (list.IndexOf(";border-bottom-width;") >= 0 && to.WidthBottom.IsEmpty) to.WidthBottom = from.WidthBottom;
+				if (list.IndexOf(";border-left-color;") >= 0 && to.ColorLeft.IsEmpty && !from.ColorLeft.IsEmpty) to.ColorLeft = from.ColorLeft;
+				if (list.IndexOf(";border-top-color;") >= 0 && to.ColorTop.IsEmpty && !from.ColorTop.IsEmpty) to.ColorTop = from.ColorTop;
+				if (list.IndexOf(";border-right-color;") >= 0 && to.ColorRight.IsEmpty && !from.ColorRight.IsEmpty) to.ColorRight = from.ColorRight;
+				if (list.IndexOf(";border-bottom-color;") >= 0 && to.ColorBottom.IsEmpty && !from.ColorBottom.IsEmpty) to.ColorBottom = from.ColorBottom;
+				if (list.IndexOf(";border-left-width;") >= 0 && to.WidthLeft.IsEmpty && !from.WidthLeft.IsEmpty) to.WidthLeft = from.WidthLeft;
+				if (list.IndexOf(";border-top-width;") >= 0 && to.WidthTop.IsEmpty && !from.WidthTop.IsEmpty) to.WidthTop = from.WidthTop;
+				if (list.IndexOf(";border-right-width;") >= 0 && to.WidthRight.IsEmpty && !from.WidthRight.IsEmpty) to.WidthRight = from.WidthRight;
+				if (list.IndexOf(";border-bottom-width;") >= 0 && to.WidthBottom.IsEmpty && !from.WidthBottom.IsEmpty) to.WidthBottom = from.WidthBottom;
 			}
 		}
 
