@@ -698,7 +698,7 @@ namespace Infragistics.WebUI.WebControls.Buttons
 			if(sAccessKey.Length > 0)
 				str.Append(" accesskey=\"").Append(sAccessKey).Append("\"");
 			sAccessKey		= owner.ToolTip;
-			if ( sAccessKey.Length > 0 ) str.Append(" alt=\"").Append(sAccessKey).Append("\"");
+			if ( sAccessKey.Length > 0 ) str.Append(" alt=\"").Append(System.Web.HttpUtility.HtmlAttributeEncode(sAccessKey)).Append("\"");
 
 			// Do the ending bracket
 			str.Append(" />");
