@@ -1838,7 +1838,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if (position < 0)
 				position = 0;
 			if (position >= this.PrimaryCollection.Count)
-				position = this.PrimaryCollection.Count;
+				position = this.PrimaryCollection.Count - 1;
 
 			if (this.Index == position)
 				return;
@@ -2175,7 +2175,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				UltraGridRowsEnumerator rowEnum = this.Band.GetRowsEnumerator();
 				rowEnum.MoveNext();
 				returnRow = rowEnum.Current;
-				while (returnRow != grid.lastSearchedCell.Row)
+				while (returnRow != null && returnRow != grid.lastSearchedCell.Row)
 				{
 					rowEnum.MoveNext();
 					returnRow = rowEnum.Current;
@@ -2230,7 +2230,7 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// <seealso cref="UltraGridRow"/>
        public UltraGridCell FindNext(string lookingString)
 		{
-			this.Band.Layout.Grid.lookingString = lookingString;
+			this.Band.Layout.Grid.lookingString = lookingString == null ? null : lookingString.ToLower(CultureInfo.CurrentCulture);
 			return FindNext();
 		}
         
@@ -2245,7 +2245,7 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// <seealso cref="UltraGridRow"/>
        public UltraGridCell FindNext(string lookingString, bool backward)
         {
-            this.Band.Layout.Grid.lookingString = lookingString;
+            this.Band.Layout.Grid.lookingString = lookingString == null ? null : lookingString.ToLower(CultureInfo.CurrentCulture);
             this.Band.Layout.Grid.backwardSearch = backward;
 			return FindNext();
 		}
@@ -2259,7 +2259,7 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// <returns><see cref="UltraGridCell"/> object that meets the specified criteria.</returns>
 		public UltraGridCell FindNext(string lookingString, bool backward, bool findExact)
 		{
-            this.Band.Layout.Grid.lookingString = lookingString;
+            this.Band.Layout.Grid.lookingString = lookingString == null ? null : lookingString.ToLower(CultureInfo.CurrentCulture);
             this.Band.Layout.Grid.backwardSearch = backward;
             this.Band.Layout.Grid.findExact = findExact;
 
