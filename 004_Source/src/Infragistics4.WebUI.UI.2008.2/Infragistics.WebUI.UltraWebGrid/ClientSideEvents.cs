@@ -1580,6 +1580,11 @@ namespace Infragistics.WebUI.UltraWebGrid
             this.TemplateUpdateCellsHandler 	= passin.TemplateUpdateCellsHandler;
             this.TemplateUpdateControlsHandler 	= passin.TemplateUpdateControlsHandler;
             this.ValueListSelChangeHandler 		= passin.ValueListSelChangeHandler;
+            this.AfterRowUpdateHandler 			= passin.AfterRowUpdateHandler;
+            this.BeforeRowUpdateHandler 		= passin.BeforeRowUpdateHandler;
+            this.AfterSortColumnHandler 		= passin.AfterSortColumnHandler;
+            this.BeforeSortColumnHandler 		= passin.BeforeSortColumnHandler;
+            this.XmlHTTPResponseHandler 		= passin.XmlHTTPResponseHandler;
 
             return this;
 
