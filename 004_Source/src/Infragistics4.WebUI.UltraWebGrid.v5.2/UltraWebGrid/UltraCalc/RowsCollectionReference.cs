@@ -73,7 +73,7 @@ namespace Infragistics.WebUI.UltraWebGrid.UltraCalc
         {
             get 
             {
-                return (null == this.rows || (null != this.rows.Band && null != this.rows.Band.Layout && null != this.rows.Band.Layout.Grid)); 
+                return (null == this.rows || null == this.rows.Band || null == this.rows.Band.Layout || null == this.rows.Band.Layout.Grid); 
             }
         }
 
@@ -285,7 +285,7 @@ namespace Infragistics.WebUI.UltraWebGrid.UltraCalc
 
                     case Nav.RefTuple.RefScope.StringIndex:
 
-                        Nav.IUltraCalcReference stringKeyMatch = RefUtils.FindRowReference(rows, rowContext.Band, referenceTuple.ScopeID, null);
+                        Nav.IUltraCalcReference stringKeyMatch = RefUtils.FindRowReference(rows, (null != rowContext) ? rowContext.Band : rows.Band, referenceTuple.ScopeID, null);
 
                         if (stringKeyMatch is RowReferenceBase)
                             implicitContextReference = RefUtils.GetCellReference(((RowReferenceBase)stringKeyMatch).Row, column);
