@@ -49,10 +49,12 @@ namespace Infragistics.WebUI.UltraWebGrid.UltraCalc
 				if (currentRow != null && currentRow.HasChildRows )
 				{
 					UltraGridBand nextChildBand = this.GetNextChildBand(null != child ? child.rows.Band : this.rows.Band);
-					if(null != nextChildBand && this.lowestLevelBand == currentRow.Rows.Band)
+					if((null != nextChildBand || currentRow is GroupByRow) && this.lowestLevelBand == currentRow.Rows.Band)
 					{
 						//Create a new child enumerator
 						child = new RowsEnumerator(currentRow.Rows, this.lowestLevelBand, this.skipGroupByRows);
+						if (currentRow is GroupByRow)
+							currentRow = null; // returned already, before its rows
 						continue;
 					}
 				}
