@@ -3716,7 +3716,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				rowsEnum.MoveNext();
 				row = rowsEnum.Current;
 				
-				while(row != grid.lastSearchedCell.Row)
+				while(row != null && row != grid.lastSearchedCell.Row)
 				{
 					rowsEnum.MoveNext();
 					row = rowsEnum.Current;
@@ -3747,7 +3747,7 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// <returns>The cell where the specified string was found.</returns>
 		public UltraGridCell FindNext(string lookingString)
 		{
-			Layout.Grid.lookingString = lookingString;
+			Layout.Grid.lookingString = lookingString == null ? null : lookingString.ToLower(CultureInfo.CurrentCulture);
 			return FindNext();
 		}
 		#endregion FindNext(string lookingString)
@@ -3762,7 +3762,7 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// <returns>The cell where the specified string was found.</returns>
 		public UltraGridCell FindNext(string lookingString, bool backward)
 		{
-			Layout.Grid.lookingString = lookingString;
+			Layout.Grid.lookingString = lookingString == null ? null : lookingString.ToLower(CultureInfo.CurrentCulture);
 			Layout.Grid.backwardSearch = backward;
 
 			return FindNext();
@@ -3780,7 +3780,7 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// <returns>The cell where the specified string was found.</returns>
 		public UltraGridCell FindNext(string lookingString, bool backward, bool findExact)
 		{
-			Layout.Grid.lookingString = lookingString;
+			Layout.Grid.lookingString = lookingString == null ? null : lookingString.ToLower(CultureInfo.CurrentCulture);
 			Layout.Grid.backwardSearch = backward;
 			Layout.Grid.findExact = findExact;
 
