@@ -2572,6 +2572,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			this.RowSizingDefault = passin.RowSizingDefault;
 			if (this.HasRowStyleDefault) this.RowStyleDefault.Reset();
 			if (this.HasRowExpAreaStyleDefault) this.RowExpAreaStyleDefault.Reset();
+			if (passin.HasRowExpAreaStyleDefault) this.RowExpAreaStyleDefault.CopyFrom(passin.RowExpAreaStyleDefault);
 			if (passin.HasRowStyleDefault) this.RowStyleDefault.CopyFrom(passin.RowStyleDefault);
 			if (this.HasSelectedGroupByRowStyleDefault) this.SelectedGroupByRowStyleDefault.Reset();
 			if (passin.HasSelectedGroupByRowStyleDefault) this.SelectedGroupByRowStyleDefault.CopyFrom(passin.SelectedGroupByRowStyleDefault);
@@ -2617,7 +2618,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// clone the rows...
 			//
 			this.rows									= new RowsCollection(this.IsTrackingViewState);
-			rows.Band									= Bands[0];
+			if (Bands.Count > 0)
+				rows.Band								= Bands[0];
 			for (int i = 0, len = passin.Rows.Count; i < len; i++ )
 			{
 				this.Rows.Add(new UltraGridRow(this.IsTrackingViewState), true, false);
@@ -2652,7 +2654,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					currRow								= currRows[rowGenealogy[j]];
 					currRows							= currRow.Rows;
 				}
-				this.SelectedCells.Add(currRow.Cells[passin.SelectedCells.index(currCell)]);
+				this.SelectedCells.Add(currRow.Cells[currCell.Column.Index]);
 			}
 
 			// clone the selected cols
@@ -3092,7 +3094,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				band.ResetCalcReference();
 			
             if (false == oldSuspended)
-				this.ResumeCalcManagerNotifications();
+				this.Grid.RegisterWithCalcManager();
 		}
 
 		internal Infragistics.WebUI.CalcEngine.IUltraCalcManager CalcManager
@@ -3121,7 +3123,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				this.calcManagerNotificationsSuspended_Counter--;
 				
-                for (int i = 0, count = this.Grid.Bands.Count; i < count; ++i)
+                for (int i = 0, count = (null == this.Grid) ? 0 : this.Grid.Bands.Count; i < count; ++i)
 				{
 					UltraGridBand band = this.grid.Bands[i];
 					if (null != band.lastKey && 0 < band.lastKey.Length)
@@ -3138,7 +3140,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool CalcManagerNotificationsSuspended
 		{
-			get { return this.calcManagerNotificationsSuspended_Counter > 0 && this.Grid.Visible; }
+			get { return this.calcManagerNotificationsSuspended_Counter > 0; }
 		}
 
 		/// <summary>
