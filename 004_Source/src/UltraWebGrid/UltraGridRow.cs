@@ -505,6 +505,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <summary>Removes the row.</summary>
 		public void Remove(UltraGridRow row)
 		{
+			if (row != null && row.Selected)
+				row.Selected = false;
 			this.InternalRemove(row);
 		}
 
@@ -512,13 +514,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			if (record)
 				this.RecordChange(UltraWebGrid.CreateCollectionChangeTriplet((int)KeyedObjectCollectionBase.KeyedCollectionChange.Remove, (uint)this.IndexOf(row), 0));
-			this.InternalRemove(row);
+			this.Remove(row);
 		}
 
 		/// <summary>Removes the row at the index.</summary>
 		public void RemoveAt(int index)
 		{
-			this.InternalRemove(this[index]);
+			this.Remove(this[index]);
 		}
 
 		/// <summary>Removes every row.</summary>
@@ -542,6 +544,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 		internal void InternalInsert(int index, UltraGridRow row)
 		{
 			row.setParentCollection(this);
+			if (this.isTrackingViewState)
+				((IStateManager)row).TrackViewState();
 			this.list.Insert(Math.Min(Math.Max(index, 0), this.list.Count), row);
 		}
 
