@@ -558,6 +558,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			base.Reset();
 			this._viewState = null;
 			this.pagerStyle = null;
+			this.pagerStyleMerged = null;
 			this.customLabels = null;
 		}
 

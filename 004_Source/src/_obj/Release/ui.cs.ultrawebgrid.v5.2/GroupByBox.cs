@@ -187,6 +187,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public override void Reset() {
 			base.Reset();
 			this.bandLabelStyle= null;
+			this.bandLabelStyleMerged= null;
 		}
 
 		/// <summary>

@@ -135,6 +135,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// resetting the item style is wrong since we want it to have the defautl font name/size
 			//
 			this.style = null;
+			this.styleMerged = null;
 																	
 			// now reset the base
 			base.Reset();
