@@ -1072,7 +1072,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 								int newGroupingPosition = 0;
 
 								// -------------------------------------------------------------------------
-								if ( "col".Equals(groupDecode[4]) && 7 == groupDecode.Length &&
+								if ( 7 == groupDecode.Length && "col".Equals(groupDecode[4]) &&
 									groupDecode[1].Equals( groupDecode[5] )  )
 								{
 									for ( int k = 0; k < band.SortedColumns.Count; k++ )
