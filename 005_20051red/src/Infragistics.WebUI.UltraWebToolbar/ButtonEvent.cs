@@ -10,15 +10,20 @@ namespace Infragistics.WebUI.UltraWebToolbar
 	public class ButtonEvent : EventArgs
 	{
 		private TBarButton button;
+		private bool depressed;
 
 		/// <summary>The button, and whether it is now pressed down.</summary>
 		public ButtonEvent(TBarButton button, bool depressed)
 		{
 			this.button = button;
+			this.depressed = depressed;
 		}
 
 		/// <summary>The clicked button.</summary>
 		public TBarButton Button { get { return this.button; } }
+
+		/// <summary>Whether the button is now pressed down.</summary>
+		public bool Depressed { get { return this.depressed; } }
 	}
 
 	/// <summary>A button of a button group was clicked.</summary>
