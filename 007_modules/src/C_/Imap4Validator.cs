@@ -21,6 +21,8 @@ namespace Priveren.Web.Mail
 			}
 
 			Imap4Client imapClient=new Imap4Client();
+			try
+			{
 
 			imapClient.Connect(user.Server,user.Port);
 			imapClient.Login(QuoteImapString(user.Username),QuoteImapString(user.Password));
@@ -68,6 +70,15 @@ namespace Priveren.Web.Mail
 				return true;
 				}
 			return false;
+			}
+			finally
+			{
+				IDisposable disposableClient=((object)imapClient) as IDisposable;
+				if ( disposableClient!=null)
+				{
+					disposableClient.Dispose();
+				}
+			}
 		}
 
 		private static bool ContainsLineBreak(string value)
