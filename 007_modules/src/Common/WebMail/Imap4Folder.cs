@@ -68,6 +68,7 @@ namespace Priveren.Web.Mail
 			_noinferiors = info.GetBoolean("Noinferiors");
 			_sortColumn = info.GetInt32("SortColumn");
 			_sortDirection = info.GetString("SortDirection");
+			_subFolders = new ArrayList();
 		}
 
 		public void GetObjectData( SerializationInfo info, StreamingContext	ctxt)
@@ -84,6 +85,13 @@ namespace Priveren.Web.Mail
 		{
 			get
 			{
+				if ((_messageIndexFile == null || _messageIndexFile.Length == 0) && _user != null)
+					_messageIndexFile = String.Format
+									(
+										@"{0}\{1}.xml",
+										_user.User.TopDirectory,
+										_name
+									);
 				return _messageIndexFile;
 			}
 		}
@@ -270,7 +278,7 @@ namespace Priveren.Web.Mail
 							if (flags.Length > 0 && flags.IndexOf("unread") != -1)
 							{
 								// remove "unread" flag
-								row["Flags"] = "";
+								row["Flags"] = flags.Replace("unread,", "");
 
 								if (File.Exists(_messageIndexFile))
 								{
@@ -485,8 +493,22 @@ namespace Priveren.Web.Mail
 
 					foreach (DataRow row in drArray)
 					{
+						if (name.StartsWith("-"))
+						{
+							string rowFlags = row["Flags"].ToString();
+							foreach (string flag in selectedFlags.Trim('(', ')').Split(' '))
+							{
+								if (flag.Length == 0)
+									continue;
+								rowFlags = System.Text.RegularExpressions.Regex.Replace(rowFlags, System.Text.RegularExpressions.Regex.Escape(flag) + ",?", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+								if (String.Compare(flag, "\\Seen", true) == 0 && rowFlags.IndexOf("unread,") < 0)
+									rowFlags += "unread,";
+							}
+							row["Flags"] = rowFlags;
+							continue;
+						}
 						selectedFlags += ",";
-						row["Flags"] = selectedFlags;
+						row["Flags"] += selectedFlags;
 					}
 
 					if (File.Exists(_messageIndexFile))
@@ -702,36 +724,36 @@ namespace Priveren.Web.Mail
 					if ((message.Flags & (int)IMailMessageFlags.IMAIL_MESSAGE_ANSWERED) ==
 						(int)IMailMessageFlags.IMAIL_MESSAGE_ANSWERED)
 					{
-						dr["Flags"]	= "\\ANSWERED,";
+						dr["Flags"]	+= "\\ANSWERED,";
 					}
 					if ((message.Flags & (int)IMailMessageFlags.IMAIL_MESSAGE_FLAGGED) ==
 						(int)IMailMessageFlags.IMAIL_MESSAGE_FLAGGED)
 					{
-						dr["Flags"]	= "\\FLAGGED,";
+						dr["Flags"]	+= "\\FLAGGED,";
 					}
 					if ((message.Flags & (int)IMailMessageFlags.IMAIL_MESSAGE_DELETED) ==
 						(int)IMailMessageFlags.IMAIL_MESSAGE_DELETED)
 					{
-						dr["Flags"]	= "\\DELETED,";
+						dr["Flags"]	+= "\\DELETED,";
 					}
 					if ((message.Flags & (int)IMailMessageFlags.IMAIL_MESSAGE_READ) ==
 						(int)IMailMessageFlags.IMAIL_MESSAGE_READ)
 					{
-						dr["Flags"]	= "\\SEEN,";
+						dr["Flags"]	+= "\\SEEN,";
 					}
 					else
 					{
-						dr["Flags"]	= "unread,";
+						dr["Flags"]	+= "unread,";
 					}
 					if ((message.Flags & (int)IMailMessageFlags.IMAIL_MESSAGE_DRAFT) ==
 						(int)IMailMessageFlags.IMAIL_MESSAGE_DRAFT)
 					{
-						dr["Flags"]	= "\\DRAFT,";
+						dr["Flags"]	+= "\\DRAFT,";
 					}
 					if ((message.Flags & (int)IMailMessageFlags.IMAIL_MESSAGE_ATTACHED) ==
 						(int)IMailMessageFlags.IMAIL_MESSAGE_ATTACHED)
 					{
-						dr["Flags"]	= "\\ATTACHED,";
+						dr["Flags"]	+= "\\ATTACHED,";
 						dr["Attachments"]	= "attachment";
 					}
 
@@ -790,6 +812,7 @@ namespace Priveren.Web.Mail
 
 				if (Imap4StatusCode.Ok != imap4client.CommandStatus )
 				{
+					imap4client.Disconnect();
 					throw new CustomException(ResourceText.GetString("Imap4LoginFailed"));
 				}
 
@@ -797,6 +820,7 @@ namespace Priveren.Web.Mail
 
 				if (Imap4StatusCode.Ok != imap4client.CommandStatus )
 				{
+					imap4client.Disconnect();
 					throw new CustomException(ResourceText.GetString("Imap4SelectFailed"));
 				}
 
@@ -902,6 +926,7 @@ namespace Priveren.Web.Mail
 
 			if (Imap4StatusCode.Ok != imap4client.CommandStatus )
 			{
+				imap4client.Disconnect();
 				throw new CustomException(ResourceText.GetString("Imap4LoginFailed"));
 			}
 
@@ -909,6 +934,7 @@ namespace Priveren.Web.Mail
 
 			if (Imap4StatusCode.Ok != imap4client.CommandStatus )
 			{
+				imap4client.Disconnect();
 				throw new CustomException(ResourceText.GetString("Imap4SelectFailed"));
 			}
 
