@@ -332,6 +332,8 @@ namespace Priveren.Web.Mail
 
 			Imap4Client client = new Imap4Client();
 			client.Connect(user.Server, user.Port);
+			try
+			{
 			client.Login(user.Username, QuoteString(user.Password));
 			client.Select(mailbox);
 			string partdata = "";
@@ -350,8 +352,6 @@ namespace Priveren.Web.Mail
 					// Get the structure of the body
 					if(oFetchResponse.BodySection != null) 
 					{
-						client.Disconnect();
-						client.Dispose();						
 						// Return the header part
                         return oFetchResponse.BodySection.Content.Data;
 					}
@@ -359,6 +359,12 @@ namespace Priveren.Web.Mail
 			}
 			// If body structure could not be retrieved, return a null
 			return null;
+			}
+			finally
+			{
+				client.Disconnect();
+				client.Dispose();
+			}
 		}
 
 		public static byte[] GetMessageBodyPart(IUser user, string mailbox, int sequencenumber, string partreference, string encoding)
@@ -370,6 +376,8 @@ namespace Priveren.Web.Mail
 
 			Imap4Client client = new Imap4Client();
 			client.Connect(user.Server, user.Port);
+			try
+			{
 			client.Login(user.Username, QuoteString(user.Password));
 			client.Select(mailbox);
 			if(partreference.Length==0)
@@ -386,8 +394,6 @@ namespace Priveren.Web.Mail
 					// Get the structure of the body
 					if(oFetchResponse.BodySection != null) 
 					{
-						client.Disconnect();
-						client.Dispose();
 						// If we detect encoding type, use it to decode else just return the given data			
 						if(encoding != null && encoding.Length>0)
 						{
@@ -416,6 +422,12 @@ namespace Priveren.Web.Mail
 			}
 			// If body structure could not be retrieved, return a null
 			return null;
+			}
+			finally
+			{
+				client.Disconnect();
+				client.Dispose();
+			}
 		}
 
 
@@ -429,6 +441,8 @@ namespace Priveren.Web.Mail
 			MessageHelper message = new MessageHelper(user, mailbox , sequencenumber);
 			Imap4Client client = new Imap4Client();
 			client.Connect(user.Server, user.Port);
+			try
+			{
 			client.Login(user.Username, QuoteString(user.Password));
 			client.Select(mailbox);
 			client.UidFetch(sequencenumber, "BODY[]");
@@ -446,8 +460,12 @@ namespace Priveren.Web.Mail
 				}	
 			}
 
-			client.Disconnect();
-			client.Dispose();
+			}
+			finally
+			{
+				client.Disconnect();
+				client.Dispose();
+			}
 			return message;
 		}
 	}

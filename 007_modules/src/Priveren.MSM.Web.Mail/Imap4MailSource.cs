@@ -182,7 +182,10 @@ namespace Priveren.Web.Mail
 			client.Login(_user.Username, Imap4Helper.QuoteString(_user.Password));
 			client.Delete(folderName);
 			if (!(client.ResponseAt(0) as Response is OkResponse))
+			{
+				client.Disconnect();
 				throw (new CustomException((client.ResponseAt(0) as BaseStatusResponse).ResponseText));
+			}
 			
 			// Close mailbox and logout to apply folder deletion
 			client.Close();
@@ -218,7 +221,10 @@ namespace Priveren.Web.Mail
 			client.Login(_user.Username, Imap4Helper.QuoteString(_user.Password));
 			client.Create(folderName);
 			if (!(client.ResponseAt(0) as Response is OkResponse))
+			{
+				client.Disconnect();
 				throw (new CustomException((client.ResponseAt(0) as BaseStatusResponse).ResponseText));
+			}
 			
 			// Close mailbox and logout to apply folder creation
 			client.Close();
@@ -242,7 +248,10 @@ namespace Priveren.Web.Mail
 			client.Login(_user.Username, Imap4Helper.QuoteString(_user.Password));
 			client.Rename(oldFolderName, newFolderName);
 			if (!(client.ResponseAt(0) as Response is OkResponse))
+			{
+				client.Disconnect();
 				throw (new CustomException((client.ResponseAt(0) as BaseStatusResponse).ResponseText));
+			}
 
 			// Close mailbox and logout to apply folder rename
 			client.Close();

@@ -24,6 +24,8 @@ namespace Priveren.Web.Mail{
 
 			Imap4Client client = new Imap4Client();
 			client.Connect(user.Server, user.Port);
+			try
+			{
 			client.Login(user.Username, QuoteImapString(user.Password));
 			client.Select(mailbox);
 
@@ -34,9 +36,13 @@ namespace Priveren.Web.Mail{
 			list = imap4Helper.GetMessageListBySequenceNumber(client, matches);
 
 			client.Logout();
-			client.Disconnect();
-			client.Dispose();
 			return list;
+			}
+			finally
+			{
+				client.Disconnect();
+				client.Dispose();
+			}
 		}
 
 		protected int[] GetSearchResult(Imap4Client client, string charset, string criteria)
