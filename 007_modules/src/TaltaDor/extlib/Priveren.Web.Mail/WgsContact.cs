@@ -497,8 +497,18 @@ namespace Priveren.Web.Mail
 			get { return parent; }
 		}//Parent
 					
+		public WgsContactFolder(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext ctxt)
+		{
+			id = info.GetInt32("Id");
+			name = info.GetString("Name");
+			parent = info.GetInt32("Parent");
+		}
+
 		public void GetObjectData (System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext ctxt)
 		{
+			info.AddValue("Id" , id);
+			info.AddValue("Name" , name);
+			info.AddValue("Parent" , parent);
 		}
 	}//WgsContactFolder
 	#endregion
