@@ -517,7 +517,7 @@ namespace Priveren.Web.Mail {
 						} else {
 							// This is a new contact
 							if ((changed & WgsContact.ChangedFlags.ContactChangedMask) != 0) {
-								command.CommandText = "insert into Contacts (Owner, Folder, Created, Modified, JobTitle, Company, Department, DistList, FirstName, LastName, MessageClass) values (?, ?, Now(), Now(), ?, ?, ?, 0, ?, ?, 'IPM.Contact')";
+								command.CommandText = "insert into Contacts (Owner, Folder, Created, Modified, JobTitle, Company, Department, DistList, FirstName, LastName, MessageClass, FileAs) values (?, ?, Now(), Now(), ?, ?, ?, 0, ?, ?, 'IPM.Contact', ?)";
 								command.Parameters.Add("Owner", userId);
 								command.Parameters.Add("Folder", folderId);
 								command.Parameters.Add("JobTitle", contact.JobTitle);
@@ -525,10 +525,14 @@ namespace Priveren.Web.Mail {
 								command.Parameters.Add("Department", contact.Department);
 								command.Parameters.Add("FirstName", contact.FirstName);
 								command.Parameters.Add("LastName", contact.LastName);
+								command.Parameters.Add("FileAs", contact.DisplayName);
 								command.ExecuteNonQuery();
 								
-								command.CommandText = "select [ID] from Contacts where Owner = ? and Folder = ? and JobTitle = ? and Company = ? and Department = ? and FirstName = ? and LastName = ?";
-								int contactId = (int) command.ExecuteScalar();
+								command.CommandText = "select max([ID]) from Contacts where Owner = ? and Folder = ?";
+								command.Parameters.Clear();
+								command.Parameters.Add("Owner", userId);
+								command.Parameters.Add("Folder", folderId);
+								int contactId = Convert.ToInt32(command.ExecuteScalar());
 								((WgsContact) contact).id = contactId;
 								command.Parameters.Clear();
 							}
