@@ -102,7 +102,7 @@ namespace Priveren.Web.Resources
 
         protected object LoadResource(string resourceName, System.Globalization.CultureInfo culture, Page page, Assembly assembly)
         {
-            string cacheKey = String.Format("resource.{0}.{1}.{2}", assembly.FullName, culture.Name, resourceName);
+            string cacheKey = String.Format("resource.{0}.{1}.{2}.{3}", assembly.FullName, ResourceBaseName, culture.Name, resourceName);
 
             object value = page.Cache[cacheKey];
             if (value != null)
@@ -115,7 +115,7 @@ namespace Priveren.Web.Resources
             value = string.Format("MISSING RESOURCE {0} FOR CULTURE: {1}", resourceName, culture.Name);
             try
             {   
-                value = resourceManager.GetString(resourceName, culture);
+                value = resourceManager.GetString(resourceName, culture) ?? value;
             }
             catch(MissingManifestResourceException)
             {
