@@ -82,7 +82,7 @@ namespace Priveren.Web.Resources
                 return;
             }
             // every mode but Action walks the [Localize] fields of the page or control
-            if (attr.Mode != LocalizeAttribute.LocalizeMode.Action)
+            if (attr.Mode != LocalizeAttribute.LocalizeMode.Action || target is Page)
             {
                 FieldInfo[] fields = null;
                 Type type = null;
