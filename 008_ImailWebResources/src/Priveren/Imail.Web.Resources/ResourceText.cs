@@ -46,7 +46,7 @@ namespace Priveren.Web.Resources
 
             try
             {   
-                value = _resourceManager.GetString(key, culture);
+                value = _resourceManager.GetString(key, culture) ?? value;
 
                 if (args != null)
                 {
