@@ -200,7 +200,7 @@ namespace Priveren.Web.Utility
                   command.Parameters.Add("FirstName", firstName);
                   command.Parameters.Add("LastName", lastName);
                   command.ExecuteNonQuery();
-                  command.CommandText = "select [ID] from Contacts where [Name] = ? and Owner = ? and Folder = ? and FileAs = ? and DistList = 0 and FirstName = ? and LastName = ? and MessageClass = 'IPM.Contact'";
+                  command.CommandText = "select max([ID]) from Contacts where [Name] = ? and Owner = ? and Folder = ? and FileAs = ? and DistList = 0 and FirstName = ? and LastName = ? and MessageClass = 'IPM.Contact'";
                   ConvertAliases._sql(command.CommandText);
                   int contactId = (int) command.ExecuteScalar();
                   command.CommandText = "insert into EmailAddresses ([Name], OwnerTable, OwnerID, Address) values ('Email-1', ?, ?, ?)";
