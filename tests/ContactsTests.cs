@@ -8,7 +8,7 @@ namespace Priveren.Tests
 	public class ContactsTests
 	{
 		/// <summary>Logs alice in and opens her Contacts folder from the contact tree in the folder list.</summary>
-		private static Browser OpenContacts()
+		internal static Browser OpenContacts()
 		{
 			Browser b = Forms.LogIn("alice", "alice-pw");
 			b.Get("FolderList.aspx");
@@ -79,6 +79,35 @@ namespace Priveren.Tests
 			Forms.Submit(b, "btnYes", "Yes");
 			Assert.EndsWith("/Contacts.aspx", b.Url.AbsolutePath);
 			Assert.DoesNotContain(last, b.Html);
+		}
+
+		/// <summary>The e-mail addresses that the edit pages of the listed contacts called last, first show, in order.</summary>
+		internal static string[] Emails(Browser b, string last, string first)
+		{
+			MatchCollection links = Regex.Matches(b.Html, "ContactEdit\\.aspx\\?id=(\\d+)\">" + last + ", " + first + "<");
+			string[] emails = new string[links.Count];
+			for (int i = 0; i < links.Count; i++)
+			{
+				b.Get("ContactEdit.aspx?id=" + links[i].Groups[1].Value);
+				emails[i] = Forms.Value(b, "txtEmailAddress");
+			}
+			Array.Sort(emails);
+			return emails;
+		}
+
+		[Fact]
+		public void SameNamedContactsKeepTheirOwnEmailAndBracesList()
+		{
+			Browser b = OpenContacts();
+			string last = "Twin" + DateTime.Now.Ticks;
+			foreach (string which in new string[] { "one", "two" })
+			{
+				Forms.Submit(b, "__EVENTTARGET", "lnkNew");
+				Forms.Submit(b, "__EVENTTARGET", "lnkSave", "txtFirstName", "Ann", "txtLastName", last,
+					"txtEmailAddress", which + last + "@example.test", "txtCompName", "{Twins}");
+			}
+			Assert.Contains("{Twins}", b.Html);
+			Assert.Equal(new string[] { "one" + last + "@example.test", "two" + last + "@example.test" }, Emails(b, last, "Ann"));
 		}
 
 		[Fact]

@@ -40,7 +40,7 @@ namespace Priveren.Tests
 		internal static List<string[]> Rows(Browser b)
 		{
 			List<string[]> rows = new List<string[]>();
-			foreach (Match m in Regex.Matches(b.Html, "<tr id=\"uwgMsgListr_\\d+\"([^>]*)>.*?_0\"[^>]*>(\\d+)</td>.*?_4\"[^>]*>(.*?)</td>", RegexOptions.Singleline))
+			foreach (Match m in Regex.Matches(b.Html, "<tr id=\"uwgMsgListr_\\d+\"([^>]*)>.*?_0\"[^>]*>(\\d+)</td>.*?_4\"(?:[^>\"]|\"[^\"]*\")*>(.*?)</td>", RegexOptions.Singleline))
 				rows.Add(new string[] { m.Groups[1].Value, m.Groups[2].Value, HttpUtility.HtmlDecode(m.Groups[3].Value) });
 			return rows;
 		}
@@ -199,6 +199,13 @@ namespace Priveren.Tests
 				Assert.Equal("attachment; filename=data.bin", response.Headers["Content-disposition"]);
 				Assert.Equal(data, body.ToArray());
 			}
+
+			string brackets = "to <carol@example.test> " + tag;
+			Mail(null, null, brackets);
+			b.Get("MsgList.aspx");
+			Assert.Contains(">to &lt;carol@example.test&gt; " + tag + "</td>", b.Html);
+			b.Get("PreviewMsg.aspx?Folder=INBOX&SeqNum=" + Rows(b).Find(r => r[2] == brackets)[1]);
+			Assert.Contains(">body of to &lt;carol@example.test&gt; " + tag, b.Html);
 		}
 	}
 }

@@ -61,6 +61,24 @@ namespace Priveren.Tests
 		}
 
 		[Fact]
+		public void SameNamedAliasesKeepTheirOwnAddress()
+		{
+			string id = DateTime.Now.Ticks.ToString(), output;
+			string file = Path.Combine(Repo.Root, "data", "imail", "users", "alice", "aliases.txt");
+			File.WriteAllText(file, "\"Carol Twin" + id + "\" one" + id + "@example.org\n\"Carol Twin" + id + "\" two" + id + "@example.org\n");
+			try
+			{
+				Assert.Equal(0, Repo.Run(Exe, "", out output));
+			}
+			finally
+			{
+				File.Delete(file);
+			}
+			Assert.Equal(new string[] { "one" + id + "@example.org", "two" + id + "@example.org" },
+				ContactsTests.Emails(ContactsTests.OpenContacts(), "Twin" + id, "Carol"));
+		}
+
+		[Fact]
 		public void UnknownOptionExitsMinusOne()
 		{
 			string output;
