@@ -42,7 +42,7 @@ namespace Priveren.Tests
 		public void LabelsAndLanguagesComeFromTheResource()
 		{
 			XmlDocument strings = new XmlDocument();
-			strings.Load(Path.Combine(Repo.Root, "008_ImailWebResources/src/Priveren/Imail.Web.Resources/Strings.resx"));
+			strings.Load(Path.Combine(Repo.Root, "Priveren.Web/Resources/Strings.resx"));
 			Browser b = new Browser();
 			b.Get("Login.aspx");
 			foreach (string key in new string[] { "lblUsername", "lblPassword", "lblLanguage" })
@@ -60,7 +60,7 @@ namespace Priveren.Tests
 		public void LocalizedControlsCarryTheirTextInTheMarkup()
 		{
 			XmlDocument strings = new XmlDocument();
-			strings.Load(Path.Combine(Repo.Root, "008_ImailWebResources/src/Priveren/Imail.Web.Resources/Strings.resx"));
+			strings.Load(Path.Combine(Repo.Root, "Priveren.Web/Resources/Strings.resx"));
 			Assembly client = Assembly.LoadFrom(Path.Combine(Repo.Root, "web/bin/Priveren.Web.Client.dll"));
 			string wrong = "";
 			foreach (string file in Directory.GetFiles(Path.Combine(Repo.Root, "web"), "*.as?x"))

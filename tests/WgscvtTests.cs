@@ -7,7 +7,7 @@ namespace Priveren.Tests
 	/// <summary>wgscvt, the aliases importer, run as a user runs it.</summary>
 	public class WgscvtTests
 	{
-		private static readonly string Exe = Path.Combine(Repo.Root, "009_wgscvt", "bin", "Debug", "net48", "wgscvt.exe");
+		private static readonly string Exe = Path.Combine(Repo.Root, "wgscvt", "bin", "Debug", "net48", "wgscvt.exe");
 
 		/// <summary>Writes an aliases.txt of two contacts and a list, unique to this run, in a test user's folder
 		/// (TopDir/users/wgstest, TopDir as the hosts' registry gives it); returns the folder and the suffix.</summary>
