@@ -9,7 +9,7 @@ using static Priveren.Tests.MessageListTests;
 
 namespace Priveren.Tests
 {
-	/// <summary>Job 9: compose and send (composemsg.aspx, SuccessMsg.aspx), over HTTP as a browser does.</summary>
+	/// <summary>Compose and send (composemsg.aspx, SuccessMsg.aspx), over HTTP as a browser does.</summary>
 	public class ComposeTests
 	{
 		/// <summary>The value of the page's input called name.</summary>

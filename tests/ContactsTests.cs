@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Priveren.Tests
 {
-	/// <summary>Job 10: contacts in WorkgroupShare, over HTTP as a browser does.</summary>
+	/// <summary>Contacts in WorkgroupShare, over HTTP as a browser does.</summary>
 	public class ContactsTests
 	{
 		/// <summary>Logs alice in and opens her Contacts folder from the contact tree in the folder list.</summary>

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Priveren.Tests
 {
-	/// <summary>Job 13: an unhandled error shows Error.aspx, a missing page FileNotFound.aspx.</summary>
+	/// <summary>An unhandled error shows Error.aspx, a missing page FileNotFound.aspx.</summary>
 	public class ErrorPagesTests
 	{
 		[Fact]

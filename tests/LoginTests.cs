@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Priveren.Tests
 {
-	/// <summary>Jobs 2 and 3: log in, the main window, log out, over HTTP as a browser does.</summary>
+	/// <summary>Log in, the main window, log out, over HTTP as a browser does.</summary>
 	public class LoginTests
 	{
 		[Fact]

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Priveren.Tests
 {
-	/// <summary>Jobs 4 to 8: message list, search, delete/move/copy, read, download, over HTTP as a browser does.</summary>
+	/// <summary>Message list, search, delete/move/copy, read, download, over HTTP as a browser does.</summary>
 	public class MessageListTests
 	{
 		/// <summary>Mails from bob to alice through the SMTP server, one per subject; the last one with a file when given.</summary>

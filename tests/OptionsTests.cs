@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Priveren.Tests
 {
-	/// <summary>Job 12: useroptions.aspx, over HTTP as a browser does (as bob, whom no other test logs in as).</summary>
+	/// <summary>The options page, useroptions.aspx, over HTTP as a browser does (as bob, whom no other test logs in as).</summary>
 	public class OptionsTests
 	{
 		private static Browser OpenOptions(string password)

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Priveren.Tests
 {
-	/// <summary>Job 11: delivery rules through the IMail API stand-in, over HTTP as a browser does.</summary>
+	/// <summary>Delivery rules through the IMail API stand-in, over HTTP as a browser does.</summary>
 	public class RulesTests
 	{
 		/// <summary>Adds the rule "subject contains text: move to folder" through RulesAdd, RuleCondition and RulesEdit.</summary>

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Priveren.Tests
 {
-	/// <summary>Job 17: the UltraWebToolbar and WebButton example pages over HTTP.</summary>
+	/// <summary>The UltraWebToolbar and WebButton example pages over HTTP.</summary>
 	public class ToolbarTests
 	{
 		[Fact]
