@@ -60,12 +60,12 @@ namespace Priveren.Web.Client
 				HtmlInputFile fileBrowser = new HtmlInputFile();
 				fileBrowser.ID = "fileBrowser"+i;
 				HtmlTableCell c1 = new HtmlTableCell();
-				Label lx = new Label();
-				lx.ID="removeLabel"+i;
-				lx.Text = "<a href='javascript:void(0);'"+
+				Label removeLabel = new Label();
+				removeLabel.ID="removeLabel"+i;
+				removeLabel.Text = "<a href='javascript:void(0);'"+
 					"onClick='HideBrowserRow(" + i +");return false;'"+
 					">remove</a>";
-				c1.Controls.Add(lx);
+				c1.Controls.Add(removeLabel);
 				c0.Controls.Add(fileBrowser);
 				hr.Cells.Add(c0);
 				hr.Cells.Add(c1);
@@ -107,98 +107,98 @@ namespace Priveren.Web.Client
 		private string GetCriteria()
 		{
 			string criteria="";
-			string bordy="";
+			string conditions="";
 
 			string folderName = "";
 			if(ddlFolder.Items.Count>0)
 			{
-				folderName = ((string)ddlFolder.SelectedValue.ToString()).ToUpper();
+				folderName = ddlFolder.SelectedValue.ToUpper();
 			}
 			if(txtFrom.Text.Length > 0)
 			{
 				if( ddlFrom.SelectedValue.Equals("1")) //from
 				{
-					bordy +=" FROM \"" + EscapeQuoted(txtFrom.Text) + "\"";
+					conditions +=" FROM \"" + EscapeQuoted(txtFrom.Text) + "\"";
 				}
 				else
 				{
-					bordy +=" NOT FROM \"" + EscapeQuoted(txtFrom.Text) + "\"";
+					conditions +=" NOT FROM \"" + EscapeQuoted(txtFrom.Text) + "\"";
 				}
 			}
 			if(txtTo.Text.Length > 0)
 			{
 				if( ddlTo.SelectedValue.Equals("1")) //To
 				{
-					bordy +=" TO \"" + EscapeQuoted(txtTo.Text) + "\"";
+					conditions +=" TO \"" + EscapeQuoted(txtTo.Text) + "\"";
 				}
 				else
 				{
-					bordy +=" NOT TO \"" + EscapeQuoted(txtTo.Text) + "\"";
+					conditions +=" NOT TO \"" + EscapeQuoted(txtTo.Text) + "\"";
 				}
 			}
 			if(txtCc.Text.Length > 0)
 			{
 				if( ddlCc.SelectedValue.Equals("1")) //cc
 				{
-					bordy +=" CC \"" + EscapeQuoted(txtCc.Text) + "\"";
+					conditions +=" CC \"" + EscapeQuoted(txtCc.Text) + "\"";
 				}
 				else
 				{
-					bordy +=" NOT CC \"" + EscapeQuoted(txtCc.Text) + "\"";
+					conditions +=" NOT CC \"" + EscapeQuoted(txtCc.Text) + "\"";
 				}
 			}
 			if(TxtBcc.Text.Length > 0)
 			{
 				if( ddlBcc.SelectedValue.Equals("1")) //bcc
 				{
-					bordy +=" BCC \"" + EscapeQuoted(TxtBcc.Text) + "\"";
+					conditions +=" BCC \"" + EscapeQuoted(TxtBcc.Text) + "\"";
 				}
 				else
 				{
-					bordy +=" NOT BCC \"" + EscapeQuoted(TxtBcc.Text) + "\"";
+					conditions +=" NOT BCC \"" + EscapeQuoted(TxtBcc.Text) + "\"";
 				}
 			}
 			if(txtSubject.Text.Length > 0)
 			{
 				if( ddlSubject.SelectedValue.Equals("1")) //subject
 				{
-					bordy +=" SUBJECT \"" + EscapeQuoted(txtSubject.Text) + "\"";
+					conditions +=" SUBJECT \"" + EscapeQuoted(txtSubject.Text) + "\"";
 				}
 				else
 				{
-					bordy +=" NOT SUBJECT \"" + EscapeQuoted(txtSubject.Text) + "\"";
+					conditions +=" NOT SUBJECT \"" + EscapeQuoted(txtSubject.Text) + "\"";
 				}
 			}
 			if(txtHeaderOrBody.Text.Length > 0)
 			{
 				if( ddlHeaderOrBody.SelectedValue.Equals("1")) //header or body
 				{
-					bordy +=" TEXT \"" + EscapeQuoted(txtHeaderOrBody.Text) + "\"";
+					conditions +=" TEXT \"" + EscapeQuoted(txtHeaderOrBody.Text) + "\"";
 				}
 				else
 				{
-					bordy +=" NOT TEXT \"" + EscapeQuoted(txtHeaderOrBody.Text) + "\"";
+					conditions +=" NOT TEXT \"" + EscapeQuoted(txtHeaderOrBody.Text) + "\"";
 				}
 			}
 			if(txtBody.Text.Length > 0)
 			{
 				if( ddlBody.SelectedValue.Equals("1")) //body
 				{
-					bordy +=" BODY \"" + EscapeQuoted(txtBody.Text) + "\"";
+					conditions +=" BODY \"" + EscapeQuoted(txtBody.Text) + "\"";
 				}
 				else
 				{
-					bordy +=" NOT BODY \"" + EscapeQuoted(txtBody.Text) + "\"";
+					conditions +=" NOT BODY \"" + EscapeQuoted(txtBody.Text) + "\"";
 				}
 			}
 			if(ddlFlage.SelectedIndex!= 0)
 			{
-				string flage = ((string)ddlFlage.SelectedValue.ToString()).ToUpper();
-				bordy +=" " + flage + "";
+				string flag = ddlFlage.SelectedValue.ToUpper();
+				conditions +=" " + flag + "";
 			}
 			if(txtSentDate.Text.Length>0)
 			{
-				string ssel = ((string)ddlSentDate.SelectedValue.ToString()).ToUpper();
+				string sentDateKey = ddlSentDate.SelectedValue.ToUpper();
 				string sd = txtSentDate.Text;
 				try
 				{
@@ -208,7 +208,7 @@ namespace Priveren.Web.Client
 					string dd = sd.Substring(indexOfFirstSlash+1,indexOfLastSlash-(indexOfFirstSlash+1));
 					string yy = sd.Substring(indexOfLastSlash+1);
 					// use ACTUAL month, not based on locale.
-					bordy += " " + ssel + " \"" + EscapeQuoted(dd) + "-" + GetMonthName(mm).Substring(0,3).ToString() + "-" + EscapeQuoted(yy) + "\"";
+					conditions += " " + sentDateKey + " \"" + EscapeQuoted(dd) + "-" + GetMonthName(mm).Substring(0,3).ToString() + "-" + EscapeQuoted(yy) + "\"";
 				}
 				catch(Exception e)
 				{
@@ -217,7 +217,7 @@ namespace Priveren.Web.Client
 			}
 			if(txtRecievedDate.Text.Length>0)
 			{
-				string dsel = ((string)ddlRecievedDate.SelectedValue.ToString()).ToUpper();
+				string receivedDateKey = ddlRecievedDate.SelectedValue.ToUpper();
 				string rd = txtRecievedDate.Text;
 				try
 				{
@@ -227,7 +227,7 @@ namespace Priveren.Web.Client
 					// use ACTUAL month, not based on locale.
 					string dd = rd.Substring(indexOfFirstSlash+1,indexOfLastSlash-(indexOfFirstSlash+1));
 					string yy = rd.Substring(indexOfLastSlash+1);
-					bordy += " " + dsel + " \"" + EscapeQuoted(dd) + "-" + GetMonthName(mm).Substring(0,3).ToString() + "-" + EscapeQuoted(yy) + "\"";
+					conditions += " " + receivedDateKey + " \"" + EscapeQuoted(dd) + "-" + GetMonthName(mm).Substring(0,3).ToString() + "-" + EscapeQuoted(yy) + "\"";
 				}
 				catch(Exception e)
 				{
@@ -235,13 +235,13 @@ namespace Priveren.Web.Client
 				}
 			}
 
-			if(bordy.Length<1)
+			if(conditions.Length<1)
 			{
 				criteria="ALL";
 			}
 			else
 			{
-				criteria = bordy;
+				criteria = conditions;
 			}
 			return criteria;
 		}
@@ -300,9 +300,9 @@ namespace Priveren.Web.Client
 			{
 				HtmlTableRow hr= tblSample.Rows[i];
 				HtmlTableCell hc = hr.Cells[0];
-				HtmlInputFile hx = (HtmlInputFile)hc.Controls[0];
-				HttpPostedFile x = hx.PostedFile;
-				string y = x.FileName;
+				HtmlInputFile fileBrowser = (HtmlInputFile)hc.Controls[0];
+				HttpPostedFile postedFile = fileBrowser.PostedFile;
+				string fileName = postedFile.FileName;
 			}
 		}
 	}
