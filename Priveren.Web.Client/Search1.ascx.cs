@@ -166,7 +166,7 @@ namespace Priveren.Web.Client
 				{
 					try
 					{
-						int ssp = int.Parse(ddlDate.SelectedValue.ToString());
+						int days = int.Parse(ddlDate.SelectedValue.ToString());
 						DateTime d = new DateTime();
 						
 						String cur = txtDate.Text;
@@ -180,14 +180,14 @@ namespace Priveren.Web.Client
 						d = new DateTime(year,month,day);
 					
 							
-						DateTime sb = d.Add(new TimeSpan(-ssp,0,0,0));
-						DateTime sa = d.Add(new TimeSpan(ssp, 0,0,0));
+						DateTime rangeStart = d.Add(new TimeSpan(-days,0,0,0));
+						DateTime rangeEnd = d.Add(new TimeSpan(days, 0,0,0));
 						
-						string monthBefore = DateTimeFormatInfo.InvariantInfo.GetMonthName(sb.Month).Substring(0,3).ToString();
-						string monthAfter = DateTimeFormatInfo.InvariantInfo.GetMonthName(sa.Month).Substring(0,3).ToString();
+						string monthBefore = DateTimeFormatInfo.InvariantInfo.GetMonthName(rangeStart.Month).Substring(0,3).ToString();
+						string monthAfter = DateTimeFormatInfo.InvariantInfo.GetMonthName(rangeEnd.Month).Substring(0,3).ToString();
 						
-						criteria = criteria + " SINCE \"" + sb.Day + "-" + monthBefore + "-" + sb.Year + "\"";
-						criteria = criteria + " NOT SINCE \"" + sa.Day + "-" + monthAfter + "-" + sa.Year + "\"";
+						criteria = criteria + " SINCE \"" + rangeStart.Day + "-" + monthBefore + "-" + rangeStart.Year + "\"";
+						criteria = criteria + " NOT SINCE \"" + rangeEnd.Day + "-" + monthAfter + "-" + rangeEnd.Year + "\"";
 					}
 					catch (Exception){}
 				}
