@@ -1140,11 +1140,11 @@ namespace Priveren.Web.Client {
 					recipString.Append(", ");
 				}
 
-				IAddress foo = ((IAddress)list[i]);
-				if (foo.DisplayName.Length == 0) {
-					recipString.AppendFormat("{0}", foo.EmailAddress);
+				IAddress address = ((IAddress)list[i]);
+				if (address.DisplayName.Length == 0) {
+					recipString.AppendFormat("{0}", address.EmailAddress);
 				} else {
-					recipString.AppendFormat("{0}", foo.ToString());
+					recipString.AppendFormat("{0}", address.ToString());
 				}
 			}
 

@@ -63,11 +63,11 @@ namespace Priveren.Web.Client
 				{
 					for (int i=0; i<languages.Count; i++) 
 					{
-						string lcid = ResourceText.GetString(languages[i]);
-						ddlLanguage.Items.Add(new ListItem(lcid, languages[i]));
+						string languageName = ResourceText.GetString(languages[i]);
+						ddlLanguage.Items.Add(new ListItem(languageName, languages[i]));
 					}
 				}
-				GetCurrentLanguage();
+				SelectCurrentLanguage();
 			}
 		}
 
@@ -149,11 +149,11 @@ namespace Priveren.Web.Client
 		}
 
 
-		private void SetCurrentLanguage(string curItem) 
+		private void SetCurrentLanguage(string cultureName) 
 		{
-			if (curItem!=null && curItem.Length>0) 
+			if (cultureName!=null && cultureName.Length>0) 
 			{
-				Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(curItem);
+				Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(cultureName);
 			} 
 			else 
 			{
@@ -172,14 +172,14 @@ namespace Priveren.Web.Client
 			{
 				for (int i=0; i<languages.Count; i++) 
 				{
-					string lcid = ResourceText.GetString(languages[i]);
-					ddlLanguage.Items.Add(new ListItem(lcid, languages[i]));
+					string languageName = ResourceText.GetString(languages[i]);
+					ddlLanguage.Items.Add(new ListItem(languageName, languages[i]));
 				}
 			}
-			GetCurrentLanguage();
+			SelectCurrentLanguage();
 		}
 
-		private void GetCurrentLanguage() 
+		private void SelectCurrentLanguage() 
 		{
 			string defaultLang =  ConfigurationSettings.AppSettings["DefaultLanguage"];
 			if (Session["CurrentLanguage"]!=null) 

@@ -320,8 +320,8 @@ namespace Priveren.Web.Client
 		{
 			//Method will show message details to user.
 			string sFormattedAddress;
-			string sFormattedFromAddress;
-			string sFormattedCCAddress;
+			string sFormattedHeader;
+			string sFormattedDate;
 
 			if (message == null)
 			{
@@ -363,10 +363,10 @@ namespace Priveren.Web.Client
 			this.lblSubject.Text = System.Web.HttpUtility.HtmlEncode(message.Subject);
 
 			//Show user's header information.
-			sFormattedFromAddress  = "<strong>" + this.lblFrom.Text + " - " + this.lblSubject.Text + "</strong>";
-			this.lblMainHeaderData.Text		= sFormattedFromAddress;
-			sFormattedCCAddress				= this.lblDate.Text;
-			this.lblHeaderDateTime.Text			= sFormattedCCAddress;
+			sFormattedHeader  = "<strong>" + this.lblFrom.Text + " - " + this.lblSubject.Text + "</strong>";
+			this.lblMainHeaderData.Text		= sFormattedHeader;
+			sFormattedDate				= this.lblDate.Text;
+			this.lblHeaderDateTime.Text			= sFormattedDate;
 
 			// Display the message body
 			this.lblMessage.Text = message.IsPlainText ? System.Web.HttpUtility.HtmlEncode(message.Body) : message.Body;

@@ -491,11 +491,11 @@ namespace Priveren.Web.Client
 						else
 						{
 							conditions.Swap( index, previousIndex );						
-							int moveThisRowStill = previousIndex - 1;
+							int movedRowIndex = previousIndex - 1;
 							
 							PopulateGrid();						
-							uwgRulesEdit.DisplayLayout.Rows[moveThisRowStill].Selected =true;
-							uwgRulesEdit.DisplayLayout.Rows[moveThisRowStill].Activated=true;
+							uwgRulesEdit.DisplayLayout.Rows[movedRowIndex].Selected =true;
+							uwgRulesEdit.DisplayLayout.Rows[movedRowIndex].Activated=true;
 							break;
 						}
 					}
@@ -533,11 +533,11 @@ namespace Priveren.Web.Client
 							conditions.Swap( index, switchWithThisIndex );						
 							((IIMailDeliveryRuleCollection)ruleCollection).Update();
 							
-							int changeRowColorSweetness = switchWithThisIndex - 1;
+							int movedRowIndex = switchWithThisIndex - 1;
 							
 							PopulateGrid();						
-							uwgRulesEdit.DisplayLayout.Rows[changeRowColorSweetness].Selected =true;
-							uwgRulesEdit.DisplayLayout.Rows[changeRowColorSweetness].Activated=true;
+							uwgRulesEdit.DisplayLayout.Rows[movedRowIndex].Selected =true;
+							uwgRulesEdit.DisplayLayout.Rows[movedRowIndex].Activated=true;
 							break;
 						}
 					}

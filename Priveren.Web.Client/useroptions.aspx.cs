@@ -455,8 +455,8 @@ namespace Priveren.Web.Client
 			{
 				// now obtain the forms authentication cookie
 				FormsAuthenticationTicket FormAuth = new FormsAuthenticationTicket(1, sUsername, DateTime.Now, DateTime.Now.AddMinutes(60), false, strFormsAuth);
-				string hashedFormAuth = FormsAuthentication.Encrypt(FormAuth);
-				HttpCookie MyFormCookie = new HttpCookie(FormsAuthentication.FormsCookieName,hashedFormAuth);
+				string encryptedTicket = FormsAuthentication.Encrypt(FormAuth);
+				HttpCookie MyFormCookie = new HttpCookie(FormsAuthentication.FormsCookieName,encryptedTicket);
 				Response.Cookies.Add(MyFormCookie);
 
 				// now store the new user object
