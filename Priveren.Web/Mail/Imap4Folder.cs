@@ -456,7 +456,7 @@ namespace Priveren.Web.Mail
 			imap4client.Dispose();
 		}
 
-		public void UpdateMessage(int messageIndex, string name, string flags)
+		public void UpdateMessage(int messageIndex, string storeItem, string flags)
 		{
 			// selected flags operation
 			string selectedFlags = flags.ToString();
@@ -470,7 +470,7 @@ namespace Priveren.Web.Mail
 						
 			imap4client.Select(_name);
 
-			imap4client.UidStore(messageIndex, name, selectedFlags);
+			imap4client.UidStore(messageIndex, storeItem, selectedFlags);
 
 			if (Imap4StatusCode.Ok == imap4client.CommandStatus )
 			{
@@ -493,7 +493,7 @@ namespace Priveren.Web.Mail
 
 					foreach (DataRow row in drArray)
 					{
-						if (name.StartsWith("-"))
+						if (storeItem.StartsWith("-"))
 						{
 							string rowFlags = row["Flags"].ToString();
 							foreach (string flag in selectedFlags.Trim('(', ')').Split(' '))
@@ -703,11 +703,11 @@ namespace Priveren.Web.Mail
 
 				// Add UIDNEXT from server to dataset, so we can keep track of
 				// the next UID and determine if users are adding/deleting just arriving messages
-				int lastUidl = mailbox.LastUidl + 1;
-				if (lastUidl > 0)
+				int uidNext = mailbox.LastUidl + 1;
+				if (uidNext > 0)
 				{
 					DataRow drIndex = dtIndex.NewRow();
-					drIndex["UidNext"] = lastUidl;
+					drIndex["UidNext"] = uidNext;
 					dtIndex.Rows.Add(drIndex);
 				}
 
@@ -1021,9 +1021,9 @@ namespace Priveren.Web.Mail
 			DataTable dt = _messageDs.Tables["MsgList"];
 			
 			int msgCount = 0;
-			for ( int seqNum = 0; seqNum < _client.NumResponses; seqNum++ )
+			for ( int i = 0; i < _client.NumResponses; i++ )
 			{
-				Elnovik.Mail.Response response = _client.ResponseAt(seqNum);
+				Elnovik.Mail.Response response = _client.ResponseAt(i);
 
 				if ( response is FetchResponse)
 				{
@@ -1209,11 +1209,11 @@ namespace Priveren.Web.Mail
 				// from the original charset to a UTF16 char array.
 				System.Text.Decoder dec =
 					System.Text.Encoding.GetEncoding(ew.Charset).GetDecoder();
-				int usedBytes = dec.GetCharCount ( 
+				int charCount = dec.GetCharCount ( 
 					bs.Data , 
 					bs.Offset, 
 					bs.Length );
-				char[] CharText = new char[usedBytes];
+				char[] CharText = new char[charCount];
 			
 				dec.GetChars ( 
 					bs.Data, 

@@ -67,15 +67,15 @@ namespace Priveren.Web.Mail
 					pageMessagenum = pageSize;
 				else
 					pageMessagenum = remainingNum;
-				string sequenceNumber = "";
+				string messageSet = "";
 				for(int j = 0; j < pageMessagenum; j++)
 				{
-					if(sequenceNumber.Length > 0)
-						sequenceNumber = sequenceNumber + ",";
-					sequenceNumber = sequenceNumber + arrSeqNumbers[i];
+					if(messageSet.Length > 0)
+						messageSet = messageSet + ",";
+					messageSet = messageSet + arrSeqNumbers[i];
 					i++;
 				}
-				client.Fetch(sequenceNumber, "(UID FLAGS INTERNALDATE RFC822.SIZE ENVELOPE BODYSTRUCTURE)");
+				client.Fetch(messageSet, "(UID FLAGS INTERNALDATE RFC822.SIZE ENVELOPE BODYSTRUCTURE)");
 				// Go through fetch responses
 				for(int j=0; j<client.NumResponses; j++) 
 				{
@@ -118,7 +118,7 @@ namespace Priveren.Web.Mail
 						drMessage["Flags"] = GetFlags(oFetchResponse);
 					
 						// Set the Attachments	
-						if(GetAttachments(oFetchResponse)) 
+						if(HasAttachments(oFetchResponse)) 
 						{
 							drMessage["Attachments"] = "attachment";
 						}
@@ -247,9 +247,9 @@ namespace Priveren.Web.Mail
 		}
 
 		///<summary>
-		///GetAttachments(): Check if the message has attachments
+		///HasAttachments(): Check if the message has attachments
 		///</summary>
-		internal bool GetAttachments(FetchResponse oResponse)
+		internal bool HasAttachments(FetchResponse oResponse)
 		{
 			bool hasAttach = false;
 			BodyStructureData bodyStruct = oResponse.BodyStructure;
@@ -383,8 +383,8 @@ namespace Priveren.Web.Mail
 			if(partreference.Length==0)
 				partreference = "TEXT";
 
-			string encodedPart = "(BODY[" + partreference + "])";
-			client.UidFetch(sequencenumber, encodedPart);
+			string fetchItem = "(BODY[" + partreference + "])";
+			client.UidFetch(sequencenumber, fetchItem);
 			for(int j = 0; j < client.NumResponses; j++)
 			{
 				Response oResponse = client.ResponseAt(j);

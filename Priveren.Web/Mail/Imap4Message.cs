@@ -98,7 +98,7 @@ namespace Priveren.Web.Mail
 
 			Imap4Helper helper = new Imap4Helper();
 			this._flags = helper.GetFlags(response);
-			this._hasAttachments = helper.GetAttachments(response);
+			this._hasAttachments = helper.HasAttachments(response);
 
 			if (response.Envelope != null)
 			{
