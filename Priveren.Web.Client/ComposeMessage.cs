@@ -187,7 +187,7 @@ namespace Priveren.Web.Client {
             if (Session["signature"] == null)
             {
                  IUser oUser = (IUser)Session["User"];
-                 IMAILAPILib.IMailUser oMailUser = (IMAILAPILib.IMailUser)oUser.User;
+                 IMAILAPILib.IMailUser oMailUser = oUser.User;
 
                  string file = string.Format("{0}\\signature.txt", oMailUser.TopDirectory);
                  string signatureData = string.Empty;
@@ -673,14 +673,14 @@ namespace Priveren.Web.Client {
     private string _BuildFromAddress(IUser imapUser) {
 			string emailAddress;
 
-			if (((IMAILAPILib.IIMailUser)imapUser.User).MailAddress.Length > 0)
-				emailAddress = ((IMAILAPILib.IIMailUser)imapUser.User).MailAddress;
+			if (imapUser.User.MailAddress.Length > 0)
+				emailAddress = imapUser.User.MailAddress;
 			else if (-1 != imapUser.Username.IndexOf("@"))
 				emailAddress = imapUser.Username;
 			else
 				emailAddress = string.Format("{0}@{1}", imapUser.Username, imapUser.Server);
 
-			string fullname = ((IMAILAPILib.IIMailUser)imapUser.User).Fullname;
+			string fullname = imapUser.User.Fullname;
 			if (fullname.Length > 0) {
 				return string.Format("\"{0}\" <{1}>", fullname, emailAddress);
 			} else {
@@ -1298,10 +1298,10 @@ namespace Priveren.Web.Client {
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
 		private void lbRemoveFile_Click(object sender, System.EventArgs e) {
-			string eventTarget = (string) Request.Form.Get("__EVENTTARGET");
+			string eventTarget = Request.Form.Get("__EVENTTARGET");
 	
 			if ((eventTarget != null) && eventTarget.Equals("lbRemoveFile")) {
-				string eventArgument = (string) Request.Form.Get("__EVENTARGUMENT");
+				string eventArgument = Request.Form.Get("__EVENTARGUMENT");
 				if (eventArgument != null) {
 					try {
 						int index = int.Parse(eventArgument);

@@ -95,14 +95,14 @@ namespace Priveren.Web.Client
 							html.Append("<td class=\"contactCell\" valign=\"top\" width=\"30%\">");
 							html.AppendFormat("<div id=\"contactGroupLinkCell\">{1} {0}","(group)", HttpUtility.HtmlAttributeEncode(contacts.decodeQuotedPrintable(contact.DisplayName)));
 							html.Append("&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;<a runat=\"server\" href=\"ConfirmDelete.aspx?id="+ contact.Id +"\">" + 
-							"<img align=\"absmiddle\" alt=\"Delete "+ HttpUtility.HtmlAttributeEncode(contacts.decodeQuotedPrintable(((IAddress)contact).DisplayName)) + "\" runat=\"server\" border=\"0\" src=\"images/icn_delete_small.gif\"></a></div>");
+							"<img align=\"absmiddle\" alt=\"Delete "+ HttpUtility.HtmlAttributeEncode(contacts.decodeQuotedPrintable(contact.DisplayName)) + "\" runat=\"server\" border=\"0\" src=\"images/icn_delete_small.gif\"></a></div>");
 						}
 						else
 						{
 							html.Append("<td class=\"contactCell\" valign=\"top\" width=\"30%\">");
 							html.Append("<div id=\"contactNameLinkCell\"><a href=\"ContactEdit.aspx?id=" + contact.Id + "\">" + HttpUtility.HtmlAttributeEncode(contacts.decodeQuotedPrintable(contact.LastName)) + getComma(contact.LastName, contact.FirstName) + HttpUtility.HtmlAttributeEncode(contacts.decodeQuotedPrintable(contact.FirstName)) + "</a>");
 							html.Append("&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;<a runat=\"server\" href=\"ConfirmDelete.aspx?id="+ contact.Id +"\">" + 
-								"<img align=\"absmiddle\" alt=\"Delete "+ HttpUtility.HtmlAttributeEncode(contacts.decodeQuotedPrintable(((IAddress)contact).DisplayName)) + "\" runat=\"server\" border=\"0\" src=\"images/icn_delete_small.gif\"></a></div>");
+								"<img align=\"absmiddle\" alt=\"Delete "+ HttpUtility.HtmlAttributeEncode(contacts.decodeQuotedPrintable(contact.DisplayName)) + "\" runat=\"server\" border=\"0\" src=\"images/icn_delete_small.gif\"></a></div>");
 						}
 						if(contact.CompanyName != "")
 						{

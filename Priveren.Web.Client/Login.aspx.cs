@@ -107,7 +107,7 @@ namespace Priveren.Web.Client
 			string tagValue = string.Empty;
 
 			// Open the XML file
-			string xmlFile = ((IIMailUser)user.User).TopDirectory + XMLFileName;
+			string xmlFile = user.User.TopDirectory + XMLFileName;
 			if(System.IO.File.Exists(xmlFile))
 			{
 				// Create a new document
@@ -219,7 +219,7 @@ namespace Priveren.Web.Client
                 {
                     lblStatus.Visible = true;
                     lblStatus.Text = invalidUser;
-                    if (user.User != null && !((IIMailUser)user.User).EnableWebAccess)
+                    if (user.User != null && !user.User.EnableWebAccess)
                     {
                         lblStatus.Text = "Access denied";
                     }

@@ -55,7 +55,7 @@ namespace Priveren.Web.Client
 				string id = Request.QueryString["id"];
 				// get user object which contains a list of Rules
 				IUser userCurrent = (IUser)(Session["User"]);
-				IIMailDeliveryRuleCollection rules = (IMAILAPILib.IIMailDeliveryRuleCollection)(((IIMailUser)userCurrent.User).DeliveryRules);
+				IIMailDeliveryRuleCollection rules = (IMAILAPILib.IIMailDeliveryRuleCollection)(userCurrent.User.DeliveryRules);
 				// store ruleCollection variable in session for later use
 				Session["RuleCollection"] = rules;
 				// get the current rule from its collection
@@ -531,7 +531,7 @@ namespace Priveren.Web.Client
 						else
 						{
 							conditions.Swap( index, switchWithThisIndex );						
-							((IIMailDeliveryRuleCollection)ruleCollection).Update();
+							ruleCollection.Update();
 							
 							int movedRowIndex = switchWithThisIndex - 1;
 							

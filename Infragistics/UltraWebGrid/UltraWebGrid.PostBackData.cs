@@ -40,7 +40,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				IsXmlHttpRequest = true;
 				EnableViewState = false;
 				string data = _value;
-				string[] dataValues = data.Split(new char[]{(char)'\x1'});
+				string[] dataValues = data.Split(new char[]{'\x1'});
 				XmlHTTPRequestType requestType = XmlHTTPRequestType.None;
 				UltraGridBand band = null;
 				UltraGridColumn column = null;
@@ -79,7 +79,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 									band = Bands[int.Parse(temp[0])];
 									for(int j = 1 ; j < temp.Length ; j ++)
 									{
-										string[] columns = temp[j].Split(new char[]{(char)'\x2'});
+										string[] columns = temp[j].Split(new char[]{'\x2'});
 										UltraGridColumn column1 = band.Columns[int.Parse(columns[0])];
 										if(columns[1] == "true")
 											column1.IsGroupByColumn = true;
@@ -144,7 +144,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					rowIndex = int.Parse(operation[2]);
 					if(operation[3].Length > 0)
 					{
-						key = CreateDataKeyArray(band, operation[3].Split(new char[]{(char)'\x7'}));
+						key = CreateDataKeyArray(band, operation[3].Split(new char[]{'\x7'}));
 					}
 					if(operation[4].Length > 0)
 						value = operation[4];
@@ -186,7 +186,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					}
 					int state = int.Parse(rowValues[0]);
 					band = Bands[int.Parse(rowValues[1])];
-					key = CreateDataKeyArray(band, rowValues[3].Split(new char[]{(char)'\x7'}));
+					key = CreateDataKeyArray(band, rowValues[3].Split(new char[]{'\x7'}));
 					if((state & 1) == 0)
 					{
 						parentRow = ResolveRowLevel(rowValues[2]);
@@ -198,7 +198,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							rows.Add(parentRow, false, false);
 							parentRow.setParentCollection(rows);
 							parentRow.DataKey = rowValues[3];
-							key = CreateDataKeyArray(band, rowValues[3].Split(new char[]{(char)'\x7'}));
+							key = CreateDataKeyArray(band, rowValues[3].Split(new char[]{'\x7'}));
 						}
 						parentRow.DataChanged = DataChanged.Modified;
 					}
@@ -209,10 +209,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 						switch(values2[0])
 						{
 							case "CellValues":
-								string[] cellValues = values2[1].Split(new char[]{(char)'\x3'});
+								string[] cellValues = values2[1].Split(new char[]{'\x3'});
 								foreach(string cellValue in cellValues)
 								{
-									string [] data1 = cellValue.Split(new char[]{(char)'\x5'});
+									string [] data1 = cellValue.Split(new char[]{'\x5'});
 									UltraGridCell tempCell = parentRow.Cells.FromKey(data1[0]);
 									if(tempCell == null)
 									{
@@ -234,7 +234,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 								if(values3[0].Length > 0)
 									parentRow = ResolveRowLevel(values3[0]);
 								if(values3[1].Length > 0)
-									key = CreateDataKeyArray(band, values3[1].Split(new char[]{(char)'\x7'}));
+									key = CreateDataKeyArray(band, values3[1].Split(new char[]{'\x7'}));
 								if(band.Index == 0)
 									row = band.AddNew();
 								else
@@ -326,7 +326,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						DataBind();
 					band = Bands[int.Parse(rowValues[0])];
 					if(rowValues[2].Length > 0)
-						key = CreateDataKeyArray(band, rowValues[2].Split(new char[]{(char)'\x7'}));
+						key = CreateDataKeyArray(band, rowValues[2].Split(new char[]{'\x7'}));
 					UltraGridRow row = ResolveRowLevel(rowValues[3]);
 					if(row == null)
 					{
@@ -334,7 +334,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						{
 							if(operation[j] == null || operation[j] == "")
 								break;
-							string[] rowData = operation[j].Split(new char[]{(char)'\x6'});
+							string[] rowData = operation[j].Split(new char[]{'\x6'});
 							row = new UltraGridRow();
 							RowsCollection tempRows = new RowsCollection();
 							tempRows.Band = band;
@@ -343,10 +343,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 							switch(rowData[0])
 							{
 								case "CellValues":
-									string[] cellValues = rowData[1].Split(new char[]{(char)'\x3'});
+									string[] cellValues = rowData[1].Split(new char[]{'\x3'});
 									foreach(string cellValue in cellValues)
 									{
-										string [] data1 = cellValue.Split(new char[]{(char)'\x5'});
+										string [] data1 = cellValue.Split(new char[]{'\x5'});
 										UltraGridCell tempCell = row.Cells.FromKey(data1[0]);
 										if(tempCell == null)
 										{

@@ -702,14 +702,14 @@ namespace Infragistics.WebUI.UltraWebToolbar
 				clone.HoverStyle.CopyFrom(this.HoverStyle);
 			}
 
-			clone.DisabledImage = this.DisabledImage != null ? (string)String.Copy(DisabledImage) : null;
-			clone.HoverImage = this.HoverImage != null ? (string)String.Copy(HoverImage) : null;
-			clone.Image = this.Image != null ? (string)String.Copy(Image) : null;
-			clone.SelectedImage = this.SelectedImage != null ? (string)String.Copy(SelectedImage) : null;
-			clone.TargetFrame = this.TargetFrame != null ? (string)String.Copy(TargetFrame) : null;
-			clone.TargetURL = this.TargetURL != null ? (string)String.Copy(TargetURL) : null;
-			clone.Text = this.Text != null ? (string)String.Copy(Text) : null;
-			clone.ToolTip = this.ToolTip != null ? (string)String.Copy(ToolTip) : null;
+			clone.DisabledImage = this.DisabledImage != null ? String.Copy(DisabledImage) : null;
+			clone.HoverImage = this.HoverImage != null ? String.Copy(HoverImage) : null;
+			clone.Image = this.Image != null ? String.Copy(Image) : null;
+			clone.SelectedImage = this.SelectedImage != null ? String.Copy(SelectedImage) : null;
+			clone.TargetFrame = this.TargetFrame != null ? String.Copy(TargetFrame) : null;
+			clone.TargetURL = this.TargetURL != null ? String.Copy(TargetURL) : null;
+			clone.Text = this.Text != null ? String.Copy(Text) : null;
+			clone.ToolTip = this.ToolTip != null ? String.Copy(ToolTip) : null;
 			
 			clone.Tag = this.Tag;
 			clone.Enabled = this.Enabled;

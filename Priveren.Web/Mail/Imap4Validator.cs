@@ -57,7 +57,7 @@ namespace Priveren.Web.Mail
 							if ( imailUser!=null)
 							{	
 								((Imap4User)user).User=imailUser;
-								if ( !((IMailUser)((Imap4User)user).User).EnableWebAccess)
+								if ( !user.User.EnableWebAccess)
 								{
 									return false;
 								}
@@ -73,11 +73,7 @@ namespace Priveren.Web.Mail
 			}
 			finally
 			{
-				IDisposable disposableClient=((object)imapClient) as IDisposable;
-				if ( disposableClient!=null)
-				{
-					disposableClient.Dispose();
-				}
+				imapClient.Dispose();
 			}
 		}
 

@@ -33,7 +33,7 @@ namespace Priveren.Web.Mail {
 				connection.Open();
 				
 				command = new OdbcCommand("select [ID] from Users where LoginName = ?", connection);
-				command.Parameters.Add("LoginName", ((IIMailUser) user.User).MailAddress);
+				command.Parameters.Add("LoginName", user.User.MailAddress);
 				
 				Object Result = command.ExecuteScalar();
 				if (Result != null)
@@ -42,7 +42,7 @@ namespace Priveren.Web.Mail {
 					command.CommandText = "insert into Users ([Name], LoginName, WorkgroupShareUser) values (?, ?, -1)";
 					command.Parameters.Clear();
 					command.Parameters.Add("Name", user.Username);
-					command.Parameters.Add("LoginName", ((IIMailUser) user.User).MailAddress);
+					command.Parameters.Add("LoginName", user.User.MailAddress);
 					command.ExecuteNonQuery();
 					
 					command.CommandText = "select [ID] from Users where [Name] = ? and LoginName = ? and WorkgroupShareUser = -1";

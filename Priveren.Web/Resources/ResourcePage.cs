@@ -90,7 +90,7 @@ namespace Priveren.Web.Resources
                 if (target is Page)
                 {
                     this._targetPage = (Page) target;
-                    this._rootAttribute = (LocalizeAttribute) attr;
+                    this._rootAttribute = attr;
 
                     type = target.GetType().BaseType;
                 }
