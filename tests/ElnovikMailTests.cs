@@ -145,8 +145,8 @@ namespace Priveren.Tests
 			smtp.Data();
 			Assert.Equal(354, smtp.ReplyCode);
 			byte[] data = Encoding.ASCII.GetBytes("Subject: " + subject + "\r\n\r\n.dot line\r\n");
-			smtp.SendLines(data, data.Length, 5);
-			smtp.SendLines(data, 0, 6);
+			smtp.SendLines(data, data.Length, SmtpClient.FIRST_BLOCK | SmtpClient.LINES);
+			smtp.SendLines(data, 0, SmtpClient.LAST_BLOCK | SmtpClient.LINES);
 			Assert.Equal(250, smtp.ReplyCode);
 			smtp.Disconnect();
 

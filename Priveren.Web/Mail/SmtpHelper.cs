@@ -177,10 +177,10 @@ namespace Priveren.Web.Mail{
 			cRead = ms.Read(buffer,0,buffer.Length);
 			while(cRead>0)
 			{
-				iFlags = 4;
+				iFlags = SmtpClient.LINES;
 				if (bFirst) 
 				{
-					iFlags |= 1;
+					iFlags |= SmtpClient.FIRST_BLOCK;
 					bFirst = false;
 				}
 				client.SendLines(buffer,cRead,iFlags);
@@ -188,7 +188,7 @@ namespace Priveren.Web.Mail{
 			}
 
 			// Conclude message with termination dot
-			iFlags = 6;
+			iFlags = SmtpClient.LAST_BLOCK | SmtpClient.LINES;
 			client.SendLines(buffer,cRead,iFlags);
 
 			if (client.ReplyCode/100%10 != 2)
