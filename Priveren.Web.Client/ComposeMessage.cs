@@ -696,8 +696,7 @@ namespace Priveren.Web.Client {
 		/// <returns></returns>
 
 		private string CleanUpAddressField(string sValue) {
-			string sReturnValue = sValue;
-    return sReturnValue;
+    return sValue;
 		}
 
 		/// <summary>

@@ -215,9 +215,7 @@ namespace Priveren.Web.Client
 
 		private void RegisterJavascriptForThisPage()
 		{
-			string js = "";
-			js = ClientSideDoubleClick();
-			this.Page.RegisterStartupScript("DoubleClickScript",js);
+			this.Page.RegisterStartupScript("DoubleClickScript",ClientSideDoubleClick());
 			lnkOK.Attributes.Add("onclick","addContacts()");
 			lnkClose.Attributes.Add("onclick","closeWindow()");
 		}

@@ -243,8 +243,7 @@ namespace Priveren.Web.Client
 			}
 			catch (Exception ex)
 			{
-				string msg = ex.Message;
-				lblStatus.Text = "Unable to log into the system.<br>Reason: " + msg;
+				lblStatus.Text = "Unable to log into the system.<br>Reason: " + ex.Message;
 			}
 		}
 	}

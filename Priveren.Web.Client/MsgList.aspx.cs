@@ -1440,8 +1440,7 @@ namespace Priveren.Web.Client
 			IMailSource mailSource = (IMailSource) Session["mailSource"];
 			if (mailSource == null)
 			{
-				IUser user2 = (IUser) Session["User"];
-				mailSource = new Imap4MailSource(user2);
+				mailSource = new Imap4MailSource(user);
 				Session["mailSource"] = mailSource;
 			}
 			IMailFolder folder = mailSource.GetFolder(Folder);

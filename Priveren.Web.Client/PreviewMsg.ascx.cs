@@ -328,8 +328,7 @@ namespace Priveren.Web.Client
 				return;
 			}
 
-			string tempHeader = message.Header;
-			string encodedHeader = System.Web.HttpUtility.HtmlEncode(tempHeader);
+			string encodedHeader = System.Web.HttpUtility.HtmlEncode(message.Header);
 			this.lblHeader.Text = Utility.GetHTMLString(encodedHeader);
 
 			//Retrieve and encode the from address

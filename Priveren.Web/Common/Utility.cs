@@ -166,8 +166,7 @@ namespace Priveren.Web.Common
 					int addressStart = address.IndexOf("<")+1;
 					int addressEnd = address.IndexOf(">");
 					int addressLength = addressEnd - addressStart;
-					string refinedAddress = address.Substring(addressStart,addressLength);
-					return refinedAddress;
+					return address.Substring(addressStart,addressLength);
 				}
 				else
 				{
