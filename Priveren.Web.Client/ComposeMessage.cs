@@ -265,7 +265,6 @@ namespace Priveren.Web.Client {
           // Check to see if the CANCEL button should close the window, so we dont go back in
           // an endless loop where for some reason it continues to go to compose page
           // so we are re-evaluating that if this is here, we should need to close it.
-          // 3.26
           if (hdnCloseWindow.Value == "true")
           {
             this.lnkCancel.Attributes.Add("onclick", "javascript:window.close();");
@@ -803,7 +802,7 @@ namespace Priveren.Web.Client {
 					sMessage = txtPlainText.Text;
 				} 
 
-        // 5.1 We should strip out all the <garbage>
+        // We should strip out all the <garbage>
         sMessage = System.Text.RegularExpressions.Regex.Replace(sMessage, @"(&lt;[a-zA-Z0-9\s/=\-""';:(){}.,@!'*]*&gt;)", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
 

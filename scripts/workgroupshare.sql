@@ -1,4 +1,4 @@
--- WorkgroupShare: the contacts database of 007 (WgsContactSource) and 009 (wgscvt).
+-- WorkgroupShare: the contacts database of the mail layer (WgsContactSource) and of wgscvt.
 -- Booleans are SMALLINT holding -1/0 as the code writes them; run under sql_mode='MSSQL'.
 CREATE DATABASE IF NOT EXISTS WorkgroupShare CHARACTER SET utf8mb4;
 USE WorkgroupShare;

@@ -13,7 +13,7 @@ using Xunit;
 namespace Priveren.Tests
 {
 	/// <summary>
-	/// The mail layer (007) against the hosts of scripts/hosts.sh: Dovecot IMAP on 1143, Postfix on 2525.
+	/// The mail layer (Priveren.Web) against the hosts of scripts/hosts.sh: Dovecot IMAP on 1143, Postfix on 2525.
 	/// </summary>
 	public class PriverenWebMailTests
 	{

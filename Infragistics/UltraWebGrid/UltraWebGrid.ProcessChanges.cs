@@ -312,7 +312,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					case 17:// "ColumnMove":
                         {
                             int newPosition = 0;
-                            #region BUG 1909  Column Moving - Regression 5.1
+                            #region Column moving
 
 				            UltraGridColumn adjustToCol = null;
 
@@ -341,13 +341,13 @@ namespace Infragistics.WebUI.UltraWebGrid
                              
 
                            
-                            #endregion Bug 1909  Column Moving - Regression 5.1
+                            #endregion Column moving
 
 							if (fireEvents)
 							{
 								if (!stateChange.Applied)
 									continue;
-                                #region Bug 1909  Column Moving - Regression 5.1
+                                #region Column moving
 								UltraGridColumn column = col.Band.Columns[newPosition];
                                 
 
@@ -358,7 +358,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                                     break;
                                 }
 
-                                #endregion Bug 1909  Column Moving - Regression 5.1 End                                
+                                #endregion Column moving
 							}
 							else
 							{
