@@ -120,14 +120,14 @@ namespace Priveren.Web.Client
 			sb.Append(Environment.NewLine);
 			sb.Append("   {");
 			sb.Append(Environment.NewLine);
-			sb.Append("\t folder = '" + JsEscape(Session["folder"]) + "'");
+			sb.Append("\t folder = '" + Priveren.Web.Common.Utility.EncodeJavascriptString(Convert.ToString(Session["folder"])) + "'");
 			sb.Append(Environment.NewLine);
 			sb.Append("   }");
 			sb.Append(Environment.NewLine);
 			//if user is not in "SENT" folder and they clicked on "Sent" link, 
 			//select the same and display (to check for attachment when 'save to
 			//sent' is not booked marked.
-			sb.Append("   if ((folder.toLowerCase() == 'sent') && ('" + JsEscape(Convert.ToString(Session["Folder"]).ToLower()) + "' != 'sent'))");
+			sb.Append("   if ((folder.toLowerCase() == 'sent') && ('" + Priveren.Web.Common.Utility.EncodeJavascriptString(Convert.ToString(Session["Folder"]).ToLower()) + "' != 'sent'))");
 			sb.Append(Environment.NewLine);
 			sb.Append("   {");
 			sb.Append(Environment.NewLine);
@@ -157,20 +157,6 @@ namespace Priveren.Web.Client
 			sb.Append(Environment.NewLine);
 
 			return sb.ToString();
-		}
-
-		private static string JsEscape(object value)
-		{
-			string s = Convert.ToString(value);
-			StringBuilder b = new StringBuilder(s.Length);
-			foreach (char c in s)
-			{
-				if (c == '\\' || c == '\'' || c == '"' || c == '<' || c == '>' || c == '&' || c < ' ' || c == '\u2028' || c == '\u2029')
-					b.AppendFormat("\\u{0:x4}", (int)c);
-				else
-					b.Append(c);
-			}
-			return b.ToString();
 		}
 	}
 }

@@ -75,8 +75,8 @@ namespace Priveren.Web.Common
 			return sb.ToString();
 		}//end function
 
-		// escapes text for use inside a double-quoted javascript string within an html script block
-		private static string EncodeJavascriptString(string value)
+		// escapes text for use inside a quoted javascript string within an html script block
+		public static string EncodeJavascriptString(string value)
 		{
 			if (value == null)
 				return string.Empty;
