@@ -607,7 +607,7 @@ namespace Priveren.Web.Client {
             jsShowPane.Append("parent.frames['folderlist'].SelectMailFolderByName('INBOX');");
             jsShowPane.Append(Environment.NewLine);
 
-            jsShowPane.AppendFormat("location.replace('MsgList.aspx?Folder={0}');", HttpUtility.UrlEncode(folder.Value).Replace("'", "%27")); 
+            jsShowPane.AppendFormat("location.replace('MsgList.aspx?Folder={0}');", HttpUtility.UrlEncode(folder.Value)); 
 
             jsShowPane.Append(Environment.NewLine);
             jsShowPane.Append("</script>");
@@ -619,7 +619,7 @@ namespace Priveren.Web.Client {
             } else {
               jsShowPane.Append("<script language=\"javascript\" type=\"text/javascript\">");
               jsShowPane.Append(Environment.NewLine);
-              jsShowPane.AppendFormat("location.replace('MsgListWPreview.aspx?Folder={0}');", HttpUtility.UrlEncode(folder.Value).Replace("'", "%27")); 
+              jsShowPane.AppendFormat("location.replace('MsgListWPreview.aspx?Folder={0}');", HttpUtility.UrlEncode(folder.Value)); 
               jsShowPane.Append(Environment.NewLine);
 
               jsShowPane.Append("</script>");
@@ -861,7 +861,7 @@ namespace Priveren.Web.Client {
 				}
 
 				ClearAllFields();
-        this.Response.Write("<script language=\"javascript\">location.replace('SuccessMsg.aspx?closewindow=" + HttpUtility.UrlEncode(hdnCloseWindow.Value).Replace("'", "%27") + "');</script>");
+        this.Response.Write("<script language=\"javascript\">location.replace('SuccessMsg.aspx?closewindow=" + HttpUtility.UrlEncode(hdnCloseWindow.Value) + "');</script>");
 			} catch (Exception ex) {
 				StringBuilder sb = new StringBuilder();
 				sb.Append(ResourceText.GetString("emailSendError"));

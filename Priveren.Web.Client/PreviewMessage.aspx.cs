@@ -390,11 +390,11 @@ namespace Priveren.Web.Client
 
 			if (Session["show_preview_message"]!=null && Session["show_preview_message"].ToString().ToLower() == "false")
 			{
-				sbScript.Append("window.opener.top.frames['rightframe'].location.replace('MsgList.aspx?Folder=" + EncodeForScriptUrl(folder.Value) + "');");
+				sbScript.Append("window.opener.top.frames['rightframe'].location.replace('MsgList.aspx?Folder=" + HttpUtility.UrlEncode(folder.Value) + "');");
 			}
 			else
 			{
-				sbScript.Append("window.opener.top.frames['rightframe'].location.replace('MsgListWPreview.aspx?Folder=" + EncodeForScriptUrl(folder.Value) + "');");
+				sbScript.Append("window.opener.top.frames['rightframe'].location.replace('MsgListWPreview.aspx?Folder=" + HttpUtility.UrlEncode(folder.Value) + "');");
 			}
 
 			if (bolCloseWindow)
@@ -409,15 +409,6 @@ namespace Priveren.Web.Client
 			this.litJScript.Text += sbScript.ToString();
 		}
 
-		/// <summary>
-		/// Encodes a value for use as a query string value inside a single-quoted script string
-		/// </summary>
-		/// <param name="value">The value to encode</param>
-		/// <returns>The encoded value</returns>
-		private static string EncodeForScriptUrl(string value)
-		{
-			return HttpUtility.UrlEncode(value).Replace("'", "%27");
-		}
 
 		/// <summary>
 		/// It Moves the message to the given folder
@@ -509,11 +500,11 @@ namespace Priveren.Web.Client
 				{
 					sbScript.Append("var randomname='win' + Math.floor(Math.random()*10001);");
 					sbScript.Append(System.Environment.NewLine);
-					sbScript.Append("var w=window.open('composemsg.aspx?action=reply&closewindow=true&folder=" + EncodeForScriptUrl(folder.Value) + "&seqnum=" + EncodeForScriptUrl(seqnum.Value)  + "', randomname, "  + "'width=650,height=600,toolbar=no,location=no,directories=no,status=no,menubar=no,scrollbars=yes,copyhistory=yes,resizable=yes'); w.focus();");
+					sbScript.Append("var w=window.open('composemsg.aspx?action=reply&closewindow=true&folder=" + HttpUtility.UrlEncode(folder.Value) + "&seqnum=" + HttpUtility.UrlEncode(seqnum.Value)  + "', randomname, "  + "'width=650,height=600,toolbar=no,location=no,directories=no,status=no,menubar=no,scrollbars=yes,copyhistory=yes,resizable=yes'); w.focus();");
 				}
 				else
 				{
-					sbScript.Append("location.href='composemsg.aspx?action=reply&closewindow=true&folder=" + EncodeForScriptUrl(folder.Value) + "&seqnum=" + EncodeForScriptUrl(seqnum.Value)  + "';");
+					sbScript.Append("location.href='composemsg.aspx?action=reply&closewindow=true&folder=" + HttpUtility.UrlEncode(folder.Value) + "&seqnum=" + HttpUtility.UrlEncode(seqnum.Value)  + "';");
 				}
 			}
 			else
@@ -545,11 +536,11 @@ namespace Priveren.Web.Client
 				{
 					sbScript.Append("var randomname='win' + Math.floor(Math.random()*10001);");
 					sbScript.Append(System.Environment.NewLine);
-					sbScript.Append("var w=window.open('composemsg.aspx?action=replyall&closewindow=true&folder=" + EncodeForScriptUrl(folder.Value) + "&seqnum=" + EncodeForScriptUrl(seqnum.Value)  + "', randomname, "  + "'width=650,height=600,toolbar=no,location=no,directories=no,status=no,menubar=no,scrollbars=yes,copyhistory=yes,resizable=yes'); w.focus();");
+					sbScript.Append("var w=window.open('composemsg.aspx?action=replyall&closewindow=true&folder=" + HttpUtility.UrlEncode(folder.Value) + "&seqnum=" + HttpUtility.UrlEncode(seqnum.Value)  + "', randomname, "  + "'width=650,height=600,toolbar=no,location=no,directories=no,status=no,menubar=no,scrollbars=yes,copyhistory=yes,resizable=yes'); w.focus();");
 				}
 				else
 				{
-					sbScript.Append("location.href='composemsg.aspx?action=replyall&closewindow=true&folder=" + EncodeForScriptUrl(folder.Value) + "&seqnum=" + EncodeForScriptUrl(seqnum.Value)  + "';");
+					sbScript.Append("location.href='composemsg.aspx?action=replyall&closewindow=true&folder=" + HttpUtility.UrlEncode(folder.Value) + "&seqnum=" + HttpUtility.UrlEncode(seqnum.Value)  + "';");
 				}
 
 			}
@@ -577,11 +568,11 @@ namespace Priveren.Web.Client
 				{
 					sbScript.Append("var randomname='win' + Math.floor(Math.random()*10001);");
 					sbScript.Append(System.Environment.NewLine);
-					sbScript.Append("var w=window.open('composemsg.aspx?action=forward&closewindow=true&folder=" + EncodeForScriptUrl(folder.Value) + "&seqnum=" + EncodeForScriptUrl(seqnum.Value)  + "', randomname, "  + "'width=650,height=600,toolbar=no,location=no,directories=no,status=no,menubar=no,scrollbars=yes,copyhistory=yes,resizable=yes'); w.focus();");
+					sbScript.Append("var w=window.open('composemsg.aspx?action=forward&closewindow=true&folder=" + HttpUtility.UrlEncode(folder.Value) + "&seqnum=" + HttpUtility.UrlEncode(seqnum.Value)  + "', randomname, "  + "'width=650,height=600,toolbar=no,location=no,directories=no,status=no,menubar=no,scrollbars=yes,copyhistory=yes,resizable=yes'); w.focus();");
 				}
 				else
 				{
-					sbScript.Append("location.href='composemsg.aspx?action=forward&closewindow=true&folder=" + EncodeForScriptUrl(folder.Value) + "&seqnum=" + EncodeForScriptUrl(seqnum.Value)  + "';");
+					sbScript.Append("location.href='composemsg.aspx?action=forward&closewindow=true&folder=" + HttpUtility.UrlEncode(folder.Value) + "&seqnum=" + HttpUtility.UrlEncode(seqnum.Value)  + "';");
 				}
 
 			}
