@@ -24,6 +24,7 @@ namespace Priveren.Web.Client
 			IIMailDeliveryRule rule = (IIMailDeliveryRule)Session["CurrentRule"];
 			IIMailDeliveryRuleConditionCollection conds = (IIMailDeliveryRuleConditionCollection)rule.Conditions;
 			IIMailDeliveryRuleCondition condition = (IIMailDeliveryRuleCondition)conds.Item(conditionId);
+			if (!Page.IsPostBack)
 				if (condition.SearchString == "OR")
 				{
 					nAndOr.SelectedIndex=1;
@@ -63,13 +64,13 @@ namespace Priveren.Web.Client
 			IIMailDeliveryRule rule = (IIMailDeliveryRule) Session["CurrentRule"];
 			IIMailDeliveryRuleConditionCollection conds = (IIMailDeliveryRuleConditionCollection) rule.Conditions;
 			IIMailDeliveryRuleCondition condition = (IIMailDeliveryRuleCondition) conds.Item(conditionId);
-			if (nAndOr.SelectedIndex == 0)
+			if (nAndOr.SelectedIndex == 1)
 			{
 				condition.SearchString="OR";
 				Response.Redirect("RulesEdit.aspx?id=" + id);
 
 			}
-			else if (nAndOr.SelectedIndex == 1)
+			else if (nAndOr.SelectedIndex == 0)
 			{
 				condition.SearchString="AND";
 				Response.Redirect("RulesEdit.aspx?id=" + id);

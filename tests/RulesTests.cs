@@ -77,6 +77,9 @@ namespace Priveren.Tests
 			Forms.Submit(b, "nSearchLocation", "0", "sSearchString", "boss@example.test", "bContains", "1", "__EVENTTARGET", "lnkSave");
 			Forms.Submit(b, "btnEdit", "Edit", "uwgRulesEdit", Forms.SelectRow(1));
 			Forms.Submit(b, "__EVENTTARGET", "lnkSave");
+			Assert.Equal("AND", b.Text("uwgRulesEditrc_1_3"));
+			Forms.Submit(b, "btnEdit", "Edit", "uwgRulesEdit", Forms.SelectRow(1));
+			Forms.Submit(b, "nAndOr", "OR", "__EVENTTARGET", "lnkSave");
 			Forms.Submit(b, "btnEdit", "Edit", "uwgRulesEdit", Forms.SelectRow(2));
 			Forms.Submit(b, "sSearchString", "chief@example.test", "__EVENTTARGET", "lnkSave");
 			Forms.Submit(b, "__EVENTTARGET", "lnkSave");

@@ -629,7 +629,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				this.NextText				= passin.NextText;
 			if (passin.PageCount != 1)
 				this.PageCount				= passin.PageCount;
-			if (passin.Alignment != PagerAlignment.Left)
+			if (passin.Alignment != PagerAlignment.Right)
 				this.Alignment				= passin.Alignment;
 			if (passin.PagerAppearance != PagerAppearance.Bottom)
 				this.PagerAppearance		= passin.PagerAppearance;

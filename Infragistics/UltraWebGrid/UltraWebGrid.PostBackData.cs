@@ -79,7 +79,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 									band = Bands[int.Parse(temp[0])];
 									for(int j = 1 ; j < temp.Length ; j ++)
 									{
-										string[] columns = temp[j].Split(new char[]{'\x2'});
+										string[] columns = temp[j].Split(new char[]{'\x3'});
 										UltraGridColumn column1 = band.Columns[int.Parse(columns[0])];
 										if(columns[1] == "true")
 											column1.IsGroupByColumn = true;
